@@ -1,0 +1,82 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Extensions
+{
+    public static class ComponentExtensionMethods
+    {
+        public static T GetOrAddComponent<T>(this Component component) where T : Component
+        {
+            T result = component.GetComponent<T>();
+            if (result == null && component.gameObject != null)
+            {
+                result = component.gameObject.AddComponent<T>();
+            }
+            return result;
+        }
+
+        public static T GetOrAddComponent<T>(this GameObject component) where T : Component
+        {
+            T result = component.GetComponent<T>();
+            if (result == null && component.gameObject != null)
+            {
+                result = component.AddComponent<T>();
+            }
+            return result;
+        }
+
+        public static T GetOrAddComponent<T>(this Transform component) where T : Component
+        {
+            T result = component.GetComponent<T>();
+            if (result == null && component.gameObject != null)
+            {
+                result = component.gameObject.AddComponent<T>();
+            }
+            return result;
+        }
+
+        public static T GetComponentInAllChildren<T>(this Component component) where T : Component
+        {
+            T result = null;
+            foreach (Transform child in component.transform)
+            {
+                result = child.GetComponent<T>();
+                if (result != null)
+                {
+                    return result;
+                }
+                return GetComponentInAllChildrenOfTransform<T>(child);
+            }
+            return result;
+        }
+
+        public static T GetComponentInAllChildren<T>(this GameObject component) where T : Component
+        {
+            T result = null;
+            foreach (Transform child in component.transform)
+            {
+                result = child.GetComponent<T>();
+                if (result != null)
+                {
+                    return result;
+                }
+                return GetComponentInAllChildrenOfTransform<T>(child);
+            }
+            return result;
+        }
+
+        private static T GetComponentInAllChildrenOfTransform<T>(Transform parentTransform) where T : Component
+        {
+            T result = null;
+            foreach (Transform child in parentTransform)
+            {
+                result = child.GetComponent<T>();
+                if (result != null)
+                {
+                    return result;
+                }
+                return GetComponentInAllChildrenOfTransform<T>(child);
+            }
+            return result;
+        }
+    }
+}

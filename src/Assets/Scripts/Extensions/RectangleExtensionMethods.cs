@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Extensions
+{
+    public static class RectangleExtensionMethods
+    {
+        public static Rect DivideHorizontally(this Rect thisRect, float margin)
+        {
+            thisRect = new Rect(thisRect.x, thisRect.y, thisRect.width / 2f - margin / 2f, thisRect.height);
+            return thisRect;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+using UnityEngine.Networking;
+
+public static class Converter
+{
+    public static string ToTime(float hours)
+    {
+        // TotalHours is cast to int so the hour field can exceed 23; for example 25.5 hours gives
+        // "25:30:00".
+        TimeSpan a = TimeSpan.FromHours(hours);
+        return string.Format("{00}:{1:00}:{2:00}", (int)a.TotalHours, a.Minutes, a.Seconds);
+    }
+
+    public static string ToTimeMinute(float minutes)
+    {
+        TimeSpan a = TimeSpan.FromMinutes(minutes);
+        // Only the Minutes component is shown, so whole hours are dropped; 75 minutes gives
+        // "15:00".
+        return string.Format("{00}:{1:00}", a.Minutes, a.Seconds);
+    }
+
+    public static float ToHour(float second)
+    {
+        return Converter.ToMinute(second) / 60f;
+    }
+
+    public static float ToMinute(float second)
+    {
+        return second / 60f;
+    }
+}

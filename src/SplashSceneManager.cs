@@ -1,0 +1,44 @@
+using System.Collections;
+using UnityEngine;
+
+public class SplashSceneManager : MonoBehaviour
+{
+    private const float InitialSplashSceneWait = 0.5f;
+
+    #region Unity Methods
+
+    private void Start()
+    {
+        StartCoroutine(ManageGameRun());
+    }
+
+    #endregion
+
+    #region Scene Management
+
+    private IEnumerator ManageGameRun()
+    {
+        LoadingScreenBehaviour.Instance.ShowClosedDoors();
+        yield return new WaitForSeconds(InitialSplashSceneWait);
+
+        ManageFirstRun();
+    }
+
+    private void ManageFirstRun()
+    {
+        LevelsLoadingManager.LoadScene("IntroScene");
+    }
+
+    private void ManageSubsequentRuns()
+    {
+        LevelsLoadingManager.LoadScene("MainMenuMobile");
+    }
+
+    private void SaveFirstRunCompleted()
+    {
+        GameData.ProfileData.FirstRunCompleted = true;
+        GameData.ProfileData.SaveToFile();
+    }
+
+    #endregion
+}
