@@ -1,5 +1,4 @@
 using Assets.Scripts.Extensions;
-using Assets.Scripts.Modules.Events.Global.Actions;
 using Assets.Scripts.Options_Scripts;
 using System;
 using System.Collections.Generic;

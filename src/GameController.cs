@@ -149,7 +149,7 @@ public class GameController : SingletonPerSceneMonoBehaviour<GameController>
         if (_nextHintDirection == null && _nextMoveDirection != null)
         {
             ActionResultType result = Game.DoAction(_nextMoveDirection);
-            if (result != ActionResultType.Unknown)
+            if (result != ActionResultType.NoAction)
             {
                 _nextMoveDirection = null;
                 return;

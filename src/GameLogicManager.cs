@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using EnergyData = Assets.Scripts.GameState.Persistance.EnergyData;
 
 /// <summary>
 /// Links the game model to scene events, records level completion, awards energy and key passes,

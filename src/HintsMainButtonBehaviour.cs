@@ -168,7 +168,7 @@ public class HintsMainButtonBehaviour : UiBottomButtonBehaviourBase
 
     void SetState(bool isActive)
     {
-        AudioManager.Instance.PlayActionSound(isActive ? ActionSoundType.OptionOn : ActionSoundType.OptionOff);
+        AudioManager.Instance.PlayActionSound(isActive ? ActionSoundType.HintPanelShow : ActionSoundType.HintPanelHide);
         _hintAnimator.SetBool("isActive", isActive);
     }
 

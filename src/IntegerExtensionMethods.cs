@@ -20,4 +20,12 @@ public static class IntegerExtensionMethods
     {
         return thisInt % 2 == 0;
     }
+
+    /// <summary>
+    /// Converts this number of seconds to minutes: 90 gives 1.5.
+    /// </summary>
+    public static float ToMinute(this int thisInt)
+    {
+        return thisInt / 60f;
+    }
 }

@@ -175,9 +175,9 @@ public class LevelEditorController : MonoBehaviour {
 				// A new piece is always created, even when the clicked tile already holds one;
 				// replacing or refusing it is left to World.PlaceTile.
 				Tile newTile = Tile.CreateTile(BuildTileType, World);
-				// mustBeInWorld is false because the new tile has not been placed in the world
+				// addToWorldTiles is false because the new tile has not been placed in the world
 				// yet.
-				newTile.SetTilePosition(tile.X, tile.Y, mustBeInWorld: false);
+				newTile.SetTilePosition(tile.X, tile.Y, addToWorldTiles: false);
 				World.PlaceTile(newTile);
 				break;
 			case Assets.Scripts.Enumerators.EditorActionType.Remove:

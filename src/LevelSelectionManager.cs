@@ -54,7 +54,7 @@ public class LevelSelectionManager : SingletonPerSceneMonoBehaviour<LevelSelecti
     {
         // The first section of the first station is always shown before focusing, whatever the
         // pass state.
-        _spaceStationManagers.First().SpaceStationSections.First().ShowSectionInternals(fadeImmediately: false);
+        _spaceStationManagers.First().SpaceStationSections.First().ShowSectionInternals(immediately: false);
         var incompleteLevelsRoomPosition = GetIncompleteLevelsRoomPosition();
         GraphicDebugToolbox.DrawCross(incompleteLevelsRoomPosition, 5f, Color.magenta, 8f);
         MenuCameraManager.Instance.InitialStationFocus(incompleteLevelsRoomPosition.y, null);
@@ -62,7 +62,7 @@ public class LevelSelectionManager : SingletonPerSceneMonoBehaviour<LevelSelecti
 
     public void SubsequentStationFocus()
     {
-        _spaceStationManagers.First().SpaceStationSections.First().ShowSectionInternals(fadeImmediately: true);
+        _spaceStationManagers.First().SpaceStationSections.First().ShowSectionInternals(immediately: true);
         var incompleteLevelsRoomPosition = GetIncompleteLevelsRoomPosition();
         GraphicDebugToolbox.DrawCross(incompleteLevelsRoomPosition, 5f, Color.magenta, 8f);
         MenuCameraManager.Instance.MoveToYPosition(incompleteLevelsRoomPosition.y);

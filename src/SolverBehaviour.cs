@@ -77,7 +77,7 @@ public class SolverBehaviour : MonoBehaviour {
 
 
 		// The solver gets its own Game built on the same World object.
-		var game = new Assets.Scripts.Models.Game(SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World, isSolver:true);
+		var game = new Assets.Scripts.Models.Game(SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World, isSolverGame:true);
 
 		//przekazanie świata do solvera
 		SolverBehaviour.Solver = new Solver.Components.Solver(game);

@@ -25,7 +25,7 @@ public class TilePlayer : Tile
         get
         {
             // Floating changes the reported type, which other tiles check in IsTraversable.
-            return this.IsFloating ? TileType.PlayerFrozen : TileType.Player;
+            return this.IsFloating ? TileType.FloatingPlayer : TileType.Player;
         }
     }
 

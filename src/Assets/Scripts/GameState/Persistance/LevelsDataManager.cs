@@ -32,10 +32,10 @@ namespace Assets.Scripts.GameState.Persistance
 				for (int j = 0; j < levelsNames[i].Length; j++)
 				{
 					// The last level of each station ends that station, and the last level of the
-					// last station is marked FinalStation.
+					// last station is marked LastInGame.
 					if (j == levelsNames[i].Length - 1)
 					{
-						levelFinishType = i == levelsNames.Length - 1 ? LevelFinishType.FinalStation : LevelFinishType.StationFinish;
+						levelFinishType = i == levelsNames.Length - 1 ? LevelFinishType.LastInGame : LevelFinishType.LastInSegment;
 					}
 					else
 					{

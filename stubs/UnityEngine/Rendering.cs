@@ -1,0 +1,284 @@
+// Stand-in for the Unity engine's rendering, audio and animation components (UnityEngine). Nothing
+// is drawn and no sound is played: they keep the state the game sets and reads (sprites, colours,
+// sorting, meshes with Mesh.CombineMeshes, camera projection, animator parameters, audio state).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width = 100;
+        public int height = 100;
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+    }
+
+    /// <summary>A placeholder sprite: one unit square made of two triangles.</summary>
+    public class Sprite : Object
+    {
+        public Texture2D texture = new Texture2D(100, 100);
+        public Vector2[] vertices = { new Vector2(-0.5f, -0.5f), new Vector2(-0.5f, 0.5f), new Vector2(0.5f, 0.5f), new Vector2(0.5f, -0.5f) };
+        public Vector2[] uv = { new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0) };
+        public ushort[] triangles = { 0, 1, 2, 0, 2, 3 };
+        public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
+        public Bounds bounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Material : Object
+    {
+        private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
+
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
+
+        public Shader shader;
+        public Color color = Color.white;
+        public Texture mainTexture;
+        public Vector2 mainTextureScale = Vector2.one;
+        public Vector2 mainTextureOffset;
+
+        public void SetTexture(string propertyName, Texture texture) { _textures[propertyName] = texture; }
+        public void SetTexture(int nameID, Texture texture) { _textures[nameID.ToString()] = texture; }
+        public Texture GetTexture(string propertyName) { Texture t; return _textures.TryGetValue(propertyName, out t) ? t : null; }
+    }
+
+    public struct CombineInstance
+    {
+        public Mesh mesh;
+        public Matrix4x4 transform;
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public Vector2[] uv = new Vector2[0];
+        public int[] triangles = new int[0];
+        public Vector3[] normals = new Vector3[0];
+        public Vector4[] tangents = new Vector4[0];
+        public Color[] colors = new Color[0];
+
+        public Bounds bounds
+        {
+            get
+            {
+                if (vertices.Length == 0) return new Bounds();
+                var b = new Bounds(vertices[0], Vector3.zero);
+                foreach (var v in vertices) b.Encapsulate(v);
+                return b;
+            }
+        }
+
+        public void RecalculateNormals() { normals = vertices.Select(v => Vector3.back).ToArray(); }
+        public void RecalculateBounds() { }
+
+        /// <summary>Merges the meshes, each moved by its matrix, into this one (one submesh).</summary>
+        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true)
+        {
+            var verts = new List<Vector3>();
+            var uvs = new List<Vector2>();
+            var tris = new List<int>();
+            var norms = new List<Vector3>();
+            var tans = new List<Vector4>();
+            var cols = new List<Color>();
+            foreach (var instance in combine.Where(c => c.mesh != null))
+            {
+                var offset = verts.Count;
+                verts.AddRange(instance.mesh.vertices.Select(v => instance.transform.MultiplyPoint(v)));
+                uvs.AddRange(instance.mesh.uv);
+                norms.AddRange(instance.mesh.normals);
+                tans.AddRange(instance.mesh.tangents);
+                cols.AddRange(instance.mesh.colors);
+                tris.AddRange(instance.mesh.triangles.Select(t => t + offset));
+            }
+            vertices = verts.ToArray();
+            uv = uvs.ToArray();
+            triangles = tris.ToArray();
+            normals = norms.ToArray();
+            tangents = tans.ToArray();
+            colors = cols.ToArray();
+        }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh;
+        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+        public Material material;
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX;
+        public bool flipY;
+    }
+
+    public class LineRenderer : Renderer
+    {
+        public Vector3[] Positions = new Vector3[2];
+        public int positionCount { get { return Positions.Length; } set { Array.Resize(ref Positions, value); } }
+        public float startWidth = 1f;
+        public float endWidth = 1f;
+
+        public void SetPosition(int index, Vector3 position) { Positions[index] = position; }
+        public Vector3 GetPosition(int index) { return Positions[index]; }
+    }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Color color = Color.white;
+    }
+
+    public class Collider2D : Behaviour { }
+    public class Collider : Component
+    {
+        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+    }
+
+    public class Light : Behaviour
+    {
+        public Color color = Color.white;
+    }
+    public class BoxCollider2D : Collider2D { }
+
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    /// <summary>An orthographic camera: projection between world and the fixed screen, no drawing.</summary>
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 5f;
+        public Color backgroundColor = Color.black;
+        public RenderTexture targetTexture;
+        public float depth;
+
+        public static Camera main
+        {
+            get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); }
+        }
+
+        public float aspect { get { return PixelWidth / (float)PixelHeight; } }
+        private int PixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
+        private int PixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
+        public int pixelWidth { get { return PixelWidth; } }
+        public int pixelHeight { get { return PixelHeight; } }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            var unitsPerPixel = 2f * orthographicSize / PixelHeight;
+            var camera = transform.position;
+            return new Vector3(camera.x + (position.x - PixelWidth / 2f) * unitsPerPixel,
+                camera.y + (position.y - PixelHeight / 2f) * unitsPerPixel, camera.z + position.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            var pixelsPerUnit = PixelHeight / (2f * orthographicSize);
+            var camera = transform.position;
+            return new Vector3(PixelWidth / 2f + (position.x - camera.x) * pixelsPerUnit,
+                PixelHeight / 2f + (position.y - camera.y) * pixelsPerUnit, position.z - camera.z);
+        }
+
+        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / PixelWidth, position.y / PixelHeight, position.z); }
+        public Vector3 ViewportToWorldPoint(Vector3 position) { return ScreenToWorldPoint(new Vector3(position.x * PixelWidth, position.y * PixelHeight, position.z)); }
+
+        /// <summary>Draws nothing: there is no renderer here.</summary>
+        public void Render() { }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+    }
+
+    /// <summary>Keeps what plays, at what volume; no sound is output.</summary>
+    public class AudioSource : Behaviour
+    {
+        private float _playStarted = -1f;
+
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool loop;
+        public bool mute;
+        public float pitch = 1f;
+        public bool playOnAwake = true;
+
+        public bool isPlaying
+        {
+            get { return _playStarted >= 0f && clip != null && (loop || Time.time - _playStarted < clip.length); }
+        }
+
+        public void Play() { _playStarted = Time.time; }
+        public void Stop() { _playStarted = -1f; }
+        public void Pause() { _playStarted = -1f; }
+        public void PlayOneShot(AudioClip oneShot) { Debug.Log("Sound: " + (oneShot != null ? oneShot.name : "none")); }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+    }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip;
+        public float weight;
+    }
+
+    /// <summary>Keeps its parameters; its clip length is the one the scene sets.</summary>
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
+        private readonly HashSet<string> _triggers = new HashSet<string>();
+
+        public float ClipLength = 1f;
+        public float speed = 1f;
+
+        public void SetBool(string name, bool value) { _parameters[name] = value; }
+        public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
+        public void SetInteger(string name, int value) { _parameters[name] = value; }
+        public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
+        public void SetFloat(string name, float value) { _parameters[name] = value; }
+        public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
+        public void SetTrigger(string name) { _triggers.Add(name); LastTrigger = name; }
+        public void ResetTrigger(string name) { _triggers.Remove(name); }
+        public string LastTrigger { get; private set; }
+        public void Play(string stateName) { LastTrigger = stateName; }
+        public void Stop() { }
+
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip { length = ClipLength }, weight = 1f } };
+        }
+    }
+}
