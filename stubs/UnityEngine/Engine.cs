@@ -28,6 +28,13 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> SceneObjects() { return Objects.Where(g => !g.Destroyed).ToList(); }
 
+        /// <summary>The top objects of the loaded scene and then of the DontDestroyOnLoad scene.</summary>
+        public static GameObject[] RootObjects()
+        {
+            return Objects.Where(g => !g.Destroyed && g.transform.parent == null)
+                .OrderBy(g => g.scene == SceneManager.DontDestroyOnLoadScene).ToArray();
+        }
+
         /// <summary>Builds a prefab: no lifecycle message reaches its objects.</summary>
         public static GameObject BuildAsset(Func<GameObject> build)
         {
