@@ -138,11 +138,15 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Sends OnApplicationQuit to every live behaviour, as the engine does on quit.</summary>
+        /// <summary>
+        /// Sends OnApplicationQuit to every live behaviour, then destroys every object, as the engine
+        /// does on quit.
+        /// </summary>
         public static void Quit()
         {
             foreach (var behaviour in Objects.Where(g => !g.Destroyed).SelectMany(g => g.Components.OfType<MonoBehaviour>()).ToList())
                 SendMessage(behaviour, "OnApplicationQuit");
+            foreach (var go in Objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             PlayerPrefs.Save();
         }
 

@@ -274,7 +274,7 @@ namespace UnityEngine
 
         /// <summary>
         /// The resources folder: RESOURCES_PATH when set, else src/Assets/Resources found upward from
-        /// the program's folder.
+        /// the program's folder or the working folder.
         /// </summary>
         public static string Root
         {
@@ -282,8 +282,9 @@ namespace UnityEngine
             {
                 if (_root != null) return _root;
                 _root = Environment.GetEnvironmentVariable("RESOURCES_PATH");
-                for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); string.IsNullOrEmpty(_root) && dir != null; dir = dir.Parent)
-                    if (Directory.Exists(Path.Combine(dir.FullName, "src/Assets/Resources"))) _root = Path.Combine(dir.FullName, "src/Assets/Resources");
+                foreach (var start in new[] { AppDomain.CurrentDomain.BaseDirectory, Environment.CurrentDirectory })
+                    for (var dir = new DirectoryInfo(start); string.IsNullOrEmpty(_root) && dir != null; dir = dir.Parent)
+                        if (Directory.Exists(Path.Combine(dir.FullName, "src/Assets/Resources"))) _root = Path.Combine(dir.FullName, "src/Assets/Resources");
                 return _root;
             }
             set { _root = value; }

@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.GameState.Persistance;
+using UnityEngine;
+
+/// <summary>
+/// Runs the player program (as ./play does) on its own data folder, typing the commands.
+/// </summary>
+public class PlayerSession
+{
+    /// <summary>From the logo to the level selection of a first start.</summary>
+    public static readonly string[] ToMainMenu = { "wait 10", "tap", "wait 4", "click PlayButton", "wait 2" };
+
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-player-tests-" + Guid.NewGuid().ToString("N"));
+
+    public PlayerSession()
+    {
+        Directory.CreateDirectory(DataPath);
+    }
+
+    /// <summary>Saves a profile of the shipped levels, changed by the test, before the player starts.</summary>
+    public PlayerSession WithProfile(Action<ProfileData> change)
+    {
+        Application.persistentDataPath = DataPath;
+        var profile = new ProfileData(LevelsProvider.GetLevelsSegments());
+        change(profile);
+        profile.SaveToFile();
+        return this;
+    }
+
+    /// <summary>Runs the player with the commands (end of input quits) and returns what it printed.</summary>
+    public string Run(params string[] commands)
+    {
+        var start = new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(typeof(PlayerSession).Assembly.Location), "Player.exe") + "\"")
+        {
+            UseShellExecute = false,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        start.EnvironmentVariables["PERSISTENT_DATA_PATH"] = DataPath;
+        using (var process = Process.Start(start))
+        {
+            var error = process.StandardError.ReadToEndAsync();
+            process.StandardInput.Write(string.Join("\n", commands) + "\n");
+            process.StandardInput.Close();
+            var output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output + error.Result;
+        }
+    }
+
+    public static string[] Then(string[] first, params string[] more)
+    {
+        return first.Concat(more).ToArray();
+    }
+
+    /// <summary>The text printed by the last show command.</summary>
+    public static string LastShow(string output)
+    {
+        var start = output.LastIndexOf("> show", StringComparison.Ordinal);
+        var end = output.IndexOf("\n> ", start + 1, StringComparison.Ordinal);
+        return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
+    }
+}
