@@ -59,6 +59,8 @@ public class RobotBehaviour : TileBehaviourHandNode
     {
         ArmWasExtended = true;
         _hand.gameObject.SetActive(true);
+        // Through a relay the hand goes on from the tile it held.
+        _hand.Hold(null);
         SwitchAnimatorState(RobotAnimState.ArmExtending);
         return RoboticHand.HandMovementCoroutine(TileActionAnimationType.ArmExtend, this, null, GrabbedTileBehaviour.GrabPosition);
     }
