@@ -1,0 +1,106 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// Playing a level through the player: the board, the controls, the robot's animations and the
+/// finish.
+/// </summary>
+public class PlayLevelTests
+{
+    private static string[] IntoLevel(string level, params string[] commands)
+    {
+        return PlayerSession.Then(PlayerSession.Then(PlayerSession.ToMainMenu, "click Room " + level, "wait 3"), commands);
+    }
+
+    private static PlayerSession AllUnlocked()
+    {
+        return new PlayerSession().WithProfile(p =>
+        {
+            foreach (var level in p.LevelsDataManager.LevelsData) level.Unlocked = true;
+        });
+    }
+
+    [Fact]
+    public void TheBoardShowsTheLevelsTilesPropsAndExit()
+    {
+        var shown = PlayerSession.LastShow(AllUnlocked().Run(IntoLevel("Airlock_2", "show")));
+
+        Assert.Contains("Main Camera at (3.5, 2)", shown);
+        Assert.Equal(22, shown.Split('\n').Count(l => l.StartsWith("    Wall at")));
+        Assert.Contains("Prop - crate sprite=crate at (3, 2)", shown);
+        Assert.Contains("Prop - lamp sprite=lamp at (5, 2)", shown);
+        Assert.Contains("Player sprite=Robot at (1, 3)", shown);
+        Assert.Contains("Box sprite=Box at (6, 3)", shown);
+        Assert.Contains("Exit sprite=Exit at (5, 1)", shown);
+        Assert.Contains("Key Pass sprite=KeyPass at (5, 1)", shown);
+    }
+
+    [Fact]
+    public void TheArmReachesPullsAndComesBack()
+    {
+        var output = AllUnlocked().Run(IntoLevel("Lab_2", "swipe right", "show Other", "swipe left", "show Other"));
+        var shows = output.Split(new[] { "> show Other" }, System.StringSplitOptions.None).Skip(1).ToArray();
+
+        Assert.Contains("Player sprite=Robot at (1, 2)", shows[0]);
+        Assert.Contains("Hand sprite=Hand at (3.5, 2)", shows[0]);
+        Assert.Contains("MagneticBox sprite=MagneticBox at (4, 2)", shows[0]);
+        Assert.Contains("MagneticBox sprite=MagneticBox at (2, 2)", shows[1]);
+        Assert.Contains("Box sprite=Box at (2, 3)", shows[1]);
+        Assert.Contains("Hand sprite=Hand at (1, 2)", shows[1]);
+    }
+
+    [Fact]
+    public void TheArmGoesOnThroughARelayAndTheRobotFollowsIt()
+    {
+        var output = AllUnlocked().Run(IntoLevel("Hangar_1", "swipe right", "show Other", "swipe right", "show Other", "swipe right"));
+        var shows = output.Split(new[] { "> show Other" }, System.StringSplitOptions.None).Skip(1).ToArray();
+
+        Assert.Contains("Hand at (3.73, 1.11)", shows[0]);
+        Assert.Contains("Hand sprite=Hand at (5.5, 1)", shows[1]);
+        Assert.Contains("Door Up sprite=HandBreakerDoor", shows[1]);
+        Assert.DoesNotContain("Door Left", shows[1]);
+        Assert.Contains("Level finished", output);
+    }
+
+    [Fact]
+    public void ControlsAreOffWhileTheDoorsAreClosed()
+    {
+        var output = AllUnlocked().Run(PlayerSession.Then(PlayerSession.ToMainMenu,
+            "click Room Airlock_2", "swipe down", "swipe down", "wait 1", "show Other"));
+
+        Assert.Contains("Player sprite=Robot at (1, 3)", PlayerSession.LastShow(output));
+    }
+
+    [Fact]
+    public void FinishingALevelSavesItAndOpensTheNext()
+    {
+        var session = new PlayerSession();
+        var output = session.Run(IntoLevel("Airlock_1", "swipe up", "swipe up", "swipe right", "swipe right", "wait 4",
+            "show Loading Doors", "click HomeMiddleButton", "wait 4", "show Station Airlock", "show Menu UI"));
+
+        Assert.Contains("Level finished", output);
+        var doors = PlayerSession.LastShow(output.Substring(0, output.IndexOf("> click HomeMiddleButton")));
+        Assert.Contains("HomeMiddleButton", doors);
+        Assert.Contains("NextLevelButton", doors);
+        var station = PlayerSession.LastShow(output.Substring(0, output.LastIndexOf("> show")));
+        Assert.Contains("Door sprite=DoorCompleted", station.Substring(0, station.IndexOf("Room Airlock_2")));
+        Assert.Contains("Door sprite=DoorRegular", station.Substring(station.IndexOf("Room Airlock_2")));
+        Assert.Contains("KeyPassesText \"1\"", PlayerSession.LastShow(output));
+
+        // The completion is saved: the exit of a completed level has no key pass.
+        var replay = PlayerSession.LastShow(session.Run(IntoLevel("Airlock_1", "show Other")));
+        Assert.Contains("Exit sprite=Exit at (5, 3)", replay);
+        Assert.DoesNotContain("Key Pass", replay);
+    }
+
+    [Fact]
+    public void NextOpensTheNextLevelAndLeavingWithoutMovingRefunds()
+    {
+        var output = new PlayerSession().Run(IntoLevel("Airlock_1", "swipe up", "swipe up", "swipe right", "swipe right", "wait 4",
+            "click NextLevelButton", "wait 4", "show Other", "click HomeButton", "wait 4", "show Charges"));
+
+        Assert.Contains("Box sprite=Box at (6, 3)", PlayerSession.LastShow(output.Substring(0, output.IndexOf("> click HomeButton"))));
+        // 10, less one for each level entered, plus one for the completion and one refunded.
+        Assert.Equal(10, PlayerSession.LastShow(output).Split('\n').Count(l => l.Contains("Charge(Clone)")));
+    }
+}
