@@ -97,7 +97,7 @@ public static class Program
         return found.gameObject;
     }
 
-    private static void Swipe(string direction)
+    public static void Swipe(string direction)
     {
         var center = new Vector3(Screen.width / 2f, Screen.height / 2f);
         Vector3 step;
@@ -218,13 +218,23 @@ public static class Program
         var dropdown = go.GetComponent<Dropdown>();
         if (dropdown != null && dropdown.options.Count > 0) text.Append(" value=").Append(dropdown.options[dropdown.value].text);
         var image = go.GetComponent<Image>();
-        if (image != null && image.enabled && image.sprite != null) text.Append(" sprite=").Append(image.sprite.name);
+        if (image != null && image.enabled)
+        {
+            if (image.sprite != null) text.Append(" sprite=").Append(image.sprite.name);
+            if (image.color != Color.white) text.Append(" color=").Append(ColorText(image.color));
+        }
         var sprite = go.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.enabled)
         {
             if (sprite.sprite != null) text.Append(" sprite=").Append(sprite.sprite.name);
             if (sprite.color != Color.white) text.Append(" color=").Append(ColorText(sprite.color));
         }
+        var animator = go.GetComponent<Animator>();
+        if (animator != null && animator.LastTrigger != null) text.Append(" animation=").Append(animator.LastTrigger);
+        if (animator != null && animator.GetBool("isActive")) text.Append(" [open]");
+        var audio = go.GetComponent<AudioSource>();
+        if (audio != null && audio.isPlaying && audio.clip != null)
+            text.Append(" playing=").Append(audio.clip.name).Append(" volume=").Append(audio.volume.ToString("0.##", CultureInfo.InvariantCulture));
         if (!(transform is RectTransform))
         {
             var p = transform.position;

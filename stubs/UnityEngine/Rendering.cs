@@ -240,8 +240,13 @@ namespace UnityEngine
         public void Play() { _playStarted = Time.time; }
         public void Stop() { _playStarted = -1f; }
         public void Pause() { _playStarted = -1f; }
-        public void PlayOneShot(AudioClip oneShot) { Debug.Log("Sound: " + (oneShot != null ? oneShot.name : "none")); }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
+        public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
+
+        /// <summary>Logs the sound when it would be heard.</summary>
+        public void PlayOneShot(AudioClip oneShot, float volumeScale)
+        {
+            if (!mute && volume * volumeScale > 0f) Debug.Log("Sound: " + (oneShot != null ? oneShot.name : "none"));
+        }
     }
 
     public class AnimationClip : Object
