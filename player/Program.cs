@@ -231,7 +231,7 @@ public static class Program
         }
         var animator = go.GetComponent<Animator>();
         if (animator != null && animator.LastTrigger != null) text.Append(" animation=").Append(animator.LastTrigger);
-        if (animator != null && animator.GetBool("isActive")) text.Append(" [open]");
+        if (animator != null) foreach (var flag in animator.TrueBools()) text.Append(" [").Append(flag).Append(']');
         var audio = go.GetComponent<AudioSource>();
         if (audio != null && audio.isPlaying && audio.clip != null)
             text.Append(" playing=").Append(audio.clip.name).Append(" volume=").Append(audio.volume.ToString("0.##", CultureInfo.InvariantCulture));

@@ -62,7 +62,6 @@ public static class Scenes
         });
         ads.Add<AdmobWrapper>();
         ads.Add<AdController>();
-        ads.Add<TestNetwork>();
 
         var hintsPopup = overlay.transform.Find("Ads Popup/Buy Hints Popup");
         B.Go("Iap Manager").Add<IapManager>(
@@ -178,6 +177,7 @@ public static class Scenes
         B.Button(creditsPopup, "CloseCreditsButton", "Close", typeof(CloseCreditsBehaviour));
         creditsPopup.Add<CreditsPopupBehaviour>();
 
+        B.Label(overlay, "Ads Debug Text", "").gameObject.Add<AdsManagerDebugText>();
         var noConnection = B.Ui("No Connection", overlay);
         B.Image(noConnection, "No Connection Popup", "NoConnection", active: false);
         noConnection.Add<NoConnectionPopupBehaviour>();

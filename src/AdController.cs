@@ -35,6 +35,9 @@ public class AdController : MonoBehaviour
 		{
 			try 
 			{
+				AdNetwork adNetwork = (AdNetwork)gameObject.AddComponent(network.Key);
+				adNetwork.Init();
+				networks.Add(adNetwork, network.Value);
 			} catch (InvalidCastException) {
 				Debug.LogError("AD WRAPPER: Woah! Looks like your type " + network.Key + " doesn't inherit from the AdNetwork class. You should make sure that happens!");
 			}

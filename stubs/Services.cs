@@ -4,7 +4,8 @@
 //  - UnityEngine.Advertisements: the Unity Ads SDK (no ad is ever ready; a show fails).
 //  - GoogleMobileAds.Api: in GoogleMobileAds/, compiled with the game as the SDK's sources were.
 //  - ChartboostSDK: the Chartboost SDK's component and locations (it never initializes: no network).
-//  - UnityEngine.Purchasing: Unity IAP (products registered; purchases declined).
+//  - UnityEngine.Purchasing: Unity IAP (products registered at a placeholder price; purchases
+//    declined).
 //  - UnityEngine.Analytics: Unity Analytics (events logged).
 using System;
 using System.Collections.Generic;
@@ -154,20 +155,34 @@ namespace UnityEngine.Purchasing
     }
 
     /// <summary>
-    /// The store: it registers the products and answers every purchase unpaid. Only a test's own
-    /// call to <see cref="PayNextPurchaseForTest"/> makes the next purchase go through.
+    /// The store: it registers the products, each at a placeholder price (there is no store listing
+    /// here), and answers every purchase unpaid. Only a test's own call to
+    /// <see cref="PayNextPurchaseForTest"/> makes the next purchase go through, and only a test's
+    /// own call to <see cref="SetUnavailableForTest"/> makes the store unreachable.
     /// </summary>
     public static class UnityPurchasing
     {
+        private const string PlaceholderPrice = "0.00";
         private static bool _payNext;
+        private static bool _unavailable;
 
         public static void PayNextPurchaseForTest() { _payNext = true; }
+        public static void SetUnavailableForTest(bool unavailable) { _unavailable = unavailable; }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
+            if (_unavailable)
+            {
+                listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
+                return;
+            }
             var store = new Store(listener);
             foreach (var definition in builder.Definitions)
-                store.products.Products.Add(new Product(definition) { availableToPurchase = true });
+            {
+                var product = new Product(definition) { availableToPurchase = true };
+                product.metadata.localizedPriceString = PlaceholderPrice;
+                store.products.Products.Add(product);
+            }
             listener.OnInitialized(store, store);
         }
 

@@ -1,13 +1,9 @@
-using System.Linq;
-using Assets.Scripts.GameState.Persistance;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
 /// The options' speed slider changes how long a move takes on screen: the player's scenes run in
-/// this process so that the frames of one move can be counted. (The only test that runs the engine
-/// here: its state is the process's.)
+/// this process so that the frames of one move can be counted.
 /// </summary>
 public class AnimationSpeedTests
 {
@@ -25,13 +21,8 @@ public class AnimationSpeedTests
     [Fact]
     public void TheSpeedSliderChangesHowLongAMoveTakes()
     {
-        TestLevel.UseFreshDataFolder();
-        GameData.ProfileData = new ProfileData(LevelsProvider.GetLevelsSegments());
-        Prefabs.Register();
-        Scenes.Register();
-        SceneManager.LoadNow("LogoSplash");
-        foreach (var command in PlayerSession.ToMainMenu.Concat(new[] { "click Room Airlock_1", "wait 3", "set AnimationSpeedSlider 1", "swipe up" }))
-            Program.Execute(command);
+        InProcessPlayer.Start();
+        InProcessPlayer.Do(PlayerSession.Then(PlayerSession.ToMainMenu, "click Room Airlock_1", "wait 3", "set AnimationSpeedSlider 1", "swipe up"));
         var robot = Program.Find("Player").transform;
 
         Program.Swipe("up");

@@ -68,7 +68,7 @@ public class LevelActionsTests
             "show Other", "show Hints Controller", "show Charges", "swipe down", "swipe down", "show Other", "swipe right", "swipe right",
             "show Other", "wait 1", "show"));
 
-        Assert.Contains("Hints Panel [open]", Shows(output, "Hints Panel")[0]);
+        Assert.Contains("Hints Panel [isActive]", Shows(output, "Hints Panel")[0]);
         var boards = Shows(output, "Other");
         Assert.Contains("Player sprite=Robot at (1, 3)", boards[0]);
         Assert.Contains("Tutorial Hand sprite=TutorialHand animation=Right", Shows(output, "Hints Controller")[0]);
@@ -99,13 +99,13 @@ public class LevelActionsTests
             "click MuteButton", "show MusicManager(Clone)", "click HintsButton", "click OptionsButton", "click MuteButton",
             "show MusicManager(Clone)", "click MuteButton", "click OptionsButton", "show Options Panel"));
 
-        Assert.Contains("Options Drawer [open]", Shows(output, "Options Panel")[0]);
+        Assert.Contains("Options Drawer [isActive]", Shows(output, "Options Panel")[0]);
         Assert.Contains("OptionsButton sprite=OptionsUp", Shows(output, "Options Panel")[0]);
         Assert.Contains("playing=Music volume=0 ", Shows(output, "MusicManager(Clone)")[0]);
         var muted = output.Substring(output.IndexOf("> click HintsButton"), output.LastIndexOf("> click MuteButton") - output.IndexOf("> click HintsButton"));
         Assert.DoesNotContain("Sound:", muted.Substring(0, muted.IndexOf("> show")));
         Assert.Contains("playing=Music volume=1 ", Shows(output, "MusicManager(Clone)")[1]);
-        Assert.Contains("Options Drawer [open]", Shows(output, "Options Panel")[1]);
+        Assert.Contains("Options Drawer [isActive]", Shows(output, "Options Panel")[1]);
 
         var next = session.Run(IntoLevel("Airlock_1", "show Options Panel"));
         Assert.Contains("AnimationSpeedSlider value=0.25", Shows(next, "Options Panel")[0]);

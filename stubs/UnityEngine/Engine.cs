@@ -150,6 +150,21 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
+        /// <summary>
+        /// Starts over with no objects and no scenes, as a new run of the player does: every object
+        /// is destroyed (OnDisable, OnDestroy) and the registered scenes are forgotten.
+        /// </summary>
+        public static void Reset()
+        {
+            foreach (var go in Objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+            Objects.Clear();
+            Coroutines.Clear();
+            PendingDestroys.Clear();
+            Awoken.Clear();
+            Started.Clear();
+            SceneManager.Reset();
+        }
+
         // ---- coroutines ----
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

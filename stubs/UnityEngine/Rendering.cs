@@ -278,6 +278,9 @@ namespace UnityEngine
         public void SetTrigger(string name) { _triggers.Add(name); LastTrigger = name; }
         public void ResetTrigger(string name) { _triggers.Remove(name); }
         public string LastTrigger { get; private set; }
+
+        /// <summary>The bool parameters that are set, for the player's display.</summary>
+        public string[] TrueBools() { return _parameters.Where(p => true.Equals(p.Value)).Select(p => p.Key).OrderBy(k => k).ToArray(); }
         public void Play(string stateName) { LastTrigger = stateName; }
         public void Stop() { }
 

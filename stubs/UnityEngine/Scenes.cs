@@ -51,6 +51,14 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { return _active; }
 
+        internal static void Reset()
+        {
+            Registered.Clear();
+            _active = default(Scene);
+            _pending = 0;
+            _pendingOperation = null;
+        }
+
         private static int IndexOf(string name)
         {
             var index = Registered.FindIndex(p => p.Key == name || p.Key.EndsWith("/" + name));
