@@ -31,6 +31,7 @@ public static class Prefabs
         TileLabel = Engine.BuildAsset(() =>
         {
             var label = B.Go("Tile Label").At(0, 0, -1);
+            label.Add<MeshRenderer>();
             label.Add<TileStatisticBehaviour>("mesh", label.Add<TextMesh>());
             return label;
         });

@@ -72,6 +72,9 @@ public static class Program
             case "wait":
                 Run(Mathf.RoundToInt(float.Parse(parts[1], CultureInfo.InvariantCulture) * FramesPerSecond));
                 return true;
+            case "dialog":
+                Dialogs.Answer(rest);
+                return true;
             case "show":
                 Console.Write(Show(parts.Length > 1 ? Find(rest).transform : null));
                 return true;
@@ -89,10 +92,15 @@ public static class Program
         for (var i = 0; i < frames && !Application.QuitRequested; i++) Engine.Step();
     }
 
+    /// <summary>The first active object named NAME, or with NAME:N the Nth of them.</summary>
     public static GameObject Find(string name)
     {
+        var index = 1;
+        var colon = name.LastIndexOf(':');
+        if (colon > 0 && int.TryParse(name.Substring(colon + 1), out index)) name = name.Substring(0, colon);
+        else index = 1;
         var found = Engine.RootObjects().Where(g => g.activeInHierarchy)
-            .SelectMany(g => g.GetComponentsInChildren<Transform>()).FirstOrDefault(t => t.name == name);
+            .SelectMany(g => g.GetComponentsInChildren<Transform>()).Where(t => t.name == name).Skip(index - 1).FirstOrDefault();
         if (found == null) throw new ArgumentException("no active object named " + name);
         return found.gameObject;
     }
@@ -139,13 +147,15 @@ public static class Program
         var button = target.GetComponent<Button>();
         var toggle = target.GetComponent<Toggle>();
         var listener = target.GetComponentInChildren<SpriteMouseListener>();
+        // The interface has no layout here: its clicks land off the board.
+        var offBoard = new Vector3(-1f, -1f);
         if (button != null)
         {
             if (!button.interactable) throw new ArgumentException(target.name + " is not interactable");
-            Press(Input.mousePosition, button.onClick.Invoke, target);
+            Press(offBoard, button.onClick.Invoke, target);
         }
         else if (toggle != null)
-            Press(Input.mousePosition, () => toggle.isOn = !toggle.isOn, target);
+            Press(offBoard, () => toggle.isOn = !toggle.isOn, target);
         else if (listener != null)
             Press(Camera.main.WorldToScreenPoint(listener.transform.position), listener.OnMouseUpAsButton);
         else

@@ -24,6 +24,7 @@ public static class Scenes
         SceneManager.RegisterScene("IntroScene", IntroScene);
         SceneManager.RegisterScene("MainMenuMobile", MainMenuMobile);
         SceneManager.RegisterScene("GameplayScene", GameplayScene);
+        SceneManager.RegisterScene("LevelEditor", LevelEditor.Build);
     }
 
     private static void LogoSplash()

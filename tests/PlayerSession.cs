@@ -30,10 +30,26 @@ public class PlayerSession
         return this;
     }
 
+    /// <summary>The resources folder the player reads, when not the project's own.</summary>
+    public string ResourcesPath;
+
     /// <summary>Runs the player with the commands (end of input quits) and returns what it printed.</summary>
     public string Run(params string[] commands)
     {
-        var start = new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(typeof(PlayerSession).Assembly.Location), "Player.exe") + "\"")
+        return Start("", commands);
+    }
+
+    /// <summary>Runs the level editor (under Xvfb when there is no display, for its file dialogs).</summary>
+    public string RunEditor(params string[] commands)
+    {
+        return Start(" LevelEditor", commands);
+    }
+
+    private string Start(string arguments, string[] commands)
+    {
+        var player = "mono \"" + Path.Combine(Path.GetDirectoryName(typeof(PlayerSession).Assembly.Location), "Player.exe") + "\"" + arguments;
+        var display = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")) || arguments.Length == 0;
+        var start = new ProcessStartInfo(display ? "mono" : "xvfb-run", (display ? "" : "-a ") + (display ? player.Substring(5) : player))
         {
             UseShellExecute = false,
             RedirectStandardInput = true,
@@ -41,6 +57,7 @@ public class PlayerSession
             RedirectStandardError = true,
         };
         start.EnvironmentVariables["PERSISTENT_DATA_PATH"] = DataPath;
+        if (ResourcesPath != null) start.EnvironmentVariables["RESOURCES_PATH"] = ResourcesPath;
         using (var process = Process.Start(start))
         {
             var error = process.StandardError.ReadToEndAsync();

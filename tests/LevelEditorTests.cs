@@ -1,0 +1,116 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The level editor and the solver, through the LevelEditor scene and the player's commands.
+/// </summary>
+public class LevelEditorTests
+{
+    /// <summary>A 6x4 level: the robot at (1,1), the exit at (4,1), a box at (3,2).</summary>
+    private static readonly string[] SmallLevel =
+    {
+        "click NewLevelButton", "set WidthInput 6", "set HeightInput 4", "click CreateLevelButton",
+        "click ExitButton", "at 4 1", "click BoxButton", "at 3 2"
+    };
+
+    private static string[] Shows(string output, string name)
+    {
+        return output.Split(new[] { "> show " + name + "\n" }, System.StringSplitOptions.None).Skip(1)
+            .Select(s => s.IndexOf("\n> ") < 0 ? s : s.Substring(0, s.IndexOf("\n> "))).ToArray();
+    }
+
+    [Fact]
+    public void EditingPlacesRemovesRotatesPaintsAndRedraws()
+    {
+        var output = new PlayerSession().RunEditor(PlayerSession.Then(SmallLevel,
+            "click OneWayButton", "at 2 2", "at 2 2 alt", "at 3 2 shift", "click WallButton", "at 1 2",
+            "click Tab2Button", "click Sprite Button(Clone):2", "at 2 1", "show Level Editor", "show World",
+            "set TileSetDropdown 2", "show World"));
+        var editor = Shows(output, "Level Editor")[0];
+        var world = Shows(output, "World");
+
+        Assert.DoesNotContain("Box", editor);
+        Assert.Contains("OneWayBox sprite=OneWayBox_Vertical at (2, 2)", output.Substring(output.IndexOf("> show Level Editor")));
+        Assert.Contains("Wall sprite=Wall_9 at (1, 2)", editor);
+        Assert.Contains("Wall sprite=Wall_14 at (1, 3)", world[0]);
+        Assert.Contains("Exit sprite=Exit at (4, 1)", world[0]);
+        Assert.Contains("Floor - default sprite=plate at (2, 1)", world[0]);
+        Assert.Contains("Floor - plate sprite=plate at (2, 1)", world[1]);
+        Assert.Contains("OneWayBox sprite=OneWayBox_Vertical at (2, 2)", world[1]);
+    }
+
+    [Fact]
+    public void SolvingShowsTheSolutionAndSavesItThroughTheDialog()
+    {
+        var session = new PlayerSession();
+        var file = Path.Combine(session.DataPath, "solved.xml");
+        var output = session.RunEditor(PlayerSession.Then(SmallLevel,
+            "set StepsInput 1", "click CheckSolvabilityButton", "show Solvability Text",
+            "set StepsInput 6", "click CheckSolvabilityButton", "show Solvability Text", "click SolveButton", "show Solver Result Window", "show Level Editor",
+            "click NextSnapshotButton", "show Other", "click PreviousSnapshotButton", "show Other",
+            "click PlaySolutionButton", "show Other", "wait 2",
+            "set SecondHintInput 0", "dialog " + file, "click SaveWithSolutionButton", "click CloseSolverButton", "show Other"));
+
+        Assert.Contains("Solvability Text \"Brak rozwiązań\"", Shows(output, "Solvability Text")[0]);
+        Assert.Contains("Solvability Text \"Znaleziono rozwiązanie\"", Shows(output, "Solvability Text")[1]);
+        var window = Shows(output, "Solver Result Window")[0];
+        Assert.Contains("Akcje: <color=#00FF00>2</color>", window);
+        Assert.Contains("FirstHintInput text=\"0\"", window);
+        Assert.Contains("Box sprite=Box at (3, 2)\n    Tile Label(Clone) \"0/0\"", Shows(output, "Level Editor")[0]);
+        var boards = Shows(output, "Other");
+        Assert.Contains("Player sprite=Robot at (4, 1)", boards[0]);
+        Assert.Contains("Player sprite=Robot at (1, 1)", boards[1]);
+        Assert.Contains("Player sprite=Robot at (4, 1)", boards[2]);
+        Assert.Contains("GAME FINISHED", output);
+        Assert.Contains("Player sprite=Robot at (1, 1)", boards[3]);
+        Assert.DoesNotContain("not interactable", output);
+        var saved = File.ReadAllText(file);
+        Assert.Contains("FirstHintEndIndex=\"0\" SecondHintEndIndex=\"0\" Solution=\"Right,Right\"", saved);
+    }
+
+    [Fact]
+    public void PlayModePlaysTheEditedLevelAndStopRestoresIt()
+    {
+        var output = new PlayerSession().RunEditor(PlayerSession.Then(SmallLevel,
+            "click PlayButton", "swipe up", "swipe up", "show Other", "click QuickSnapshotButton", "swipe right", "swipe right",
+            "show Other", "click StopPlayButton", "show Other", "click PlayButton", "swipe down", "swipe down", "swipe right", "swipe right"));
+        var boards = Shows(output, "Other");
+
+        Assert.Contains("Player sprite=Robot at (1, 2)", boards[0]);
+        Assert.Contains("Player sprite=Robot at (2, 2)", boards[1]);
+        // Stop goes back to the quick snapshot's starting state.
+        Assert.Contains("Player sprite=Robot at (1, 2)", boards[2]);
+        Assert.Contains("GAME FINISHED", output);
+    }
+
+    [Fact]
+    public void ASavedLevelLoadsBackAndPlaysInTheGame()
+    {
+        var session = new PlayerSession();
+        var file = Path.Combine(session.DataPath, "level.xml");
+        var output = session.RunEditor(PlayerSession.Then(SmallLevel, "dialog " + file, "click SaveButton",
+            "click NewLevelButton", "click CreateLevelButton", "dialog " + file, "click LoadButton", "show Other"));
+        Assert.Contains("Box sprite=Box at (3, 2)", Shows(output, "Other")[0]);
+        Assert.Contains("Exit sprite=Exit at (4, 1)", Shows(output, "Other")[0]);
+
+        session.ResourcesPath = Path.Combine(session.DataPath, "Resources");
+        CopyResources(session.ResourcesPath);
+        File.Copy(file, Path.Combine(session.ResourcesPath, "Levels", "Airlock_1.xml"), true);
+        var played = session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "click Room Airlock_1", "wait 3", "show Other",
+            "swipe right", "swipe right"));
+        Assert.Contains("Box sprite=Box at (3, 2)", Shows(played, "Other")[0]);
+        Assert.Contains("Level finished", played);
+    }
+
+    private static void CopyResources(string target)
+    {
+        var source = UnityEngine.Resources.Root;
+        foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+        {
+            var copy = Path.Combine(target, file.Substring(source.Length + 1));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+    }
+}
