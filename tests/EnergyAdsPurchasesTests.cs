@@ -16,21 +16,10 @@ public class EnergyAdsPurchasesTests
         return new PlayerSession().WithProfile(p => p.EnergyData.SpendEnergy(p.EnergyData.EnergyLevel - 1));
     }
 
-    private static string[] Shows(string output, string name)
-    {
-        return output.Split(new[] { "> show " + name + "\n" }, System.StringSplitOptions.None).Skip(1)
-            .Select(s => s.IndexOf("\n> ") < 0 ? s : s.Substring(0, s.IndexOf("\n> "))).ToArray();
-    }
-
     private static int SecondsLeft(string battery)
     {
         var text = battery.Substring(battery.IndexOf("Timer Text \"") + 12).Split('"')[0].Split(':');
         return int.Parse(text[0]) * 60 + int.Parse(text[1]);
-    }
-
-    private static int Charges(string shown)
-    {
-        return shown.Split('\n').Count(l => l.Contains("Charge(Clone)"));
     }
 
     [Fact]
@@ -38,15 +27,15 @@ public class EnergyAdsPurchasesTests
     {
         var session = OneChargeLeft();
         var first = session.Run(PlayerSession.Then(SpendTheLastCharge, "show Battery"));
-        var battery = Shows(first, "Battery")[0];
-        Assert.Equal(0, Charges(battery));
+        var battery = PlayerSession.Shows(first, "Battery")[0];
+        Assert.Equal(0, PlayerSession.Charges(battery));
         Assert.Contains("Timer Text \"4:4", battery);
         Assert.Contains("ShowAdButton sprite=ShowAd [LowEnergyLevel]", battery);
 
         var second = session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "show Battery", "wait 300", "show Battery"));
-        var batteries = Shows(second, "Battery");
+        var batteries = PlayerSession.Shows(second, "Battery");
         Assert.InRange(SecondsLeft(batteries[0]), 200, SecondsLeft(battery) - 10);
-        Assert.Equal(1, Charges(batteries[1]));
+        Assert.Equal(1, PlayerSession.Charges(batteries[1]));
         Assert.DoesNotContain("Timer Text", batteries[1]);
     }
 
@@ -56,10 +45,10 @@ public class EnergyAdsPurchasesTests
         var output = OneChargeLeft().Run(PlayerSession.Then(SpendTheLastCharge, "click Room Airlock_1", "wait 2", "show Ads Popup",
             "click PopupShowAdsButton", "wait 2", "show Battery", "show Ads Popup"));
 
-        Assert.Contains("PopupShowAdsButton", Shows(output, "Ads Popup")[0]);
+        Assert.Contains("PopupShowAdsButton", PlayerSession.Shows(output, "Ads Popup")[0]);
         Assert.Contains("Trying to show rewarded ad on a non mobile device", output);
-        Assert.Equal(10, Charges(Shows(output, "Battery")[0]));
-        Assert.DoesNotContain("Ad Popup", Shows(output, "Ads Popup")[1]);
+        Assert.Equal(10, PlayerSession.Charges(PlayerSession.Shows(output, "Battery")[0]));
+        Assert.DoesNotContain("Ad Popup", PlayerSession.Shows(output, "Ads Popup")[1]);
     }
 
     [Fact]
@@ -69,9 +58,9 @@ public class EnergyAdsPurchasesTests
         var output = session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "show Bottom Buy Panel", "click DisableAdsPurchaseButton",
             "show Options Panel"));
 
-        Assert.Contains("Disable Ads Price \"0.00\"", Shows(output, "Bottom Buy Panel")[0]);
+        Assert.Contains("Disable Ads Price \"0.00\"", PlayerSession.Shows(output, "Bottom Buy Panel")[0]);
         Assert.Contains("purchase of com.belrora.handybot.purchasing.disableads declined: not paid", output);
-        Assert.Contains("DisableAdsOptionsButton", Shows(output, "Options Panel")[0]);
+        Assert.Contains("DisableAdsOptionsButton", PlayerSession.Shows(output, "Options Panel")[0]);
         Assert.Contains("DisableAdsPurchaseButton", PlayerSession.LastShow(session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "show Bottom Buy Panel"))));
     }
 

@@ -14,12 +14,6 @@ public class LevelEditorTests
         "click ExitButton", "at 4 1", "click BoxButton", "at 3 2"
     };
 
-    private static string[] Shows(string output, string name)
-    {
-        return output.Split(new[] { "> show " + name + "\n" }, System.StringSplitOptions.None).Skip(1)
-            .Select(s => s.IndexOf("\n> ") < 0 ? s : s.Substring(0, s.IndexOf("\n> "))).ToArray();
-    }
-
     [Fact]
     public void EditingPlacesRemovesRotatesPaintsAndRedraws()
     {
@@ -27,8 +21,8 @@ public class LevelEditorTests
             "click OneWayButton", "at 2 2", "at 2 2 alt", "at 3 2 shift", "click WallButton", "at 1 2",
             "click Tab2Button", "click Sprite Button(Clone):2", "at 2 1", "show Level Editor", "show World",
             "set TileSetDropdown 2", "show World"));
-        var editor = Shows(output, "Level Editor")[0];
-        var world = Shows(output, "World");
+        var editor = PlayerSession.Shows(output, "Level Editor")[0];
+        var world = PlayerSession.Shows(output, "World");
 
         Assert.DoesNotContain("Box", editor);
         Assert.Contains("OneWayBox sprite=OneWayBox_Vertical at (2, 2)", output.Substring(output.IndexOf("> show Level Editor")));
@@ -52,13 +46,13 @@ public class LevelEditorTests
             "click PlaySolutionButton", "show Other", "wait 2",
             "set SecondHintInput 0", "dialog " + file, "click SaveWithSolutionButton", "click CloseSolverButton", "show Other"));
 
-        Assert.Contains("Solvability Text \"Brak rozwiązań\"", Shows(output, "Solvability Text")[0]);
-        Assert.Contains("Solvability Text \"Znaleziono rozwiązanie\"", Shows(output, "Solvability Text")[1]);
-        var window = Shows(output, "Solver Result Window")[0];
+        Assert.Contains("Solvability Text \"Brak rozwiązań\"", PlayerSession.Shows(output, "Solvability Text")[0]);
+        Assert.Contains("Solvability Text \"Znaleziono rozwiązanie\"", PlayerSession.Shows(output, "Solvability Text")[1]);
+        var window = PlayerSession.Shows(output, "Solver Result Window")[0];
         Assert.Contains("Akcje: <color=#00FF00>2</color>", window);
         Assert.Contains("FirstHintInput text=\"0\"", window);
-        Assert.Contains("Box sprite=Box at (3, 2)\n    Tile Label(Clone) \"0/0\"", Shows(output, "Level Editor")[0]);
-        var boards = Shows(output, "Other");
+        Assert.Contains("Box sprite=Box at (3, 2)\n    Tile Label(Clone) \"0/0\"", PlayerSession.Shows(output, "Level Editor")[0]);
+        var boards = PlayerSession.Shows(output, "Other");
         Assert.Contains("Player sprite=Robot at (4, 1)", boards[0]);
         Assert.Contains("Player sprite=Robot at (1, 1)", boards[1]);
         Assert.Contains("Player sprite=Robot at (4, 1)", boards[2]);
@@ -75,7 +69,7 @@ public class LevelEditorTests
         var output = new PlayerSession().RunEditor(PlayerSession.Then(SmallLevel,
             "click PlayButton", "swipe up", "swipe up", "show Other", "click QuickSnapshotButton", "swipe right", "swipe right",
             "show Other", "click StopPlayButton", "show Other", "click PlayButton", "swipe down", "swipe down", "swipe right", "swipe right"));
-        var boards = Shows(output, "Other");
+        var boards = PlayerSession.Shows(output, "Other");
 
         Assert.Contains("Player sprite=Robot at (1, 2)", boards[0]);
         Assert.Contains("Player sprite=Robot at (2, 2)", boards[1]);
@@ -91,15 +85,15 @@ public class LevelEditorTests
         var file = Path.Combine(session.DataPath, "level.xml");
         var output = session.RunEditor(PlayerSession.Then(SmallLevel, "dialog " + file, "click SaveButton",
             "click NewLevelButton", "click CreateLevelButton", "dialog " + file, "click LoadButton", "show Other"));
-        Assert.Contains("Box sprite=Box at (3, 2)", Shows(output, "Other")[0]);
-        Assert.Contains("Exit sprite=Exit at (4, 1)", Shows(output, "Other")[0]);
+        Assert.Contains("Box sprite=Box at (3, 2)", PlayerSession.Shows(output, "Other")[0]);
+        Assert.Contains("Exit sprite=Exit at (4, 1)", PlayerSession.Shows(output, "Other")[0]);
 
         session.ResourcesPath = Path.Combine(session.DataPath, "Resources");
         CopyResources(session.ResourcesPath);
         File.Copy(file, Path.Combine(session.ResourcesPath, "Levels", "Airlock_1.xml"), true);
         var played = session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "click Room Airlock_1", "wait 3", "show Other",
             "swipe right", "swipe right"));
-        Assert.Contains("Box sprite=Box at (3, 2)", Shows(played, "Other")[0]);
+        Assert.Contains("Box sprite=Box at (3, 2)", PlayerSession.Shows(played, "Other")[0]);
         Assert.Contains("Level finished", played);
     }
 

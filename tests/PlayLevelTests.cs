@@ -7,11 +7,6 @@ using Xunit;
 /// </summary>
 public class PlayLevelTests
 {
-    private static string[] IntoLevel(string level, params string[] commands)
-    {
-        return PlayerSession.Then(PlayerSession.Then(PlayerSession.ToMainMenu, "click Room " + level, "wait 3"), commands);
-    }
-
     private static PlayerSession AllUnlocked()
     {
         return new PlayerSession().WithProfile(p =>
@@ -23,7 +18,7 @@ public class PlayLevelTests
     [Fact]
     public void TheBoardShowsTheLevelsTilesPropsAndExit()
     {
-        var shown = PlayerSession.LastShow(AllUnlocked().Run(IntoLevel("Airlock_2", "show")));
+        var shown = PlayerSession.LastShow(AllUnlocked().Run(PlayerSession.IntoLevel("Airlock_2", "show")));
 
         Assert.Contains("Main Camera at (3.5, 2)", shown);
         Assert.Equal(22, shown.Split('\n').Count(l => l.StartsWith("    Wall at")));
@@ -38,7 +33,7 @@ public class PlayLevelTests
     [Fact]
     public void TheArmReachesPullsAndComesBack()
     {
-        var output = AllUnlocked().Run(IntoLevel("Lab_2", "swipe right", "show Other", "swipe left", "show Other"));
+        var output = AllUnlocked().Run(PlayerSession.IntoLevel("Lab_2", "swipe right", "show Other", "swipe left", "show Other"));
         var shows = output.Split(new[] { "> show Other" }, System.StringSplitOptions.None).Skip(1).ToArray();
 
         Assert.Contains("Player sprite=Robot at (1, 2)", shows[0]);
@@ -52,7 +47,7 @@ public class PlayLevelTests
     [Fact]
     public void TheArmGoesOnThroughARelayAndTheRobotFollowsIt()
     {
-        var output = AllUnlocked().Run(IntoLevel("Hangar_1", "swipe right", "show Other", "swipe right", "show Other", "swipe right"));
+        var output = AllUnlocked().Run(PlayerSession.IntoLevel("Hangar_1", "swipe right", "show Other", "swipe right", "show Other", "swipe right"));
         var shows = output.Split(new[] { "> show Other" }, System.StringSplitOptions.None).Skip(1).ToArray();
 
         Assert.Contains("Hand at (3.73, 1.11)", shows[0]);
@@ -75,7 +70,7 @@ public class PlayLevelTests
     public void FinishingALevelSavesItAndOpensTheNext()
     {
         var session = new PlayerSession();
-        var output = session.Run(IntoLevel("Airlock_1", "swipe up", "swipe up", "swipe right", "swipe right", "wait 4",
+        var output = session.Run(PlayerSession.IntoLevel("Airlock_1", "swipe up", "swipe up", "swipe right", "swipe right", "wait 4",
             "show Loading Doors", "click HomeMiddleButton", "wait 4", "show Station Airlock", "show Menu UI"));
 
         Assert.Contains("Level finished", output);
@@ -88,7 +83,7 @@ public class PlayLevelTests
         Assert.Contains("KeyPassesText \"1\"", PlayerSession.LastShow(output));
 
         // The completion is saved: the exit of a completed level has no key pass.
-        var replay = PlayerSession.LastShow(session.Run(IntoLevel("Airlock_1", "show Other")));
+        var replay = PlayerSession.LastShow(session.Run(PlayerSession.IntoLevel("Airlock_1", "show Other")));
         Assert.Contains("Exit sprite=Exit at (5, 3)", replay);
         Assert.DoesNotContain("Key Pass", replay);
     }
@@ -96,11 +91,11 @@ public class PlayLevelTests
     [Fact]
     public void NextOpensTheNextLevelAndLeavingWithoutMovingRefunds()
     {
-        var output = new PlayerSession().Run(IntoLevel("Airlock_1", "swipe up", "swipe up", "swipe right", "swipe right", "wait 4",
+        var output = new PlayerSession().Run(PlayerSession.IntoLevel("Airlock_1", "swipe up", "swipe up", "swipe right", "swipe right", "wait 4",
             "click NextLevelButton", "wait 4", "show Other", "click HomeButton", "wait 4", "show Charges"));
 
         Assert.Contains("Box sprite=Box at (6, 3)", PlayerSession.LastShow(output.Substring(0, output.IndexOf("> click HomeButton"))));
         // 10, less one for each level entered, plus one for the completion and one refunded.
-        Assert.Equal(10, PlayerSession.LastShow(output).Split('\n').Count(l => l.Contains("Charge(Clone)")));
+        Assert.Equal(10, PlayerSession.Charges(PlayerSession.LastShow(output)));
     }
 }

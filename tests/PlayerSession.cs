@@ -69,9 +69,28 @@ public class PlayerSession
         }
     }
 
+    /// <summary>From the logo into the level, then the commands.</summary>
+    public static string[] IntoLevel(string level, params string[] commands)
+    {
+        return Then(Then(ToMainMenu, "click Room " + level, "wait 3"), commands);
+    }
+
     public static string[] Then(string[] first, params string[] more)
     {
         return first.Concat(more).ToArray();
+    }
+
+    /// <summary>What each `show NAME` command printed, in order.</summary>
+    public static string[] Shows(string output, string name)
+    {
+        return output.Split(new[] { "> show " + name + "\n" }, StringSplitOptions.None).Skip(1)
+            .Select(s => s.IndexOf("\n> ", StringComparison.Ordinal) < 0 ? s : s.Substring(0, s.IndexOf("\n> ", StringComparison.Ordinal))).ToArray();
+    }
+
+    /// <summary>The battery charges in a shown tree.</summary>
+    public static int Charges(string shown)
+    {
+        return shown.Split('\n').Count(l => l.Contains("Charge(Clone)"));
     }
 
     /// <summary>The text printed by the last show command.</summary>

@@ -31,12 +31,12 @@ public class StartGameTests
         Assert.Contains("Door sprite=DoorRegular", menu);
         Assert.Equal(7, menu.Split('\n').Count(l => l.Contains("Door sprite=DoorLocked")));
         Assert.Contains("KeyPassesText \"0\"", menu);
-        Assert.Equal(10, menu.Split('\n').Count(l => l.Contains("Charge(Clone)")));
+        Assert.Equal(10, PlayerSession.Charges(menu));
 
         Assert.Contains("Scene: GameplayScene", level);
         Assert.Contains("Player sprite=Robot at (1, 1)", level);
         Assert.Contains("Exit sprite=Exit at (5, 3)", level);
-        Assert.Equal(9, level.Split('\n').Count(l => l.Contains("Charge(Clone)")));
+        Assert.Equal(9, PlayerSession.Charges(level));
     }
 
     [Fact]

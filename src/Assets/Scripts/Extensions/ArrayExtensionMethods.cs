@@ -1,5 +1,5 @@
 using System;
-using System.Text;
+using System.Collections.Generic;
 
 namespace Assets.Scripts.Extensions
 {
@@ -61,18 +61,7 @@ namespace Assets.Scripts.Extensions
 
         public static string ContentsToString<T>(this T[] thisArray, string delimiter)
         {
-            StringBuilder stringBuilder = new StringBuilder();
-            foreach (T item in thisArray)
-            {
-                stringBuilder.Append(item + delimiter);
-            }
-
-            if (stringBuilder.Length >= delimiter.Length)
-            {
-                stringBuilder.Remove(stringBuilder.Length - delimiter.Length, delimiter.Length);
-            }
-
-            return stringBuilder.ToString();
+            return new List<T>(thisArray).ContentsToString(delimiter);
         }
 
         /// <summary>
