@@ -27,7 +27,6 @@ namespace GoogleMobileAds.Api
         public readonly int Width, Height;
         public AdSize(int width, int height) { Width = width; Height = height; }
         public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize SmartBanner = new AdSize(-1, -2);
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
@@ -37,7 +36,6 @@ namespace GoogleMobileAds.Api
 
     public class CustomNativeEventArgs : EventArgs
     {
-        public object nativeAd { get; set; }
     }
 
     public class BannerView

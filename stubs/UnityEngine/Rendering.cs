@@ -50,11 +50,9 @@ namespace UnityEngine
         public Color color = Color.white;
         public Texture mainTexture;
         public Vector2 mainTextureScale = Vector2.one;
-        public Vector2 mainTextureOffset;
 
         public void SetTexture(string propertyName, Texture texture) { _textures[propertyName] = texture; }
         public void SetTexture(int nameID, Texture texture) { _textures[nameID.ToString()] = texture; }
-        public Texture GetTexture(string propertyName) { Texture t; return _textures.TryGetValue(propertyName, out t) ? t : null; }
     }
 
     public struct CombineInstance
@@ -83,8 +81,6 @@ namespace UnityEngine
             }
         }
 
-        public void RecalculateNormals() { normals = vertices.Select(v => Vector3.back).ToArray(); }
-        public void RecalculateBounds() { }
 
         /// <summary>Merges the meshes, each moved by its matrix, into this one (one submesh).</summary>
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true)
@@ -117,7 +113,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Renderer : Component
@@ -126,8 +121,6 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public Material material;
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
 
@@ -137,19 +130,13 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
     public class LineRenderer : Renderer
     {
         public Vector3[] Positions = new Vector3[2];
-        public int positionCount { get { return Positions.Length; } set { Array.Resize(ref Positions, value); } }
-        public float startWidth = 1f;
-        public float endWidth = 1f;
 
         public void SetPosition(int index, Vector3 position) { Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return Positions[index]; }
     }
 
     public class TextMesh : Component
@@ -170,7 +157,6 @@ namespace UnityEngine
     }
     public class BoxCollider2D : Collider2D { }
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     /// <summary>An orthographic camera: projection between world and the fixed screen, no drawing.</summary>
     public class Camera : Behaviour
@@ -189,8 +175,6 @@ namespace UnityEngine
         public float aspect { get { return PixelWidth / (float)PixelHeight; } }
         private int PixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
         private int PixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
-        public int pixelWidth { get { return PixelWidth; } }
-        public int pixelHeight { get { return PixelHeight; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
@@ -208,8 +192,6 @@ namespace UnityEngine
                 PixelHeight / 2f + (position.y - camera.y) * pixelsPerUnit, position.z - camera.z);
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / PixelWidth, position.y / PixelHeight, position.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 position) { return ScreenToWorldPoint(new Vector3(position.x * PixelWidth, position.y * PixelHeight, position.z)); }
 
         /// <summary>Draws nothing: there is no renderer here.</summary>
         public void Render() { }
@@ -229,8 +211,6 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
         public bool mute;
-        public float pitch = 1f;
-        public bool playOnAwake = true;
 
         public bool isPlaying
         {
@@ -239,7 +219,6 @@ namespace UnityEngine
 
         public void Play() { _playStarted = Time.time; }
         public void Stop() { _playStarted = -1f; }
-        public void Pause() { _playStarted = -1f; }
         public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
 
         /// <summary>Logs the sound when it would be heard.</summary>
@@ -272,11 +251,9 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { _parameters[name] = value; }
         public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
-        public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
         public void SetFloat(string name, float value) { _parameters[name] = value; }
         public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
         public void SetTrigger(string name) { _triggers.Add(name); LastTrigger = name; }
-        public void ResetTrigger(string name) { _triggers.Remove(name); }
         public string LastTrigger { get; private set; }
 
         /// <summary>The bool parameters that are set, for the player's display.</summary>

@@ -20,8 +20,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float deltaTime { get { return FrameLength * timeScale; } }
-        public static float unscaledDeltaTime { get { return FrameLength; } }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get { return time - _levelLoadTime; } }
         public static int frameCount { get; private set; }
 
@@ -55,14 +53,12 @@ namespace UnityEngine
         private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
-        public static bool anyKey { get { return Keys.Count > 0 || Buttons.Any(b => b); } }
 
         public static bool GetMouseButton(int button) { return Buttons[button]; }
         public static bool GetMouseButtonDown(int button) { return ButtonsDown[button]; }
         public static bool GetMouseButtonUp(int button) { return ButtonsUp[button]; }
         public static bool GetKey(KeyCode key) { return Keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return KeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return KeysUp.Contains(key); }
 
         public static float GetAxis(string axisName)
         {
@@ -85,7 +81,6 @@ namespace UnityEngine
             if (!pressed && Keys.Remove(key)) KeysUp.Add(key);
         }
 
-        public static void SetAxis(string axisName, float value) { Axes[axisName] = value; }
 
         internal static void EndFrame()
         {
@@ -100,14 +95,12 @@ namespace UnityEngine
     {
         public static int width { get { return 720; } }
         public static int height { get { return 1280; } }
-        public static float dpi { get { return 320f; } }
         public static int sleepTimeout;
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
@@ -122,7 +115,6 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static RuntimePlatform platform { get { return isEditor ? RuntimePlatform.LinuxEditor : RuntimePlatform.LinuxPlayer; } }
         public static int targetFrameRate;
-        public static string version { get { return "1.0"; } }
         public static bool QuitRequested { get; private set; }
 
         /// <summary>
@@ -173,18 +165,11 @@ namespace UnityEngine
         internal static void Reload() { _values = null; }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", CultureInfo.InvariantCulture); }
         public static void SetString(string key, string value) { Values[key] = value; }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            int result;
-            return Values.ContainsKey(key) && int.TryParse(Values[key], NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : defaultValue;
-        }
 
         public static float GetFloat(string key, float defaultValue = 0f)
         {
@@ -207,12 +192,10 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.Out.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
@@ -261,7 +244,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
         public override string ToString() { return text; }
     }
 

@@ -3,7 +3,6 @@
 // every object outside the DontDestroyOnLoad scene, builds the new scene and raises sceneLoaded.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
@@ -14,16 +13,7 @@ namespace UnityEngine.SceneManagement
         internal int Handle;
 
         public string name { get { return Handle > 0 ? SceneManager.Registered[Handle - 1].Key : Handle < 0 ? "DontDestroyOnLoad" : null; } }
-        public int buildIndex { get { return Handle > 0 ? Handle - 1 : -1; } }
-        public bool isLoaded { get { return Handle != 0 && SceneManager.GetActiveScene().Handle == Handle; } }
         public bool IsValid() { return Handle != 0; }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            var handle = Handle;
-            return Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t.gameObject.scene.Handle == handle)
-                .Select(t => t.gameObject).ToArray();
-        }
 
         public static bool operator ==(Scene a, Scene b) { return a.Handle == b.Handle; }
         public static bool operator !=(Scene a, Scene b) { return a.Handle != b.Handle; }
@@ -41,7 +31,6 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings { get { return Registered.Count; } }
 
         /// <summary>Registers a scene in build order (the player program's build settings).</summary>
         public static void RegisterScene(string name, Action build)

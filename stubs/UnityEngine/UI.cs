@@ -109,13 +109,11 @@ namespace UnityEngine.UI
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
 
         public CanvasRenderer canvasRenderer
         {
@@ -125,10 +123,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public float fillAmount = 1f;
-        public FillMethod fillMethod = FillMethod.Radial360;
     }
 
     public class RawImage : Graphic
@@ -139,7 +134,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : UIBehaviour
@@ -178,7 +172,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
 
         internal IEnumerable<Toggle> Toggles
         {
@@ -227,8 +220,6 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content;
-        public float verticalNormalizedPosition = 1f;
-        public float horizontalNormalizedPosition;
     }
 
     public class Dropdown : Selectable
@@ -256,9 +247,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ClearOptions() { options.Clear(); _value = 0; }
         public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
-        public void RefreshShownValue() { }
     }
 
     public class InputField : Selectable
