@@ -17,6 +17,5 @@ public class SingletonPersistantPrefabedMonoBehaviour<T> : SingletonMonoBehaviou
             }
             return SingletonMonoBehaviour<T>.Instance;
         }
-        set { SingletonMonoBehaviour<T>.Instance = value; }
     }
 }

@@ -21,10 +21,5 @@ namespace Assets.Scripts.DataStructure
         {
             return new IntegralVector2(Mathf.FloorToInt(position.x + 0.5f), Mathf.FloorToInt(position.y + 0.5f));
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1})", X, Y);
-        }
     }
 }
