@@ -47,6 +47,8 @@ public class EnergyAdsPurchasesTests
 
         Assert.Contains("PopupShowAdsButton", PlayerSession.Shows(output, "Ads Popup")[0]);
         Assert.Contains("Trying to show rewarded ad on a non mobile device", output);
+        // The ad controller caches and shows its test network's ad at start.
+        Assert.Contains("Test ad network: showing an ad now!", output);
         Assert.Equal(10, PlayerSession.Charges(PlayerSession.Shows(output, "Battery")[0]));
         Assert.DoesNotContain("Ad Popup", PlayerSession.Shows(output, "Ads Popup")[1]);
     }
