@@ -12,7 +12,6 @@ public class RobotBehaviour : TileBehaviourHandNode
 {
     [SerializeField] private RoboticHand _hand;
 
-    private Animator _robotAnimator;
     private Animator _handAnimator;
     private readonly List<TileBehaviourHandNode> _nodes = new List<TileBehaviourHandNode>();
 
@@ -34,7 +33,6 @@ public class RobotBehaviour : TileBehaviourHandNode
     protected override void Awake()
     {
         base.Awake();
-        _robotAnimator = GetComponent<Animator>();
         _handAnimator = _hand.GetComponent<Animator>();
     }
 
@@ -127,8 +125,8 @@ public class RobotBehaviour : TileBehaviourHandNode
 
     public void SwitchAnimatorState(RobotAnimState state)
     {
-        if (_robotAnimator != null)
-            _robotAnimator.SetInteger("State", (int)state);
+        if (Animator != null)
+            Animator.SetInteger("State", (int)state);
     }
 
     public void SwitchHandAnimatorState(HandAnimState state)
@@ -149,7 +147,7 @@ public class RobotBehaviour : TileBehaviourHandNode
     {
         SwitchAnimatorState(RobotAnimState.GameFinished);
         SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.RobotJumpIn);
-        float length = _robotAnimator != null ? _robotAnimator.GetCurrentAnimatorClipInfo(0)[0].clip.length : 0f;
+        float length = Animator != null ? Animator.GetCurrentAnimatorClipInfo(0)[0].clip.length : 0f;
         yield return new WaitForSeconds(length);
         DisableHandGameObject();
     }

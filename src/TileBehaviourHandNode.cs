@@ -17,7 +17,8 @@ public class TileBehaviourHandNode : TileBehaviourBase
     protected Direction ExitDirection;
 
     private bool _animationFinished;
-    private Animator _animator;
+
+    protected Animator Animator { get; private set; }
 
     protected RoboticHand RoboticHand
     {
@@ -35,7 +36,7 @@ public class TileBehaviourHandNode : TileBehaviourBase
     protected override void Awake()
     {
         base.Awake();
-        _animator = GetComponent<Animator>();
+        Animator = GetComponent<Animator>();
     }
 
     public void CallAnimationFinishedEvent()
@@ -83,7 +84,7 @@ public class TileBehaviourHandNode : TileBehaviourBase
 
     private IEnumerator WaitForAnimationFinished()
     {
-        float timeLeft = _animator != null ? _animator.GetCurrentAnimatorClipInfo(0)[0].clip.length : 0f;
+        float timeLeft = Animator != null ? Animator.GetCurrentAnimatorClipInfo(0)[0].clip.length : 0f;
         while (!_animationFinished && timeLeft > 0f)
         {
             timeLeft -= Time.deltaTime;
