@@ -1,6 +1,7 @@
 // The player's hand on the editor's file dialogs (the real Windows Forms dialogs, under X): the
-// `dialog PATH` command types PATH into the next dialog's file name box and accepts it, `dialog
-// cancel` cancels it. A Windows Forms timer does it from inside the dialog's own message loop.
+// `dialog PATH` command types PATH into the next dialog's file name box and accepts it (and the
+// prompt to overwrite the file, when one follows), `dialog cancel` cancels it. A Windows Forms
+// timer does it from inside the dialog's own message loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,10 +11,12 @@ public static class Dialogs
 {
     private static Timer _timer;
     private static string _answer;
+    private static Form _accepted;
 
     public static void Answer(string answer)
     {
         _answer = answer;
+        _accepted = null;
         if (_timer == null)
         {
             _timer = new Timer { Interval = 200 };
@@ -34,6 +37,15 @@ public static class Dialogs
     private static void OnTick(object sender, EventArgs e)
     {
         var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+        if (_accepted != null)
+        {
+            // The accepted dialog has closed, or a prompt (to overwrite the file) stands over it.
+            if (_accepted.Visible && dialog == _accepted) return;
+            _timer.Stop();
+            if (_accepted.Visible) ((Button)dialog.AcceptButton).PerformClick();
+            _accepted = null;
+            return;
+        }
         if (dialog == null) return;
         _timer.Stop();
         Console.WriteLine("Dialog \"" + dialog.Text + "\": " + _answer);
@@ -44,6 +56,9 @@ public static class Dialogs
         }
         var fileName = All(dialog).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle != ComboBoxStyle.DropDownList);
         fileName.Text = _answer;
-        ((Button)dialog.AcceptButton).PerformClick();
+        _accepted = dialog;
+        _timer.Start();
+        // Clicked after this tick, so that the timer ticks again in an overwrite prompt's loop.
+        dialog.BeginInvoke((Action)((Button)dialog.AcceptButton).PerformClick);
     }
 }

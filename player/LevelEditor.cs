@@ -44,6 +44,7 @@ public static class LevelEditor
         Listen(tiles, "HandBreakerButton", controller.SetBuildMode_HandBreaker);
         Listen(tiles, "ExitButton", controller.SetBuildMode_Exit);
         Listen(tiles, "PlayerButton", controller.SetBuildMode_Player);
+        Listen(elements, "BuildModeButton", controller.ToggleBuildMode);
         var floors = ScrollTab(elements, "FloorsTab");
         var props = ScrollTab(elements, "PropsTab");
         var animated = ScrollTab(elements, "AnimatedProps");
@@ -87,7 +88,7 @@ public static class LevelEditor
 
         var solverPanel = B.Ui("Solver Panel", ui);
         var window = B.Ui("Solver Result Window", solverPanel, active: false);
-        solverPanel.Add<SolverPanelBehaviour>("SolverResultWindow", window, "TileLocalDetailsPrefab", Prefabs.TileLabel,
+        var panel = solverPanel.Add<SolverPanelBehaviour>("SolverResultWindow", window, "TileLocalDetailsPrefab", Prefabs.TileLabel,
             "FirstSnapshotButton", Button(window, "FirstSnapshotButton"), "PreviousSnapshotButton", Button(window, "PreviousSnapshotButton"),
             "NextSnapshotButton", Button(window, "NextSnapshotButton"), "LastSnapshotButton", Button(window, "LastSnapshotButton"),
             "PlaySolutionButton", Button(window, "PlaySolutionButton"), "SaveWithSolutionButton", Button(window, "SaveWithSolutionButton"),
@@ -95,6 +96,7 @@ public static class LevelEditor
             "CurrentSnapshotText", B.Label(window, "Current Snapshot", ""), "HighlitedTileDetailsText", B.Label(window, "Tile Details", ""),
             "FirstHintIndexInputField", B.Ui("FirstHintInput", window).Add<InputField>(),
             "SecondHintIndexInputField", B.Ui("SecondHintInput", window).Add<InputField>());
+        Listen(window, "DefaultHintsButton", panel.SetDefaultHintsIndexes);
     }
 
     private static Button Button(GameObject parent, string name)

@@ -1,6 +1,7 @@
 // The player's prefabs, as the Unity project held them: one tile prefab per TileType name (with
 // "_Vertical" where the tile looks different upright), the robot with its arm and hand, the
-// persistent singletons, the battery charge, the solver's tile label and the editor's sprite button.
+// persistent singletons, the battery charge, the solver's tile label (its collider takes the
+// pointer), the editor's sprite button and one animated prop, a turning fan.
 using Assets.Scripts.Enumerators;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,12 +27,20 @@ public static class Prefabs
         Resources.RegisterPrefab("Prefabs/Tiles/Player", Robot);
         Resources.RegisterPrefab("Prefabs/Singletons/LoadingScreenBehaviour", LoadingScreen);
         Resources.RegisterPrefab("Prefabs/Singletons/MusicManager", Music);
+        Resources.RegisterPrefab("Prefabs/AnimatedProps/Shared/Fan", () =>
+        {
+            var fan = B.Go("Fan");
+            fan.SpriteRenderer("Fan");
+            fan.Add<ObjectRotor>("_speed", 90f);
+            return fan;
+        });
 
         BatteryCharge = Engine.BuildAsset(() => B.Image(null, "Charge", "BatteryCharge").gameObject);
         TileLabel = Engine.BuildAsset(() =>
         {
             var label = B.Go("Tile Label").At(0, 0, -1);
             label.Add<MeshRenderer>();
+            label.Add<Collider>();
             label.Add<TileStatisticBehaviour>("mesh", label.Add<TextMesh>());
             return label;
         });

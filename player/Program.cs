@@ -38,6 +38,10 @@ public static class Program
             {
                 Console.WriteLine("? " + e.Message);
             }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
         Engine.Quit();
         return 0;
@@ -65,6 +69,13 @@ public static class Program
             case "at":
                 At(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture),
                     parts.Length > 3 ? parts[3] : null);
+                break;
+            case "scroll":
+                Input.SetAxis("Mouse ScrollWheel", float.Parse(parts[1], CultureInfo.InvariantCulture));
+                break;
+            case "drag":
+                var ends = parts.Skip(1).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
+                Drag(1, Camera.main.WorldToScreenPoint(new Vector3(ends[0], ends[1])), Camera.main.WorldToScreenPoint(new Vector3(ends[2], ends[3])));
                 break;
             case "key":
                 Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
@@ -117,15 +128,21 @@ public static class Program
             case "down": step = Vector3.down; break;
             default: throw new ArgumentException("swipe left|right|up|down");
         }
-        Input.mousePosition = center;
-        Input.SetMouseButton(0, true);
+        Drag(0, center, center + step * 300f);
+    }
+
+    /// <summary>Press the mouse button, move in four frames from one screen position to the other, release.</summary>
+    private static void Drag(int button, Vector3 from, Vector3 to)
+    {
+        Input.mousePosition = from;
+        Input.SetMouseButton(button, true);
         Engine.Step();
         for (var i = 1; i <= 4; i++)
         {
-            Input.mousePosition = center + step * (75f * i);
+            Input.mousePosition = from + (to - from) * (i / 4f);
             Engine.Step();
         }
-        Input.SetMouseButton(0, false);
+        Input.SetMouseButton(button, false);
         Engine.Step();
     }
 
@@ -250,7 +267,11 @@ public static class Program
             var p = transform.position;
             text.Append(" at (").Append(p.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(", ")
                 .Append(p.y.ToString("0.##", CultureInfo.InvariantCulture)).Append(')');
+            var angle = Mathf.RoundToInt(transform.eulerAngles.z);
+            if (angle % 360 != 0) text.Append(" turned ").Append(angle);
         }
+        var camera = go.GetComponent<Camera>();
+        if (camera != null) text.Append(" size=").Append(camera.orthographicSize.ToString("0.##", CultureInfo.InvariantCulture));
         text.AppendLine();
         foreach (Transform child in transform)
             if (child.gameObject.activeSelf) Describe(child, depth + 1, text);

@@ -83,9 +83,11 @@ public class LevelEditorTests
     {
         var session = new PlayerSession();
         var file = Path.Combine(session.DataPath, "level.xml");
-        var output = session.RunEditor(PlayerSession.Then(SmallLevel, "dialog " + file, "click SaveButton",
-            "click NewLevelButton", "click CreateLevelButton", "dialog " + file, "click LoadButton", "show Other"));
+        // The second save goes over the first: the dialog's overwrite prompt is accepted.
+        var output = session.RunEditor(PlayerSession.Then(SmallLevel, "dialog " + file, "click SaveButton", "at 2 2", "dialog " + file,
+            "click SaveButton", "click NewLevelButton", "click CreateLevelButton", "dialog " + file, "click LoadButton", "show Other"));
         Assert.Contains("Box sprite=Box at (3, 2)", PlayerSession.Shows(output, "Other")[0]);
+        Assert.Contains("Box sprite=Box at (2, 2)", PlayerSession.Shows(output, "Other")[0]);
         Assert.Contains("Exit sprite=Exit at (4, 1)", PlayerSession.Shows(output, "Other")[0]);
 
         session.ResourcesPath = Path.Combine(session.DataPath, "Resources");
@@ -95,6 +97,46 @@ public class LevelEditorTests
             "swipe right", "swipe right"));
         Assert.Contains("Box sprite=Box at (3, 2)", PlayerSession.Shows(played, "Other")[0]);
         Assert.Contains("Level finished", played);
+    }
+
+    [Fact]
+    public void ABadSizeIsLoggedAndTheMovedExitRemovesTheTileItLandsOn()
+    {
+        var output = new PlayerSession().RunEditor(PlayerSession.Then(
+            new[] { "click NewLevelButton", "set WidthInput 0", "click CreateLevelButton" },
+            PlayerSession.Then(SmallLevel, "at 4 1", "click ExitButton", "at 3 2", "show Level Editor", "show Other")));
+        var boxes = PlayerSession.Shows(output, "Level Editor")[0];
+
+        Assert.Contains("IndexOutOfRangeException", output);
+        Assert.Contains("Box sprite=Box at (4, 1)", boxes);
+        Assert.DoesNotContain("Box sprite=Box at (3, 2)", boxes);
+        Assert.Contains("Exit sprite=Exit at (3, 2)", PlayerSession.Shows(output, "Other")[0]);
+    }
+
+    [Fact]
+    public void HoverHintsBuildModeAnimatedPropsAndCameraControlsWork()
+    {
+        var session = new PlayerSession();
+        var file = Path.Combine(session.DataPath, "fan.xml");
+        var output = session.RunEditor("dialog " + Path.Combine(UnityEngine.Resources.Root, "Levels", "Airlock_2.xml"), "click LoadButton",
+            "click SolveButton", "at 6 3", "show Tile Details", "at 2 2", "show Tile Details",
+            "set FirstHintInput 5", "click DefaultHintsButton", "show FirstHintInput", "click CloseSolverButton",
+            "click BuildModeButton", "click BoxButton", "at 2 2", "show Level Editor", "click BuildModeButton", "at 2 2", "show Level Editor",
+            "click Tab4Button", "click Fan(Clone)", "at 3 2", "show Prop - Fan", "wait 1", "show Prop - Fan",
+            "dialog " + file, "click SaveButton", "dialog " + file, "click LoadButton", "show Props", "drag 5 4 3 3", "scroll 0.5", "show Main Camera");
+        var details = PlayerSession.Shows(output, "Tile Details");
+        var editor = PlayerSession.Shows(output, "Level Editor");
+        var fan = PlayerSession.Shows(output, "Prop - Fan");
+
+        Assert.Contains("Tile Details \"PulledTo: <color=#00FF00>1</color>\\n\"", details[0]);
+        Assert.Contains("Tile Details \"\"", details[1]);
+        Assert.Contains("FirstHintInput text=\"1\"", PlayerSession.Shows(output, "FirstHintInput")[0]);
+        Assert.DoesNotContain("Box sprite=Box at (2, 2)", editor[0]);
+        Assert.Contains("Box sprite=Box at (2, 2)", editor[1]);
+        Assert.Contains("Prop - Fan sprite=Fan at (3, 2) turned 90", fan[0]);
+        Assert.Contains("Prop - Fan sprite=Fan at (3, 2) turned 180", fan[1]);
+        Assert.Contains("Prop - Fan sprite=Fan at (3, 2)", PlayerSession.Shows(output, "Props")[0]);
+        Assert.Contains("Main Camera at (7, 5) size=3", PlayerSession.Shows(output, "Main Camera")[0]);
     }
 
     private static void CopyResources(string target)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop (UnityEngine): the registry of live objects, the
 // lifecycle messages found by name (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy,
-// OnApplicationQuit), coroutines, destruction at the end of the frame and the frame step on game
+// OnApplicationQuit, OnMouseEnter and OnMouseExit for the collider under the pointer), coroutines, destruction at the end of the frame and the frame step on game
 // time. The player program calls Engine.Step once a frame.
 using System;
 using System.Collections;
@@ -20,6 +20,7 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> PendingDestroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, MethodInfo> Messages = new Dictionary<string, MethodInfo>();
         private static List<Component> _deferred;
+        private static GameObject _hovered;
 
         /// <summary>True while a prefab is being built: its objects are assets, outside every scene.</summary>
         internal static bool BuildingAsset;
@@ -128,6 +129,7 @@ namespace UnityEngine
             Time.Advance();
             foreach (var behaviour in LiveBehaviours())
                 if (behaviour.isActiveAndEnabled && !behaviour.Destroyed && Started.Add(behaviour)) SendMessage(behaviour, "Start");
+            UpdateHover();
             foreach (var behaviour in LiveBehaviours())
                 if (behaviour.isActiveAndEnabled && Started.Contains(behaviour)) SendMessage(behaviour, "Update");
             RunCoroutines(false);
@@ -136,6 +138,22 @@ namespace UnityEngine
             RunCoroutines(true);
             ProcessDestroys();
             Input.EndFrame();
+        }
+
+        /// <summary>The nearest collider under the pointer, seen through the main camera, gets OnMouseEnter; the one it left OnMouseExit.</summary>
+        private static void UpdateHover()
+        {
+            var camera = Camera.main;
+            var point = camera == null ? Vector3.zero : camera.ScreenToWorldPoint(Input.mousePosition);
+            var over = camera == null ? null : Objects.Where(g => !g.Destroyed && g.activeInHierarchy).SelectMany(g => g.Components.OfType<Collider>())
+                .Where(c => c.bounds.Contains(new Vector3(point.x, point.y, c.bounds.center.z)))
+                .OrderBy(c => c.transform.position.z).Select(c => c.gameObject).FirstOrDefault();
+            if (over == _hovered) return;
+            if (_hovered != null && !_hovered.Destroyed)
+                foreach (var behaviour in _hovered.Components.OfType<MonoBehaviour>().ToList()) SendMessage(behaviour, "OnMouseExit");
+            _hovered = over;
+            if (over != null)
+                foreach (var behaviour in over.Components.OfType<MonoBehaviour>().ToList()) SendMessage(behaviour, "OnMouseEnter");
         }
 
         /// <summary>
@@ -162,6 +180,7 @@ namespace UnityEngine
             PendingDestroys.Clear();
             Awoken.Clear();
             Started.Clear();
+            _hovered = null;
             SceneManager.Reset();
         }
 

@@ -75,6 +75,9 @@ namespace UnityEngine
             if (pressed) ButtonsDown[button] = true; else ButtonsUp[button] = true;
         }
 
+        /// <summary>An axis's value for this frame (the scroll wheel's turn).</summary>
+        public static void SetAxis(string axisName, float value) { Axes[axisName] = value; }
+
         public static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && Keys.Add(key)) KeysDown.Add(key);
@@ -88,6 +91,7 @@ namespace UnityEngine
             Array.Clear(ButtonsUp, 0, 3);
             KeysDown.Clear();
             KeysUp.Clear();
+            Axes.Clear();
         }
     }
 

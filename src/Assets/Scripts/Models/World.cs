@@ -440,8 +440,8 @@ namespace Assets.Scripts.Models
             }
             else
             {
-                if (Tiles[ExitTile.X, ExitTile.Y] != null)
-                    RemoveTile(Tiles[ExitTile.X, ExitTile.Y]);
+                if (Tiles[tile.X, tile.Y] != null)
+                    RemoveTile(Tiles[tile.X, tile.Y]);
                 ExitTile.SetTilePosition(tile.X, tile.Y, false);
                 ExitTile.Reset();
             }
