@@ -140,8 +140,8 @@ public class GameController : SingletonPerSceneMonoBehaviour<GameController>
     }
 
     /// <summary>
-    /// Replays the buffered swipe first. If it produces a known result, input stays locked because
-    /// another animation will follow and call this method again.
+    /// Replays the buffered swipe first. If it does something (any result but NoAction), input stays
+    /// locked because another animation will follow and call this method again.
     /// </summary>
     public void AllowPlayerInput()
     {

@@ -141,12 +141,14 @@ public class RobotBehaviour : TileBehaviourHandNode
     }
 
     /// <summary>
-    /// The robot jumps into the exit: its finish animation plays to the end.
+    /// The robot jumps into the exit, which hides its key pass: its finish animation plays to the end.
     /// </summary>
     public IEnumerator GameFinishCoroutine()
     {
         SwitchAnimatorState(RobotAnimState.GameFinished);
         SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.RobotJumpIn);
+        var exit = SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.ExitTile;
+        ((TileBehaviourExit)GameData.GetTileBehaviour(exit)).HideKeyPass();
         float length = Animator != null ? Animator.GetCurrentAnimatorClipInfo(0)[0].clip.length : 0f;
         yield return new WaitForSeconds(length);
         DisableHandGameObject();

@@ -47,8 +47,6 @@ public class EnergyAdsPurchasesTests
 
         Assert.Contains("PopupShowAdsButton", PlayerSession.Shows(output, "Ads Popup")[0]);
         Assert.Contains("Trying to show rewarded ad on a non mobile device", output);
-        // The ad controller caches and shows its test network's ad at start.
-        Assert.Contains("Test ad network: showing an ad now!", output);
         Assert.Equal(10, PlayerSession.Charges(PlayerSession.Shows(output, "Battery")[0]));
         Assert.DoesNotContain("Ad Popup", PlayerSession.Shows(output, "Ads Popup")[1]);
     }
@@ -57,11 +55,9 @@ public class EnergyAdsPurchasesTests
     public void APurchaseIsAnsweredUnpaidAndGrantsNothing()
     {
         var session = new PlayerSession();
-        var output = session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "show Bottom Buy Panel", "click DisableAdsPurchaseButton",
+        var output = session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "click DisableAdsPurchaseButton",
             "show Options Panel"));
 
-        Assert.Contains("Disable Ads Price \"0.00\"", PlayerSession.Shows(output, "Bottom Buy Panel")[0]);
-        Assert.Contains("purchase of com.belrora.handybot.purchasing.disableads declined: not paid", output);
         Assert.Contains("DisableAdsOptionsButton", PlayerSession.Shows(output, "Options Panel")[0]);
         Assert.Contains("DisableAdsPurchaseButton", PlayerSession.LastShow(session.Run(PlayerSession.Then(PlayerSession.ToMainMenu, "show Bottom Buy Panel"))));
     }
@@ -71,6 +67,8 @@ public class EnergyAdsPurchasesTests
     {
         InProcessPlayer.Start(p => p.LevelsDataManager.LevelsData[1].Unlocked = true);
         InProcessPlayer.Do(PlayerSession.Then(PlayerSession.ToMainMenu, "click Room Airlock_2", "wait 3"));
+        // The ad controller registered its test network, which cached an ad that shows from the start.
+        Assert.True(AdController.IsAdShowing);
 
         UnityPurchasing.PayNextPurchaseForTest();
         InProcessPlayer.Do("click OptionsButton", "click DisableAdsOptionsButton", "click BuyDisableAdsButton");

@@ -65,14 +65,20 @@ public class LevelActionsTests
     [Fact]
     public void TheTutorialLevelShowsTheHandAndAllowsOnlyItsMoves()
     {
-        var output = new PlayerSession().Run(PlayerSession.IntoLevel("Airlock_1", "show Hints Controller", "swipe right", "swipe right",
-            "show Other", "swipe up", "swipe up", "show Hints Controller", "show Other"));
+        var output = new PlayerSession().Run(PlayerSession.IntoLevel("Airlock_1", "show Bottom Panel", "show Hints Controller", "swipe right",
+            "swipe right", "show Other", "swipe up", "swipe up", "show Hints Controller", "show Other", "swipe right", "swipe right", "wait 4",
+            "click NextLevelButton", "wait 4", "show Bottom Panel", "show Hints Controller"));
         var hand = PlayerSession.Shows(output, "Hints Controller");
+        var bottom = PlayerSession.Shows(output, "Bottom Panel");
 
+        Assert.DoesNotContain("RestartButton", bottom[0]);
         Assert.Contains("animation=Up", hand[0]);
         Assert.Contains("Player sprite=Robot at (1, 1)", PlayerSession.Shows(output, "Other")[0]);
         Assert.Contains("animation=Right", hand[1]);
         Assert.Contains("Player sprite=Robot at (1, 3)", PlayerSession.Shows(output, "Other")[1]);
+        // Next leaves the tutorial: its hand goes and the buttons it hid come back.
+        Assert.Contains("RestartButton Container [isActive]", bottom[1]);
+        Assert.Contains("no active object named Hints Controller", hand[2]);
     }
 
     [Fact]

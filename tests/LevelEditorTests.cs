@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Assets.Scripts.Extensions;
 using Xunit;
 
 /// <summary>
@@ -50,6 +51,8 @@ public class LevelEditorTests
         Assert.Contains("Solvability Text \"Znaleziono rozwiązanie\"", PlayerSession.Shows(output, "Solvability Text")[1]);
         var window = PlayerSession.Shows(output, "Solver Result Window")[0];
         Assert.Contains("Akcje: <color=#00FF00>2</color>", window);
+        // The colour tags take red, green and blue in that order.
+        Assert.Equal("FF6600", new UnityEngine.Color32(255, 102, 0, 255).ToHexRGB());
         Assert.Contains("FirstHintInput text=\"0\"", window);
         Assert.Contains("Box sprite=Box at (3, 2)\n    Tile Label(Clone) \"0/0\"", PlayerSession.Shows(output, "Level Editor")[0]);
         var boards = PlayerSession.Shows(output, "Other");

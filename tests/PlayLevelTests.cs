@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
@@ -45,16 +46,26 @@ public class PlayLevelTests
     }
 
     [Fact]
-    public void TheArmGoesOnThroughARelayAndTheRobotFollowsIt()
+    public void TheArmGoesOnThroughARelayComesBackThroughItAndTheRobotFollowsIt()
     {
-        var output = AllUnlocked().Run(PlayerSession.IntoLevel("Hangar_1", "swipe right", "show Other", "swipe right", "show Other", "swipe right"));
-        var shows = output.Split(new[] { "> show Other" }, System.StringSplitOptions.None).Skip(1).ToArray();
+        var output = AllUnlocked().Run(PlayerSession.IntoLevel("Hangar_1", "swipe right", "show Other", "swipe right", "show Other",
+            "swipe left", "show Other", "swipe right", "swipe right", "swipe right", "show Other", "show Loading Doors", "wait 1", "show Loading Doors"));
+        var shows = PlayerSession.Shows(output, "Other");
 
-        Assert.Contains("Hand at (3.73, 1.11)", shows[0]);
+        // Inside the relay the hand is hidden: no sprite.
+        Assert.Contains(" Hand at (3.73, 1.11)", shows[0]);
         Assert.Contains("Hand sprite=Hand at (5.5, 1)", shows[1]);
         Assert.Contains("Door Up sprite=HandBreakerDoor", shows[1]);
         Assert.DoesNotContain("Door Left", shows[1]);
+        // Let go, the hand comes back through the relay, which opens its doors again.
+        Assert.Contains("Hand sprite=Hand at (1, 1)", shows[2]);
+        Assert.DoesNotContain("Door", shows[2]);
         Assert.Contains("Level finished", output);
+        // The robot jumps in and the key pass goes; the doors close only after the robot's clip.
+        Assert.Contains("Exit sprite=Exit at (3, 1)", shows[3]);
+        Assert.DoesNotContain("Key Pass", shows[3]);
+        Assert.Contains("no active object named Loading Doors", PlayerSession.Shows(output, "Loading Doors")[0]);
+        Assert.Contains("HomeMiddleButton", PlayerSession.Shows(output, "Loading Doors")[1]);
     }
 
     [Fact]
@@ -64,6 +75,19 @@ public class PlayLevelTests
             "click Room Airlock_2", "swipe down", "swipe down", "wait 1", "show Other"));
 
         Assert.Contains("Player sprite=Robot at (1, 3)", PlayerSession.LastShow(output));
+    }
+
+    [Fact]
+    public void ASwipeThatStartsOverTheInterfaceIsLeftToIt()
+    {
+        InProcessPlayer.Start(p => p.LevelsDataManager.LevelsData[1].Unlocked = true);
+        InProcessPlayer.Do(PlayerSession.IntoLevel("Airlock_2"));
+        EventSystem.PointerOver = Program.Find("HintsButton");
+        Program.Swipe("right");
+        EventSystem.PointerOver = null;
+        Program.Run(60);
+
+        Assert.Contains("Hand sprite=Hand at (1, 3)", InProcessPlayer.Show("Other"));
     }
 
     [Fact]
