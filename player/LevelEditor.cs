@@ -13,7 +13,7 @@ public static class LevelEditor
 {
     public static void Build()
     {
-        B.Camera(null, "Main Camera", 6f).gameObject.At(5, 4, -10);
+        B.Camera("Main Camera", 6f).gameObject.At(5, 4, -10);
         B.Go("Audio Manager").Add<AudioManager>();
         B.Go("World").Add<WorldPresentationManager>("InLevelEditor", true);
         var logic = B.Go("Game Logic");

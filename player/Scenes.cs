@@ -38,7 +38,7 @@ public static class Scenes
 
     private static void SplashScene()
     {
-        B.Camera(null, "Main Camera", 5f);
+        B.Camera("Main Camera", 5f);
         B.Go("Splash Scene Manager").Add<SplashSceneManager>();
         B.Go("Audio Manager").Add<AudioManager>(
             "OptionButtonAudioClip", B.Clip("OptionButton"), "AdsButtonAudioClip", B.Clip("AdsButton"),
@@ -211,7 +211,7 @@ public static class Scenes
 
     private static void IntroScene()
     {
-        B.Camera(null, "Main Camera", 5f);
+        B.Camera("Main Camera", 5f);
         var intro = B.Go("Intro");
         intro.SpriteRenderer("Intro");
         intro.Add<IntroSceneManager>("_introAnimator", intro.Animator(6f));
@@ -219,7 +219,7 @@ public static class Scenes
 
     private static void MainMenuMobile()
     {
-        var camera = B.Camera(null, "Main Camera", 6f).gameObject;
+        var camera = B.Camera("Main Camera", 6f).gameObject;
         var bottomLimit = (Stations.Length - 1) * -StationSpacing;
         camera.Add<MenuCameraManager>("_topDragLimit", B.Go("Top Drag Limit").At(0, 0).transform,
             "_bottomDragLimit", B.Go("Bottom Drag Limit").At(0, bottomLimit).transform);
@@ -282,9 +282,9 @@ public static class Scenes
 
     private static void GameplayScene()
     {
-        var camera = B.Camera(null, "Main Camera", 5f).gameObject;
+        var camera = B.Camera("Main Camera", 5f).gameObject;
         camera.Add<CameraSizeController>();
-        var staticCamera = B.Camera(null, "Static Layer Camera", 5f, main: false).gameObject;
+        var staticCamera = B.Camera("Static Layer Camera", 5f, main: false).gameObject;
         B.Go("Static Layer Quad", staticCamera).Add<MeshRenderer>();
         staticCamera.Add<StaticCameraController>("_staticLayerRenderTexture", new RenderTexture(720, 1280, 24) { name = "Static Layer" });
 

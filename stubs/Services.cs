@@ -23,11 +23,8 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-
         public static void Initialize(string gameId, bool testMode)
         {
-            isInitialized = true;
             Debug.Log("Advertisement: initialized for game " + gameId + "; no ad network is reachable");
         }
 
@@ -105,7 +102,6 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<Product> Products = new List<Product>();
         public Product WithID(string id) { return Products.FirstOrDefault(p => p.definition.id == id); }
-        public Product[] all { get { return Products.ToArray(); } }
     }
 
     public class PurchaseEventArgs

@@ -3,22 +3,15 @@
 // network here: every load fails with no fill. Compiled into the game's assembly beside the SDK's
 // other sources, as the plug-in's sources were in the Unity project.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
-        public readonly List<string> TestDevices;
-
-        private AdRequest(List<string> testDevices) { TestDevices = testDevices; }
-
         public class Builder
         {
-            private readonly List<string> _testDevices = new List<string>();
-            public Builder AddTestDevice(string deviceId) { _testDevices.Add(deviceId); return this; }
-            public AdRequest Build() { return new AdRequest(_testDevices.ToList()); }
+            public Builder AddTestDevice(string deviceId) { return this; }
+            public AdRequest Build() { return new AdRequest(); }
         }
     }
 

@@ -145,7 +145,6 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class Collider2D : Behaviour { }
     public class Collider : Component
     {
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
@@ -155,24 +154,20 @@ namespace UnityEngine
     {
         public Color color = Color.white;
     }
-    public class BoxCollider2D : Collider2D { }
 
 
     /// <summary>An orthographic camera: projection between world and the fixed screen, no drawing.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public Color backgroundColor = Color.black;
         public RenderTexture targetTexture;
-        public float depth;
 
         public static Camera main
         {
             get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); }
         }
 
-        public float aspect { get { return PixelWidth / (float)PixelHeight; } }
         private int PixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
         private int PixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
 
@@ -236,34 +231,30 @@ namespace UnityEngine
     public struct AnimatorClipInfo
     {
         public AnimationClip clip;
-        public float weight;
     }
 
     /// <summary>Keeps its parameters; its clip length is the one the scene sets.</summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-        private readonly HashSet<string> _triggers = new HashSet<string>();
 
         public float ClipLength = 1f;
-        public float speed = 1f;
 
         public void SetBool(string name, bool value) { _parameters[name] = value; }
         public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
         public void SetFloat(string name, float value) { _parameters[name] = value; }
         public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
-        public void SetTrigger(string name) { _triggers.Add(name); LastTrigger = name; }
+        public void SetTrigger(string name) { LastTrigger = name; }
         public string LastTrigger { get; private set; }
 
         /// <summary>The bool parameters that are set, for the player's display.</summary>
         public string[] TrueBools() { return _parameters.Where(p => true.Equals(p.Value)).Select(p => p.Key).OrderBy(k => k).ToArray(); }
-        public void Play(string stateName) { LastTrigger = stateName; }
         public void Stop() { }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            return new[] { new AnimatorClipInfo { clip = new AnimationClip { length = ClipLength }, weight = 1f } };
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip { length = ClipLength } } };
         }
     }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float deltaTime { get { return FrameLength * timeScale; } }
         public static float timeSinceLevelLoad { get { return time - _levelLoadTime; } }
         public static int frameCount { get; private set; }
@@ -27,7 +26,6 @@ namespace UnityEngine
         {
             frameCount++;
             time += deltaTime;
-            unscaledTime += FrameLength;
         }
 
         internal static void SceneLoaded() { _levelLoadTime = time; }
@@ -49,7 +47,6 @@ namespace UnityEngine
         private static readonly bool[] ButtonsUp = new bool[3];
         private static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> KeysUp = new HashSet<KeyCode>();
         private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
@@ -81,7 +78,7 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool pressed)
         {
             if (pressed && Keys.Add(key)) KeysDown.Add(key);
-            if (!pressed && Keys.Remove(key)) KeysUp.Add(key);
+            if (!pressed) Keys.Remove(key);
         }
 
 
@@ -90,7 +87,6 @@ namespace UnityEngine
             Array.Clear(ButtonsDown, 0, 3);
             Array.Clear(ButtonsUp, 0, 3);
             KeysDown.Clear();
-            KeysUp.Clear();
             Axes.Clear();
         }
     }
@@ -220,7 +216,6 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            this.url = url;
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !uri.IsLoopback)
             {
@@ -237,7 +232,6 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public string error { get; private set; }
         public string text { get; private set; }
         public bool isDone { get { return true; } }
@@ -273,7 +267,6 @@ namespace UnityEngine
                         if (Directory.Exists(Path.Combine(dir.FullName, "src/Assets/Resources"))) _root = Path.Combine(dir.FullName, "src/Assets/Resources");
                 return _root;
             }
-            set { _root = value; }
         }
 
         /// <summary>Registers a prefab under its resource path (the player program's project assets).</summary>

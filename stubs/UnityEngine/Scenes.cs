@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
         internal int Handle;
 
         public string name { get { return Handle > 0 ? SceneManager.Registered[Handle - 1].Key : Handle < 0 ? "DontDestroyOnLoad" : null; } }
-        public bool IsValid() { return Handle != 0; }
 
         public static bool operator ==(Scene a, Scene b) { return a.Handle == b.Handle; }
         public static bool operator !=(Scene a, Scene b) { return a.Handle != b.Handle; }
@@ -55,8 +54,6 @@ namespace UnityEngine.SceneManagement
             return index;
         }
 
-        public static void LoadScene(string sceneName) { LoadScene(IndexOf(sceneName)); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(IndexOf(sceneName)); }
         public static void LoadScene(int sceneBuildIndex) { _pending = sceneBuildIndex + 1; _pendingOperation = null; }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(IndexOf(sceneName)); }
@@ -77,7 +74,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void ProcessPendingLoad()
         {
-            if (_pending == 0 || (_pendingOperation != null && !_pendingOperation.allowSceneActivation)) return;
+            if (_pending == 0) return;
             var handle = _pending;
             var operation = _pendingOperation;
             _pending = 0;

@@ -15,7 +15,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal abstract UnityEventBase Copy();
-        public abstract void RemoveAllListeners();
     }
 
     [Serializable]
@@ -24,8 +23,6 @@ namespace UnityEngine.Events
         private List<UnityAction> _listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
-        public override void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke() { foreach (var listener in _listeners.ToList()) listener(); }
         internal override UnityEventBase Copy() { var copy = (UnityEvent)MemberwiseClone(); copy._listeners = _listeners.ToList(); return copy; }
     }
@@ -36,8 +33,6 @@ namespace UnityEngine.Events
         private List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
-        public override void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke(T0 arg0) { foreach (var listener in _listeners.ToList()) listener(arg0); }
         internal override UnityEventBase Copy() { var copy = (UnityEvent<T0>)MemberwiseClone(); copy._listeners = _listeners.ToList(); return copy; }
     }
@@ -73,7 +68,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return _current != null ? _current : (_current = FindObjectOfType<EventSystem>()); }
-            set { _current = value; }
         }
 
         public bool IsPointerOverGameObject() { return PointerOver != null && PointerOver.activeInHierarchy; }
@@ -105,12 +99,6 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour { }
 
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha = 1f;
-        public bool interactable = true;
-    }
-
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
@@ -124,11 +112,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-    }
-
-    public class RawImage : Graphic
-    {
-        public Texture texture;
     }
 
     public class Text : Graphic
@@ -208,7 +191,6 @@ namespace UnityEngine.UI
         [Serializable] public class ScrollEvent : UnityEvent<float> { }
         public ScrollEvent onValueChanged = new ScrollEvent();
         private float _value;
-        public float size = 0.2f;
 
         public float value
         {
