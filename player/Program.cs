@@ -75,7 +75,8 @@ public static class Program
                 break;
             case "drag":
                 var ends = parts.Skip(1).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
-                Drag(1, Camera.main.WorldToScreenPoint(new Vector3(ends[0], ends[1])), Camera.main.WorldToScreenPoint(new Vector3(ends[2], ends[3])));
+                Drag(1, Camera.main.WorldToScreenPoint(new Vector3(ends[0], ends[1])),
+                    Camera.main.WorldToScreenPoint(new Vector3(ends[2], ends[3])));
                 break;
             case "key":
                 Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
@@ -131,7 +132,7 @@ public static class Program
         Drag(0, center, center + step * 300f);
     }
 
-    /// <summary>Press the mouse button, move in four frames from one screen position to the other, release.</summary>
+    /// <summary>Presses the mouse button, moves in four frames from one screen position to the other, releases.</summary>
     private static void Drag(int button, Vector3 from, Vector3 to)
     {
         Input.mousePosition = from;

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop (UnityEngine): the registry of live objects, the
 // lifecycle messages found by name (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy,
-// OnApplicationQuit, OnMouseEnter and OnMouseExit for the collider under the pointer), coroutines, destruction at the end of the frame and the frame step on game
-// time. The player program calls Engine.Step once a frame.
+// OnApplicationQuit, OnMouseEnter and OnMouseExit for the collider under the pointer), coroutines,
+// destruction at the end of the frame and the frame step on game time. The player program calls
+// Engine.Step once a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -140,7 +141,10 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>The nearest collider under the pointer, seen through the main camera, gets OnMouseEnter; the one it left OnMouseExit.</summary>
+        /// <summary>
+        /// The nearest collider under the pointer, seen through the main camera, gets OnMouseEnter;
+        /// the one it left gets OnMouseExit.
+        /// </summary>
         private static void UpdateHover()
         {
             var camera = Camera.main;
