@@ -1,10 +1,11 @@
 // The player's hand on the editor's file dialogs (the real Windows Forms dialogs, under X): the
-// `dialog PATH` command types PATH into the next dialog's file name box and accepts it (and the
-// prompt to overwrite the file, when one follows), `dialog cancel` cancels it. A Windows Forms
+// `dialog PATH` command goes to the personal folder, types PATH into the next dialog's file name box
+// and accepts it (and the prompt to overwrite the file, when one follows), `dialog cancel` cancels it. A Windows Forms
 // timer does it from inside the dialog's own message loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 public static class Dialogs
@@ -12,11 +13,13 @@ public static class Dialogs
     private static Timer _timer;
     private static string _answer;
     private static Form _accepted;
+    private static Form _moved;
 
     public static void Answer(string answer)
     {
         _answer = answer;
         _accepted = null;
+        _moved = null;
         if (_timer == null)
         {
             _timer = new Timer { Interval = 200 };
@@ -47,6 +50,15 @@ public static class Dialogs
             return;
         }
         if (dialog == null) return;
+        if (_answer != "cancel" && dialog != _moved)
+        {
+            // The dialog opens in the folder used last, which may be gone, and there it takes no
+            // name: first it goes to the personal folder with its places button, as a user would.
+            _moved = dialog;
+            var personal = All(dialog).First(c => c.GetType().Name == "PopupButton" && c.Text == "Personal");
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(personal, new object[] { EventArgs.Empty });
+            return;
+        }
         _timer.Stop();
         Console.WriteLine("Dialog \"" + dialog.Text + "\": " + _answer);
         if (_answer == "cancel")
