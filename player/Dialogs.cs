@@ -1,7 +1,7 @@
 // The player's hand on the editor's file dialogs (the real Windows Forms dialogs, under X): the
-// `dialog PATH` command goes to the personal folder, types PATH into the next dialog's file name box
-// and accepts it (and the prompt to overwrite the file, when one follows), `dialog cancel` cancels it. A Windows Forms
-// timer does it from inside the dialog's own message loop.
+// `dialog PATH` command goes to the personal folder, types PATH into the next dialog's file name
+// box and accepts it (and the prompt to overwrite the file, when one follows), `dialog cancel`
+// cancels it. A Windows Forms timer does it from inside the dialog's own message loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -147,17 +147,24 @@ namespace UnityEngine
         /// </summary>
         private static void UpdateHover()
         {
-            var camera = Camera.main;
-            var point = camera == null ? Vector3.zero : camera.ScreenToWorldPoint(Input.mousePosition);
-            var over = camera == null ? null : Objects.Where(g => !g.Destroyed && g.activeInHierarchy).SelectMany(g => g.Components.OfType<Collider>())
-                .Where(c => c.bounds.Contains(new Vector3(point.x, point.y, c.bounds.center.z)))
-                .OrderBy(c => c.transform.position.z).Select(c => c.gameObject).FirstOrDefault();
+            var colliders = Objects.Where(g => !g.Destroyed && g.activeInHierarchy).SelectMany(g => g.Components.OfType<Collider>()).ToList();
+            var camera = colliders.Count > 0 ? Camera.main : null;
+            GameObject over = null;
+            if (camera != null)
+            {
+                var point = camera.ScreenToWorldPoint(Input.mousePosition);
+                over = colliders.Where(c => c.bounds.Contains(new Vector3(point.x, point.y, c.bounds.center.z)))
+                    .OrderBy(c => c.transform.position.z).Select(c => c.gameObject).FirstOrDefault();
+            }
             if (over == _hovered) return;
-            if (_hovered != null && !_hovered.Destroyed)
-                foreach (var behaviour in _hovered.Components.OfType<MonoBehaviour>().ToList()) SendMessage(behaviour, "OnMouseExit");
+            if (_hovered != null && !_hovered.Destroyed) SendToBehaviours(_hovered, "OnMouseExit");
             _hovered = over;
-            if (over != null)
-                foreach (var behaviour in over.Components.OfType<MonoBehaviour>().ToList()) SendMessage(behaviour, "OnMouseEnter");
+            if (over != null) SendToBehaviours(over, "OnMouseEnter");
+        }
+
+        private static void SendToBehaviours(GameObject go, string message)
+        {
+            foreach (var behaviour in go.Components.OfType<MonoBehaviour>().ToList()) SendMessage(behaviour, message);
         }
 
         /// <summary>
