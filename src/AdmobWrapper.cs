@@ -75,7 +75,11 @@ public class AdmobWrapper : MonoBehaviour, IBannerAd, IInterstitialAd
 
     public void ReleaseBanner()
     {
-        _bannerView.Destroy();
+        if (_bannerView != null)
+        {
+            _bannerView.Destroy();
+            _bannerView = null;
+        }
         _bannerReady = false;
         _bannerShown = false;
         PrepareBanner();

@@ -207,6 +207,7 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
         while (www.error != null)
         {
             yield return new WaitForSeconds(ConnectionCheckFrequency);
+            www.Dispose();
             www = new WWW("https://google.com");
             yield return www;
         }

@@ -81,8 +81,9 @@ public class BatteryTimerBehaviour : MonoBehaviour
 
     IEnumerator TimerOff()
     {
-        // Waits for the length of the clip now playing on layer 0, so the object is deactivated
-        // only after the hide animation.
+        // Waits a frame for the Hide trigger to take effect, then for the length of the clip now
+        // playing on layer 0, so the object is deactivated only after the hide animation.
+        yield return null;
         float animationClipLenght = _timerAnimator.GetCurrentAnimatorClipInfo(0)[0].clip.length;
         yield return new WaitForSeconds(animationClipLenght);
         _timerGameObject.SetActive(false);

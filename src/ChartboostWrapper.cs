@@ -27,6 +27,18 @@ public class ChartboostWrapper : RewardedAdProvider, IInterstitialAd
         Chartboost.didCacheInterstitial += ChartboostOnDidCacheInterstitial;
         Chartboost.didDismissInterstitial += ChartboostOnDidDismissInterstitial;
         Chartboost.didInitialize += ChartboostOnDidInitialize;
+        Chartboost.didFailToLoadRewardedVideo += ChartboostOnDidFailToLoadRewardedVideo;
+        Chartboost.didFailToLoadInterstitial += ChartboostOnDidFailToLoadInterstitial;
+    }
+
+    private void ChartboostOnDidFailToLoadRewardedVideo(CBLocation cbLocation, CBImpressionError error)
+    {
+        _cachingRewardedVideo = false;
+    }
+
+    private void ChartboostOnDidFailToLoadInterstitial(CBLocation cbLocation, CBImpressionError error)
+    {
+        _cachingInterstitial = false;
     }
 
     /// <summary>
@@ -89,7 +101,8 @@ public class ChartboostWrapper : RewardedAdProvider, IInterstitialAd
 
     public override void PrepareVideo()
     {
-        // The flag blocks duplicate cache requests until didCacheRewardedVideo clears it.
+        // The flag blocks duplicate cache requests until didCacheRewardedVideo or
+        // didFailToLoadRewardedVideo clears it.
         if (AdIsReady() || _cachingRewardedVideo) return;
         _cachingRewardedVideo = true;
         Chartboost.cacheRewardedVideo(CBLocation.Default);

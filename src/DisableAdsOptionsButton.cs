@@ -10,10 +10,19 @@ public class DisableAdsOptionsButton : UiButtonBehaviourBase
             this.gameObject.SetActive(false);
         else
         {
-            IapManager.Instance.DisableAdsPurchaseSuccessful += delegate {
-                this.gameObject.SetActive(false);
-            };
+            IapManager.Instance.DisableAdsPurchaseSuccessful += OnDisableAdsPurchaseSuccessful;
         }
+    }
+
+    private void OnDestroy()
+    {
+        if (IapManager.IsInstantiated)
+            IapManager.Instance.DisableAdsPurchaseSuccessful -= OnDisableAdsPurchaseSuccessful;
+    }
+
+    private void OnDisableAdsPurchaseSuccessful()
+    {
+        this.gameObject.SetActive(false);
     }
 
     protected override void OnClick()

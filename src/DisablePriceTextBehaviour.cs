@@ -15,10 +15,20 @@ public class DisablePriceTextBehaviour : MonoBehaviour
         if(SingletonMonoBehaviour<IapManager>.IsInstantiated)
         {
             _text.text = SingletonMonoBehaviour<IapManager>.Instance.DisableAdsLocalizedPrice;
-            // The price may arrive only once IAP initializes, so the text updates then too. This
-            // lambda is never removed.
-            SingletonMonoBehaviour<IapManager>.Instance.IapInitialized += () => _text.text = SingletonMonoBehaviour<IapManager>.Instance.DisableAdsLocalizedPrice;
+            // The price may arrive only once IAP initializes, so the text updates then too.
+            SingletonMonoBehaviour<IapManager>.Instance.IapInitialized += OnIapInitialized;
         }
+    }
+
+    void OnDestroy()
+    {
+        if (SingletonMonoBehaviour<IapManager>.IsInstantiated)
+            SingletonMonoBehaviour<IapManager>.Instance.IapInitialized -= OnIapInitialized;
+    }
+
+    void OnIapInitialized()
+    {
+        _text.text = SingletonMonoBehaviour<IapManager>.Instance.DisableAdsLocalizedPrice;
     }
 
     /// <summary>

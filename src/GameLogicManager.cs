@@ -164,6 +164,7 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
         if(CanShowInterstitialAd())
         {
             SessionRestarts = 0;
+            SessionLevelsComplete = 0;
             SingletonMonoBehaviour<AdsManager>.Instance.ShowInterstitial();
         }
     }
@@ -234,6 +235,7 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
         if (CanShowInterstitialAd())
         {
             SessionLevelsComplete = 0;
+            SessionRestarts = 0;
             // Показываем рекламу
             SingletonMonoBehaviour<AdsManager>.Instance.ShowInterstitial();
         }

@@ -19,6 +19,12 @@ public class NoConnectionPopupBehaviour : MonoBehaviour
 	    
 	}
 
+    private void OnDestroy()
+    {
+        if (SingletonMonoBehaviour<AdsManager>.IsInstantiated)
+            SingletonMonoBehaviour<AdsManager>.Instance.NoConnectionAvailableEvent -= Instance_NoConnectionAvailableEvent;
+    }
+
     private void Instance_NoConnectionAvailableEvent()
     {
         StartCoroutine(FlashCoroutine());

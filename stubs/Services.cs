@@ -3,7 +3,8 @@
 // and analytics events are written to the log.
 //  - UnityEngine.Advertisements: the Unity Ads SDK (no ad is ever ready; a show fails).
 //  - GoogleMobileAds.Api: in GoogleMobileAds/, compiled with the game as the SDK's sources were.
-//  - ChartboostSDK: the Chartboost SDK's component and locations (it never initializes: no network).
+//  - ChartboostSDK: the Chartboost SDK's component and locations (it never initializes and every
+//    cache request fails: no network).
 //  - UnityEngine.Purchasing: Unity IAP (products registered at a placeholder price; purchases
 //    declined).
 //  - UnityEngine.Analytics: Unity Analytics (events logged).
@@ -47,7 +48,9 @@ namespace ChartboostSDK
         public override string ToString() { return _name; }
     }
 
-    /// <summary>The SDK's component: with no network it never initializes and has no ads.</summary>
+    public enum CBImpressionError { InternetUnavailable }
+
+    /// <summary>The SDK's component: with no network it never initializes, has no ads and fails every load.</summary>
     public class Chartboost : MonoBehaviour
     {
         public static event Action<bool> didInitialize;
@@ -56,6 +59,8 @@ namespace ChartboostSDK
         public static event Action<CBLocation> didDismissRewardedVideo;
         public static event Action<CBLocation> didCacheInterstitial;
         public static event Action<CBLocation> didDismissInterstitial;
+        public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
+        public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
 
         private void OnEnable()
         {
@@ -64,8 +69,15 @@ namespace ChartboostSDK
 
         public static bool hasRewardedVideo(CBLocation location) { return false; }
         public static bool hasInterstitial(CBLocation location) { return false; }
-        public static void cacheRewardedVideo(CBLocation location) { }
-        public static void cacheInterstitial(CBLocation location) { }
+        public static void cacheRewardedVideo(CBLocation location)
+        {
+            if (didFailToLoadRewardedVideo != null) didFailToLoadRewardedVideo(location, CBImpressionError.InternetUnavailable);
+        }
+
+        public static void cacheInterstitial(CBLocation location)
+        {
+            if (didFailToLoadInterstitial != null) didFailToLoadInterstitial(location, CBImpressionError.InternetUnavailable);
+        }
         public static void showRewardedVideo(CBLocation location) { }
         public static void showInterstitial(CBLocation location) { }
     }

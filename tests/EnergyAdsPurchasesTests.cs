@@ -40,6 +40,24 @@ public class EnergyAdsPurchasesTests
     }
 
     [Fact]
+    public void APassedFullChargeTimeFillsTheBatteryAtStart()
+    {
+        InProcessPlayer.Start(p => { p.EnergyData.SpendEnergy(10); p.EnergyData.NextFullChargeTime = 1; });
+        InProcessPlayer.Do(PlayerSession.ToMainMenu);
+        Assert.Equal(10, GameData.EnergyData.EnergyLevel);
+    }
+
+    [Fact]
+    public void AnInterstitialAfterARestartStartsBothSessionCountsAgain()
+    {
+        InProcessPlayer.Start(p => { foreach (var level in p.LevelsDataManager.LevelsData.Take(4)) level.Unlocked = level.Completed = true; });
+        GameLogicManager.SessionRestarts = 0;
+        GameLogicManager.SessionLevelsComplete = 7;
+        InProcessPlayer.Do(PlayerSession.Then(PlayerSession.ToMainMenu, "click Room Airlock_2", "wait 3", "swipe right", "swipe right", "click RestartButton", "wait 2"));
+        Assert.Equal(0, GameLogicManager.SessionRestarts + GameLogicManager.SessionLevelsComplete);
+    }
+
+    [Fact]
     public void TheAdsPopupsVideoRefillsTheBattery()
     {
         var output = OneChargeLeft().Run(PlayerSession.Then(SpendTheLastCharge, "click Room Airlock_1", "wait 2", "show Ads Popup",

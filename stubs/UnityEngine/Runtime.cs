@@ -212,7 +212,7 @@ namespace UnityEngine
     /// A web request. Only this machine (loopback) can be reached: any other host fails at once,
     /// as with no network.
     /// </summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         public WWW(string url)
         {
@@ -236,6 +236,7 @@ namespace UnityEngine
         public string text { get; private set; }
         public bool isDone { get { return true; } }
         public override bool keepWaiting { get { return false; } }
+        public void Dispose() { }
     }
 
     public class TextAsset : Object

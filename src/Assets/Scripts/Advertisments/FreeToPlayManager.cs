@@ -115,6 +115,7 @@ public class FreeToPlayManager : SingletonMonoBehaviour<FreeToPlayManager>
     private void Initialize()
     {
         InitializeQuickChargeTimer();
+        InitializeFullChargeTimer();
     }
 
     private void TryShowAdvertisment()
