@@ -107,10 +107,10 @@ public abstract class Tile : IXmlSerializable
     {
         BlockLeaderTile = null;
 
-        var collision = FindCollision(direction);
+        var collision = FindCollision(direction) ?? EdgeCollision(direction);
 
-        // Walks back from the collision towards this tile to find the nearest non-traversable
-        // square, so a tile passed through earlier does not stop short.
+        // Walks back from the collision over the taken squares up to this tile, so the tile stops
+        // in the free square before them and never lands on a tile it could pass through.
         var trueCollisionTile = collision.GetNeighbourTile(direction.Opposite);
         while (trueCollisionTile != null && trueCollisionTile != this)
         {
@@ -226,9 +226,7 @@ public abstract class Tile : IXmlSerializable
             for (var tempY = Y - 1; tempY >= 0; tempY--)
             {
                 collisionTile = Tiles[X, tempY];
-                // Down does not pass isHandShooting, so hand shots downward are checked as normal
-                // movement.
-                if (CheckCollision(collisionTile, direction)) return collisionTile;
+                if (CheckCollision(collisionTile, direction, isHandShooting)) return collisionTile;
             }
         }
 
@@ -274,8 +272,17 @@ public abstract class Tile : IXmlSerializable
     }
 
     /// <summary>
-    /// With ignoreBoxes, keeps jumping past every blocker until a wall or null; a null collision
-    /// then throws on collision.X.
+    /// The square just past the grid's edge in the direction: the collision when nothing blocks.
+    /// </summary>
+    public Tile EdgeCollision(Direction direction)
+    {
+        return Empty(direction == Direction.Left ? -1 : direction == Direction.Right ? World.Width : X,
+            direction == Direction.Down ? -1 : direction == Direction.Up ? World.Height : Y, World);
+    }
+
+    /// <summary>
+    /// With ignoreBoxes, keeps jumping past every blocker until a wall; with nothing left to hit,
+    /// the distance runs to the grid's edge.
     /// </summary>
     public virtual int DistanceToCollision(Direction direction, bool ignoreBoxes = false)
     {
@@ -286,6 +293,7 @@ public abstract class Tile : IXmlSerializable
             while (collision != null && collision.Type != TileType.Wall)
                 collision = collision.FindCollision(direction);
         }
+        collision = collision ?? EdgeCollision(direction);
 
         if (direction.Orientation == Orientation.Horizontal)
             distance = Mathf.Abs(collision.X - X) - 1;
@@ -317,9 +325,8 @@ public abstract class Tile : IXmlSerializable
 
     public void MoveTileToNewLocation(int x, int y)
     {
-        // GetUpperBound is the last valid index, so the last row and column are also rejected
-        // here; width 10 allows x 0 to 8.
-        if (x < 0 || x >= Tiles.GetUpperBound(0) || y < 0 || y >= Tiles.GetUpperBound(1))
+        // GetUpperBound is the last valid index; width 10 allows x 0 to 9.
+        if (x < 0 || x > Tiles.GetUpperBound(0) || y < 0 || y > Tiles.GetUpperBound(1))
         {
             Debug.LogError(string.Format("Error moving tile: {0}; to target position x: {1}, y: {2}; out of bounds: x: {3}, y: {4})", this, x, y, Tiles.GetUpperBound(0), Tiles.GetUpperBound(1)));
             return;

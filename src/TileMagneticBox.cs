@@ -93,7 +93,7 @@ public class TileMagneticBox : Tile
                 if (!tileVisited.Value)
                 {
                     foreach (Tile t in tileVisited.Key.GetNeighbourTiles())
-                        if (!visited.ContainsKey(t) && t.Type != TileType.Wall && t.Type != TileType.Player)
+                        if (!visited.ContainsKey(t) && t.Type != TileType.Wall && t.Type != TileType.Player && t.Type != TileType.FloatingPlayer)
                             visited.Add(t, false);
 
                     visited[tileVisited.Key] = true;
@@ -121,7 +121,7 @@ public class TileMagneticBox : Tile
             var tempTile = tile.GetNeighbourTile(dir);
             if (tempTile == null)
             {
-                var finalCollision = tile.FindCollision(dir);
+                var finalCollision = tile.FindCollision(dir) ?? tile.EdgeCollision(dir);
                 minCollusionDistance = tile.DistanceToTile(finalCollision);
                 if (minCollusionDistance < maxAllowedDistance)
                 {

@@ -25,10 +25,10 @@ public class TileOneWayBox : TileBox
     public override bool IsTraversable(Direction direction, Tile targetTile, bool isHandShooting = false)
     {
         var traversable = (_traversableTileTypes.IndexOf(targetTile.Type) > -1) && (Orientation == direction.Orientation);
-        // A hand shot marks the box; a later body move through it records MovedThrough.
-        if (!isHandShooting && _handPutThrough)
+        // A hand shot through the box marks it; a later body move through it records MovedThrough.
+        if (traversable && !isHandShooting && _handPutThrough)
             SpecialFeatureUsed = SpecialFeatureType.MovedThrough;
-        else if (isHandShooting)
+        else if (traversable && isHandShooting)
             _handPutThrough = true;
 
         return traversable;

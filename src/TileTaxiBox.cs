@@ -52,8 +52,8 @@ public class TileTaxiBox : Tile
 
     private bool PushPlayerWithTaxi(Direction direction)
     {
-        var taxiCollision = FindCollision(direction, false);
-        var playerCollision = PlayerTile.FindCollision(direction, false);
+        var taxiCollision = FindCollision(direction, false) ?? EdgeCollision(direction);
+        var playerCollision = PlayerTile.FindCollision(direction, false) ?? PlayerTile.EdgeCollision(direction);
         int taxiCollisionDistance = DistanceToTile(taxiCollision);
         int playerCollisionDistance = PlayerTile.DistanceToTile(playerCollision);
         bool actionResult = false;
@@ -115,8 +115,8 @@ public class TileTaxiBox : Tile
                 {
                     // Only the player or the box can receive the collision tile; the line's filler
                     // cells still lower the distance.
-                    if (tileInPlayerDirection.Type == TileType.Player || tileInPlayerDirection.Type == TileType.TaxiBox)
-                        tile = tileInPlayerDirection;
+                    if (Tiles[tileInPlayerDirection.X, tileInPlayerDirection.Y] != null)
+                        tile = Tiles[tileInPlayerDirection.X, tileInPlayerDirection.Y];
                     minDistance = tileDistance;
                 }
             }

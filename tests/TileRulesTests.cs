@@ -1,3 +1,4 @@
+using Assets.Scripts.Enumerators;
 using Assets.Scripts.GameStateScripts;
 using Assets.Scripts.Models;
 using Solver.Enumerations;
@@ -99,6 +100,24 @@ public class TileRulesTests
     }
 
     [Fact]
+    public void AHandShotDownThroughAOneWayBoxCountsTheRobotsPassage()
+    {
+        var world = TestLevel.Build(
+            "#####",
+            "#P..#",
+            "#o..#",
+            "#...#",
+            "#####");
+        var game = new Game(world);
+        var oneWay = TileAt(world, 1, 2);
+
+        Assert.Equal(ActionResultType.Grab, game.DoAction(Direction.Down));
+        Assert.Equal(ActionResultType.Move, game.DoAction(Direction.Down));
+        Assert.Equal(new Vector2(1, 1), TestLevel.At(world.PlayerTile));
+        Assert.Equal(SpecialFeatureType.MovedThrough, oneWay.SpecialFeatureUsed);
+    }
+
+    [Fact]
     public void TankDrivesItselfAlongItsAxisButOnlyPullsTheRobotAcrossIt()
     {
         var world = TestLevel.Build(
@@ -160,6 +179,68 @@ public class TileRulesTests
 
         Assert.Equal(new Vector2(2, 1), TestLevel.At(magnet));
         Assert.Equal(new Vector2(2, 2), TestLevel.At(box));
+    }
+
+    [Fact]
+    public void AFloatingRobotIsNotPulledAlongWithAMagneticGroup()
+    {
+        var world = TestLevel.Build(
+            "#######",
+            "#.BBB.#",
+            "#.P.M.#",
+            "#######");
+        var game = new Game(world);
+        world.PlayerTile.IsFloating = true;
+
+        game.DoAction(Direction.Right);
+        Assert.Equal(ActionResultType.Move, game.DoAction(Direction.Left));
+        Assert.Equal(new Vector2(2, 1), TestLevel.At(world.PlayerTile));
+        Assert.Equal(TileType.MagneticBox, TileAt(world, 3, 1).Type);
+        Assert.Same(world.PlayerTile, TileAt(world, 2, 1));
+    }
+
+    [Fact]
+    public void TilesMoveUpToAnOpenEdgeOfTheGrid()
+    {
+        var world = TestLevel.Build(
+            "#######",
+            "#.....B",
+            "#......",
+            "#.....P",
+            "#######");
+        world.RemoveTile(TileAt(world, 6, 2));
+        var game = new Game(world);
+        var box = TileAt(world, 6, 3);
+
+        // Into the last column: the box is pulled down beside the robot.
+        game.DoAction(Direction.Up);
+        Assert.Equal(ActionResultType.Move, game.DoAction(Direction.Down));
+        Assert.Same(box, TileAt(world, 6, 2));
+
+        // At the open edge, nothing lies beyond: the robot stays where it is.
+        Assert.False(world.PlayerTile.PushToDirection(Direction.Right));
+        Assert.Same(world.PlayerTile, TileAt(world, 6, 1));
+
+        // The taxi carries the robot up to the open top row.
+        world = TestLevel.Build(
+            "#######",
+            "#.....#",
+            "#P.X..#",
+            "#######");
+        for (var x = 1; x <= 3; x++) world.RemoveTile(TileAt(world, x, 3));
+        game = new Game(world);
+        game.DoAction(Direction.Right);
+        Assert.Equal(ActionResultType.Move, game.DoAction(Direction.Up));
+        Assert.Equal(new Vector2(1, 3), TestLevel.At(world.PlayerTile));
+        Assert.Equal(TileType.TaxiBox, TileAt(world, 3, 3).Type);
+
+        // A magnetic group open to the edge on one side is pulled as far as the robot allows.
+        world = TestLevel.Build("#######", "#...B.#", "#P..M.#", "#######");
+        world.RemoveTile(TileAt(world, 0, 2));
+        game = new Game(world);
+        game.DoAction(Direction.Right);
+        Assert.Equal(ActionResultType.Move, game.DoAction(Direction.Left));
+        Assert.Equal(TileType.MagneticBox, TileAt(world, 2, 1).Type);
     }
 
     [Fact]

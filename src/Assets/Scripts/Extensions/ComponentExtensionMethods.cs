@@ -44,7 +44,11 @@ namespace Assets.Scripts.Extensions
                 {
                     return result;
                 }
-                return GetComponentInAllChildrenOfTransform<T>(child);
+                result = GetComponentInAllChildrenOfTransform<T>(child);
+                if (result != null)
+                {
+                    return result;
+                }
             }
             return result;
         }
@@ -59,7 +63,11 @@ namespace Assets.Scripts.Extensions
                 {
                     return result;
                 }
-                return GetComponentInAllChildrenOfTransform<T>(child);
+                result = GetComponentInAllChildrenOfTransform<T>(child);
+                if (result != null)
+                {
+                    return result;
+                }
             }
             return result;
         }
@@ -74,7 +82,11 @@ namespace Assets.Scripts.Extensions
                 {
                     return result;
                 }
-                return GetComponentInAllChildrenOfTransform<T>(child);
+                result = GetComponentInAllChildrenOfTransform<T>(child);
+                if (result != null)
+                {
+                    return result;
+                }
             }
             return result;
         }

@@ -41,6 +41,8 @@ namespace Assets.Scripts.Extensions
         {
             if (exclusivePicksOnly && numberOfElements >= thisList.Count)
             {
+                // Picks from a copy, so the caller's list keeps its elements.
+                thisList = new List<T>(thisList);
                 var resul = new List<T>(thisList.Count);
                 while (thisList.Count > 0)
                 {
