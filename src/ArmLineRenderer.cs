@@ -26,7 +26,7 @@ public class ArmLineRenderer : MonoBehaviour
         // When inactive the line keeps its last positions and texture scale.
         if (!Active) return;
 
-        _lineRendererMaterial.SetTexture(0, MyTexture);
+        _lineRendererMaterial.mainTexture = MyTexture;
 
         MyLineRenderer.SetPosition(0, MyPoint1.position);
         MyLineRenderer.SetPosition(1, MyPoint2.position);

@@ -33,7 +33,7 @@ public class HintsController : SingletonPerSceneMonoBehaviour<HintsController>
 	public void ShowTips(UserActionType hintType)
 	{
 		IsActive = true;
-		// May be null; InitializeHints checks for that.
+		// May be null or empty; InitializeHints checks for that.
 		_hintDirections = GameLogicManager.Instance.Game.HintDirections(hintType);
 
 		InitializeHints();
@@ -41,9 +41,9 @@ public class HintsController : SingletonPerSceneMonoBehaviour<HintsController>
 
 	private void InitializeHints()
 	{
-		if (_hintDirections == null)
+		if (_hintDirections == null || _hintDirections.Length < 1)
 		{
-			Debug.LogWarning("Hints array is null");
+			Debug.LogWarning("Hints array is null or empty");
 			return;
 		}
 		
@@ -113,12 +113,12 @@ public class HintsController : SingletonPerSceneMonoBehaviour<HintsController>
 	{
 		gameObject.SetActive(false);
 
-		GameController.Instance.SetNextHintDirection(null);
 		_hintCounter = 0;
 		_hintDirections = null;
 
 		if (GameController.Instance != null)
 		{
+			GameController.Instance.SetNextHintDirection(null);
 			GameController.Instance.NextHintStarted -= OnHintMoveStarted;
 			GameController.Instance.NextHintFinished -= OnHintMoveFinished;
 		}

@@ -29,6 +29,12 @@ public class LevelAcionsBehaviour : MonoBehaviour
 		WorldPresentationManager.Instance.WorldRecreated += EnableSaveButton;
 	}
 
+	private void OnDestroy()
+	{
+		EditorUiActionsListener.PlayButtonClicked -= DisableSaveButton;
+		EditorUiActionsListener.StopPlayButtonClicked -= EnableSaveButton;
+	}
+
 	private void EnableSaveLoadButtons()
 	{
 		SaveButton.interactable = true;

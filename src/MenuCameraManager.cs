@@ -90,7 +90,9 @@ public class MenuCameraManager : SingletonPerSceneMonoBehaviour<MenuCameraManage
             float velocityModule = -totalYAxisDrag / dragTime;
 
             _dragStarted = false;
-            MoveToYPositionWithInertia(velocityModule);
+            // A tap without a drag leaves a running move to finish.
+            if (WasDragged)
+                MoveToYPositionWithInertia(velocityModule);
         }
     }
 

@@ -19,7 +19,7 @@ public class SpaceStationDoorBehaviour : MonoBehaviour
     public void Initialize()
     {
         // Must run before SetDoorState, which tints every child sprite renderer collected here.
-        _doorSpriteRenderers = GetComponentsInChildren<SpriteRenderer>();
+        _doorSpriteRenderers = GetComponentsInChildren<SpriteRenderer>(true);
     }
 
     public void HighlightDoor()

@@ -21,11 +21,15 @@ public class SplashSceneManager : MonoBehaviour
         LoadingScreenBehaviour.Instance.ShowClosedDoors();
         yield return new WaitForSeconds(InitialSplashSceneWait);
 
-        ManageFirstRun();
+        if (GameData.ProfileData.FirstRunCompleted)
+            ManageSubsequentRuns();
+        else
+            ManageFirstRun();
     }
 
     private void ManageFirstRun()
     {
+        SaveFirstRunCompleted();
         LevelsLoadingManager.LoadScene("IntroScene");
     }
 

@@ -119,6 +119,11 @@ public static class WorldMeshGenerator {
 
         Mesh meshCombined = new Mesh();
         meshCombined.CombineMeshes(combine, true);
+        // The helper object and the per-tile meshes are needed no longer once combined.
+        Object.Destroy(parentTransform.gameObject);
+        for (i = 0; i < combine.Length; i++)
+            if (combine[i].mesh != null)
+                Object.Destroy(combine[i].mesh);
         return meshCombined;
     }
 }

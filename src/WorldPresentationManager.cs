@@ -115,6 +115,10 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
         StartCoroutine(StandaloneInitialization());
     }
 
+    protected virtual void OnDestroy() {
+        SpritesProvider.TileSetChanged -= ChangeWorldTileSetId;
+    }
+
     /// <summary>
     /// Skipped in the level editor. After a 0.5 second wait, if no world is ready yet, the first
     /// incomplete level is loaded.
@@ -162,12 +166,13 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
     /// </summary>
     public virtual void ReloadLevel() {
         // LevelData is the last XML that loaded successfully, or the world snapshot taken by
-        // ReloadWorld.
+        // ReloadWorld or GenerateTestLevel.
         LoadLevelFromXml(LevelData);
     }
 
     public void GenerateTestLevel(int x, int y, int tileSetId) {
         World = World.GenerateRectangularWorld(x, y, tileSetId);
+        LevelData = World.ToXml();
 
         ResetWorld();
         DrawWorld();

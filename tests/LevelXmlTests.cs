@@ -39,5 +39,8 @@ public class LevelXmlTests
         Assert.Equal(3, read.ExitTile.Y);
         Assert.Equal("floor_a", read.FloorTiles[2, 2].SpriteName);
         Assert.Equal("prop_b", read.PropsTiles[3, 1].SpriteName);
+
+        // A cut-off file reads as no level.
+        Assert.Null(World.FromXml(world.ToXml().Substring(0, 100)));
     }
 }

@@ -29,6 +29,7 @@ public class PlayLevelTests
         Assert.Contains("Box sprite=Box at (6, 3)", shown);
         Assert.Contains("Exit sprite=Exit at (5, 1)", shown);
         Assert.Contains("Key Pass sprite=KeyPass at (5, 1)", shown);
+        Assert.DoesNotContain("New Game Object", shown);
     }
 
     [Fact]
@@ -88,6 +89,7 @@ public class PlayLevelTests
         Program.Run(60);
 
         Assert.Contains("Hand sprite=Hand at (1, 3)", InProcessPlayer.Show("Other"));
+        Assert.Equal("Arm", Program.Find("Arm").GetComponent<UnityEngine.LineRenderer>().material.mainTexture.name);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using Assets.Scripts.Enumerators;
 using Assets.Scripts.GameState.Persistance;
+using Assets.Scripts.PersistanceScripts;
 using Assets.Scripts.Settings;
 using Xunit;
 
@@ -31,6 +32,9 @@ public class ProfileTests
         Assert.Equal(1, loaded.KeyPassData.KeyPassesCount);
         Assert.Equal(2, loaded.HintsCount);
         Assert.Equal("Airlock_2", loaded.LevelsDataManager.GetFirstIncompleteLevel().Name);
+
+        // A file that is not there yet reads as no profile.
+        Assert.Null(DataFilesManager.LoadFromFile<ProfileData>(GameDataParameters.ProfileSaveFilePath + ".missing"));
     }
 
     [Fact]

@@ -10,12 +10,16 @@ public class StartGameTests
     [Fact]
     public void ScenesFollowFromTheLogoToTheLevelSelection()
     {
-        var output = new PlayerSession().Run("show", "wait 7", "show", "wait 3", "show", "tap", "wait 4", "show");
+        var session = new PlayerSession();
+        var output = session.Run("show", "wait 7", "show", "wait 3", "show", "tap", "wait 4", "show");
         var scenes = output.Split('\n').Where(l => l.StartsWith("Scene: ")).Select(l => l.Trim()).ToArray();
 
         Assert.Equal(new[] { "Scene: LogoSplash", "Scene: IntroScene", "Scene: IntroScene", "Scene: MainMenuMobile" }, scenes);
         Assert.Contains("Sound: DoorsClosing", output);
         Assert.Contains("    Doors sprite=Doors", PlayerSession.LastShow(output.Substring(0, output.IndexOf("> wait 3"))));
+
+        // The intro plays once: a later start goes from the splash screen to the menu.
+        Assert.Contains("Scene: MainMenuMobile", PlayerSession.LastShow(session.Run("wait 7", "show")));
     }
 
     [Fact]

@@ -41,8 +41,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
-
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
 
@@ -50,9 +48,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public Texture mainTexture;
         public Vector2 mainTextureScale = Vector2.one;
-
-        public void SetTexture(string propertyName, Texture texture) { _textures[propertyName] = texture; }
-        public void SetTexture(int nameID, Texture texture) { _textures[nameID.ToString()] = texture; }
     }
 
     public struct CombineInstance

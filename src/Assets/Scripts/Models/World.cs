@@ -367,6 +367,11 @@ namespace Assets.Scripts.Models
                 Debug.LogError(string.Format("Error loading level, xml data: {0}; error: {1}", xmlData, e));
                 return null;
             }
+            catch (InvalidOperationException e)
+            {
+                Debug.LogError(string.Format("Error loading level, xml data: {0}; error: {1}", xmlData, e));
+                return null;
+            }
 
         }
 

@@ -31,6 +31,11 @@ namespace Assets.Scripts.PersistanceScripts
         /// <returns>Pre-existing data serialized in the file, or a default object in case file could not be read.</returns>
         public static TData LoadFromFile<TData>(string filePath)
         {
+            if (!File.Exists(filePath))
+            {
+                return default(TData);
+            }
+
             using (FileStream fileStream = new FileStream(filePath, FileMode.Open))
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
