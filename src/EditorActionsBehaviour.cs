@@ -17,6 +17,14 @@ public class EditorActionsBehaviour : MonoBehaviour
         EditorUiActionsListener.SolverWindowClosed += EnableEditor;
     }
 
+    private void OnDestroy()
+    {
+        EditorUiActionsListener.PlayButtonClicked -= DisableEditor;
+        EditorUiActionsListener.StopPlayButtonClicked -= EnableEditor;
+        EditorUiActionsListener.SolverWindowOpened -= DisableEditor;
+        EditorUiActionsListener.SolverWindowClosed -= EnableEditor;
+    }
+
     private void EnableEditor()
     {
         gameObject.SetActive(true);

@@ -23,14 +23,22 @@ public class LevelEditorController : MonoBehaviour {
 		// A freshly recreated world always returns the editor to build mode, even if play or
 		// solver mode was active before.
 		SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated += () => { IsBuildMode = true; };
-		// The UI listeners are static events, so these subscriptions outlive this object unless
-		// they are removed elsewhere.
+		// The UI listeners are static events, so these subscriptions are removed in OnDestroy.
 		EditorUiActionsListener.PlayButtonClicked += OnEnterPlayMode;
 		EditorUiActionsListener.StopPlayButtonClicked += OnLeavePlayMode;
 		EditorUiActionsListener.SolverWindowOpened += OnSolverWindowOpen;
 		EditorUiActionsListener.SolverWindowClosed += OnSolverWindowClosed;
 		EditorUiActionsListener.QuickSnapshotClicked += OnQuickSnapshotClicked;
 		ControlsListener.RestartPressed += ControlsListenerOnRestartPressed;
+	}
+
+	void OnDestroy() {
+		EditorUiActionsListener.PlayButtonClicked -= OnEnterPlayMode;
+		EditorUiActionsListener.StopPlayButtonClicked -= OnLeavePlayMode;
+		EditorUiActionsListener.SolverWindowOpened -= OnSolverWindowOpen;
+		EditorUiActionsListener.SolverWindowClosed -= OnSolverWindowClosed;
+		EditorUiActionsListener.QuickSnapshotClicked -= OnQuickSnapshotClicked;
+		ControlsListener.RestartPressed -= ControlsListenerOnRestartPressed;
 	}
 
 	private void ControlsListenerOnRestartPressed() {

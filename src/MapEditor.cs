@@ -94,8 +94,9 @@ public class MapEditor : MonoBehaviour {
 			TileBehaviourBase atr = GameData.GetTileBehaviour(tile);
 			GameData.TileGoMap.Remove(tile);
 			Destroy(atr.gameObject);
-			// The rebuilt object is not parented under this transform, unlike PlaceTileHandler.
-			GameData.TileGoMap.Add(tile, TileFactory.CreateTileBehaviour(tile, _worldPresentationManager.World));
+			TileBehaviourBase rebuilt = TileFactory.CreateTileBehaviour(tile, _worldPresentationManager.World);
+			rebuilt.transform.SetParent(transform);
+			GameData.TileGoMap.Add(tile, rebuilt);
 			
 		}
 	}
@@ -135,6 +136,11 @@ public class MapEditor : MonoBehaviour {
 			var newPropGo = StaticTileFactory.CreatePropGameObject(propTile);
 			if (GameData.PropTileMap.ContainsKey(propTile)) {
 				Destroy(GameData.PropTileMap[propTile]);
+			}
+			// A kind with nothing to show leaves the cell without a prop object.
+			if (newPropGo == null) {
+				GameData.PropTileMap.Remove(propTile);
+				return;
 			}
 			GameData.PropTileMap[propTile] = newPropGo;
 			// The replacement prop is not parented under this transform, unlike a newly placed

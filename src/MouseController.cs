@@ -26,8 +26,8 @@ public class MouseController : MonoBehaviour {
 	/// </summary>
 	public GameObject HighlightObject;
 
-	private int _oldHighlightX;
-	private int _oldHighlightY;
+	private int _oldHighlightX = -1;
+	private int _oldHighlightY = -1;
 	
 	// Update is called once per frame
 	void Update () {

@@ -15,8 +15,21 @@ public class PlayModePanelBehaviour : MonoBehaviour {
 
 		// The panel is hidden while the solver window is open, so play mode cannot start during
 		// solving.
-		EditorUiActionsListener.SolverWindowOpened += () => gameObject.SetActive(false);
-		EditorUiActionsListener.SolverWindowClosed += () => gameObject.SetActive(true);
+		EditorUiActionsListener.SolverWindowOpened += OnSolverWindowOpened;
+		EditorUiActionsListener.SolverWindowClosed += OnSolverWindowClosed;
+	}
+
+	void OnDestroy() {
+		EditorUiActionsListener.SolverWindowOpened -= OnSolverWindowOpened;
+		EditorUiActionsListener.SolverWindowClosed -= OnSolverWindowClosed;
+	}
+
+	private void OnSolverWindowOpened() {
+		gameObject.SetActive(false);
+	}
+
+	private void OnSolverWindowClosed() {
+		gameObject.SetActive(true);
 	}
 
 	public void PlayClick() {

@@ -16,9 +16,10 @@ public class SolverBehaviour : MonoBehaviour {
 	public int NumberOfSteps = 20;
 
 	public void SetNumberOfSteps(string num) {
-		// If parsing fails, TryParse sets NumberOfSteps to 0 instead of keeping the previous
-		// value.
-		Int32.TryParse(num, out NumberOfSteps);
+		// Input that is not a number keeps the previous value.
+		int steps;
+		if (Int32.TryParse(num, out steps))
+			NumberOfSteps = steps;
 	}
 
 	public void SolveClick() {

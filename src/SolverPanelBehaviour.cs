@@ -158,13 +158,13 @@ public class SolverPanelBehaviour : SingletonPerSceneMonoBehaviour<SolverPanelBe
     /// </summary>
     private void SaveWithSolutionClicked()
     {
+        // int.Parse throws on empty or non-numeric input, and then nothing is reset or written.
+        WorldPresentationManager.Instance.World.FirstHintEndIndex = int.Parse(FirstHintIndexInputField.text);
+        WorldPresentationManager.Instance.World.SecondHintEndIndex = int.Parse(SecondHintIndexInputField.text);
         var savedSnapshot = GameLogicManager.Instance.Game.GetSnapshot();
         GameLogicManager.Instance.Game.ResetGame();
 
         WorldPresentationManager.Instance.World.SetSolution(_solutionDirectionsSequence);
-        // int.Parse throws on empty or non-numeric input, and then nothing is written.
-        WorldPresentationManager.Instance.World.FirstHintEndIndex = int.Parse(FirstHintIndexInputField.text);
-        WorldPresentationManager.Instance.World.SecondHintEndIndex = int.Parse(SecondHintIndexInputField.text);
 
         var xmlLevel = WorldPresentationManager.Instance.World.ToXml();
         GameLogicManager.Instance.Game.SetGameState(savedSnapshot);

@@ -25,7 +25,7 @@ public class LevelEditorTests
         var editor = PlayerSession.Shows(output, "Level Editor")[0];
         var world = PlayerSession.Shows(output, "World");
 
-        Assert.DoesNotContain("Box", editor);
+        Assert.DoesNotContain(" Box sprite", editor);
         Assert.Contains("OneWayBox sprite=OneWayBox_Vertical at (2, 2)", output.Substring(output.IndexOf("> show Level Editor")));
         Assert.Contains("Wall sprite=Wall_9 at (1, 2)", editor);
         Assert.Contains("Wall sprite=Wall_14 at (1, 3)", world[0]);

@@ -89,6 +89,7 @@ namespace Solver.Components
                             break;
                     }
 
+                    defenceMaximum++;
                     if (defenceMaximum > defenceLimit)
                     {
                         UnityEngine.Debug.Log("MoveFinder gots defense limit.");
