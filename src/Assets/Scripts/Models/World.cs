@@ -362,12 +362,7 @@ namespace Assets.Scripts.Models
 
                 return world;
             }
-            catch (XmlException e)
-            {
-                Debug.LogError(string.Format("Error loading level, xml data: {0}; error: {1}", xmlData, e));
-                return null;
-            }
-            catch (InvalidOperationException e)
+            catch (Exception e) when (e is XmlException || e is InvalidOperationException)
             {
                 Debug.LogError(string.Format("Error loading level, xml data: {0}; error: {1}", xmlData, e));
                 return null;
