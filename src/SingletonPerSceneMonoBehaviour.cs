@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A singleton of one scene: the newest instance replaces the previous one and goes with its scene.
-/// NewInstance is raised when the instance is set.
+/// NewInstance is raised when the instance is set. SingletonMonoBehaviour keeps its instance across
+/// scenes on top of this.
 /// </summary>
 public class SingletonPerSceneMonoBehaviour<T> : MonoBehaviour where T : SingletonPerSceneMonoBehaviour<T>
 {
