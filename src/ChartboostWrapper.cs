@@ -44,9 +44,9 @@ public class ChartboostWrapper : RewardedAdProvider, IInterstitialAd
     /// <summary>
     /// Initialisation counts only on success, and the first rewarded video is cached right away.
     /// </summary>
-    private void ChartboostOnDidInitialize(bool b)
+    private void ChartboostOnDidInitialize(bool success)
     {
-        if (b)
+        if (success)
         {
             Chartboost.cacheRewardedVideo(CBLocation.Default);
             _initialized = true;
@@ -69,7 +69,7 @@ public class ChartboostWrapper : RewardedAdProvider, IInterstitialAd
         RaiseRewardVideoClosed();
     }
 
-    private void ChartboostOnDidCompleteRewardedVideo(CBLocation cbLocation, int i)
+    private void ChartboostOnDidCompleteRewardedVideo(CBLocation cbLocation, int reward)
     {
         // The reward is raised on completion. Dismissal separately raises the closed event.
         RaiseRewardVideoWatched();

@@ -12,23 +12,23 @@ public class DisablePriceTextBehaviour : MonoBehaviour
     {
         _text = GetComponent< Text >();
         // When no IAP manager exists, the text keeps whatever the scene set.
-        if(SingletonMonoBehaviour<IapManager>.IsInstantiated)
+        if(IapManager.IsInstantiated)
         {
-            _text.text = SingletonMonoBehaviour<IapManager>.Instance.DisableAdsLocalizedPrice;
+            _text.text = IapManager.Instance.DisableAdsLocalizedPrice;
             // The price may arrive only once IAP initializes, so the text updates then too.
-            SingletonMonoBehaviour<IapManager>.Instance.IapInitialized += OnIapInitialized;
+            IapManager.Instance.IapInitialized += OnIapInitialized;
         }
     }
 
     void OnDestroy()
     {
-        if (SingletonMonoBehaviour<IapManager>.IsInstantiated)
-            SingletonMonoBehaviour<IapManager>.Instance.IapInitialized -= OnIapInitialized;
+        if (IapManager.IsInstantiated)
+            IapManager.Instance.IapInitialized -= OnIapInitialized;
     }
 
     void OnIapInitialized()
     {
-        _text.text = SingletonMonoBehaviour<IapManager>.Instance.DisableAdsLocalizedPrice;
+        _text.text = IapManager.Instance.DisableAdsLocalizedPrice;
     }
 
     /// <summary>
@@ -37,11 +37,11 @@ public class DisablePriceTextBehaviour : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        if (SingletonMonoBehaviour<IapManager>.IsInstantiated)
+        if (IapManager.IsInstantiated)
         {
             try
             { 
-            _text.text = SingletonMonoBehaviour<IapManager>.Instance.DisableAdsLocalizedPrice;
+            _text.text = IapManager.Instance.DisableAdsLocalizedPrice;
             }
             catch {}
         }

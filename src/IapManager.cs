@@ -83,7 +83,7 @@ public class IapManager : SingletonMonoBehaviour<IapManager>, IStoreListener
         Debug.Log("OnInitialized: OK");
     }
 
-    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+    public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
 
     }
@@ -106,8 +106,8 @@ public class IapManager : SingletonMonoBehaviour<IapManager>, IStoreListener
             GameData.ProfileData.HintsCount += 10;
             GameData.ProfileData.SaveToFile();
 
-            SingletonPerSceneMonoBehaviour<AdsPopupBehaviour>.Instance.HideBuyHintsPopup();
-            SingletonPerSceneMonoBehaviour<ScreenFadePanelBehaviour>.Instance.gameObject.GetComponent<Image>().enabled = false;
+            AdsPopupBehaviour.Instance.HideBuyHintsPopup();
+            ScreenFadePanelBehaviour.Instance.gameObject.GetComponent<Image>().enabled = false;
             HintFullButtonBehaviour.SetHintsCount();
         }
 
@@ -116,8 +116,8 @@ public class IapManager : SingletonMonoBehaviour<IapManager>, IStoreListener
             GameData.ProfileData.HintsCount += 25;
             GameData.ProfileData.SaveToFile();
 
-            SingletonPerSceneMonoBehaviour<AdsPopupBehaviour>.Instance.HideBuyHintsPopup();
-            SingletonPerSceneMonoBehaviour<ScreenFadePanelBehaviour>.Instance.gameObject.GetComponent<Image>().enabled = false;
+            AdsPopupBehaviour.Instance.HideBuyHintsPopup();
+            ScreenFadePanelBehaviour.Instance.gameObject.GetComponent<Image>().enabled = false;
             HintFullButtonBehaviour.SetHintsCount();
         }
 
@@ -126,8 +126,8 @@ public class IapManager : SingletonMonoBehaviour<IapManager>, IStoreListener
             GameData.ProfileData.HintsCount += 50;
             GameData.ProfileData.SaveToFile();
 
-            SingletonPerSceneMonoBehaviour<AdsPopupBehaviour>.Instance.HideBuyHintsPopup();
-            SingletonPerSceneMonoBehaviour<ScreenFadePanelBehaviour>.Instance.gameObject.GetComponent<Image>().enabled = false;
+            AdsPopupBehaviour.Instance.HideBuyHintsPopup();
+            ScreenFadePanelBehaviour.Instance.gameObject.GetComponent<Image>().enabled = false;
             HintFullButtonBehaviour.SetHintsCount();
         }
 

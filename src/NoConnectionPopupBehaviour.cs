@@ -15,14 +15,14 @@ public class NoConnectionPopupBehaviour : MonoBehaviour
     void Start ()
     {
         _noConnectionPopup = GetComponentInChildren<Image>(true).gameObject;
-        SingletonMonoBehaviour<AdsManager>.Instance.NoConnectionAvailableEvent += Instance_NoConnectionAvailableEvent;
+        AdsManager.Instance.NoConnectionAvailableEvent += Instance_NoConnectionAvailableEvent;
 	    
 	}
 
     private void OnDestroy()
     {
-        if (SingletonMonoBehaviour<AdsManager>.IsInstantiated)
-            SingletonMonoBehaviour<AdsManager>.Instance.NoConnectionAvailableEvent -= Instance_NoConnectionAvailableEvent;
+        if (AdsManager.IsInstantiated)
+            AdsManager.Instance.NoConnectionAvailableEvent -= Instance_NoConnectionAvailableEvent;
     }
 
     private void Instance_NoConnectionAvailableEvent()
