@@ -186,7 +186,7 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
         yield return www;
 
         // Any request error counts as no connection, not only a missing network.
-        _connectionAvailable = www.error == null ? true : false;
+        _connectionAvailable = www.error == null;
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using Assets.Scripts.Settings;
 using UnityEngine;
 
 /// <summary>
@@ -45,6 +46,6 @@ public class ShowAdButton : UiButtonBehaviourBase
     private void GetNewLowBatteryIndicatorLevel()
     {
         // The int overload excludes the maximum, so the threshold is 1, 2 or 3.
-        _currentBatteryLevelIndicator = Random.Range(1, 4);
+        _currentBatteryLevelIndicator = Random.Range(UserActionCostParameters.LowChargesIndicatorBottomLimit, UserActionCostParameters.LowChargesIndicatorTopLimit + 1);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Assets.Scripts.Settings;
 using UnityEngine;
 
 namespace Assets.Scripts.Advertisments
@@ -152,7 +153,7 @@ public class FreeToPlayManager : SingletonMonoBehaviour<FreeToPlayManager>
             if (GameData.EnergyData.EnergyLevel < 1)
             {
 
-                _recoveryTimer = 300;
+                _recoveryTimer = TimerParameters.RecoveryTimerSecond;
                 if (PlayerPrefs.HasKey("TimeLeft"))
                 {
                     Debug.Log("settimer");
@@ -196,8 +197,8 @@ public class FreeToPlayManager : SingletonMonoBehaviour<FreeToPlayManager>
     /// </summary>
     private void InitializeFullChargeTimer()
     {
-        int nowMinute = DateTime.Now.ToUnixTimestamp();
-        if (GameData.EnergyData.NextFullChargeTime < nowMinute)
+        int now = DateTime.Now.ToUnixTimestamp();
+        if (GameData.EnergyData.NextFullChargeTime < now)
         {
             GameData.EnergyData.FullCharge();
             GameData.EnergyData.RaiseEnergyLevelChangedEvent();
@@ -205,7 +206,7 @@ public class FreeToPlayManager : SingletonMonoBehaviour<FreeToPlayManager>
             GameData.EnergyData.SetNextFullChargeTime();
         }
 
-        DayTimer = GameData.EnergyData.NextFullChargeTime - nowMinute;
+        DayTimer = GameData.EnergyData.NextFullChargeTime - now;
         // Stops any earlier day countdown so two never run at once.
         if (_fullChargeCoroutine != null)
             StopCoroutine(_fullChargeCoroutine);
@@ -225,7 +226,7 @@ public class FreeToPlayManager : SingletonMonoBehaviour<FreeToPlayManager>
             return;
         }
         int timeDifferenceSinceLastQuickChargeTimerStart = DateTime.Now.ToUnixTimestamp() - GameData.EnergyData.StartQuickChargeTimerDateTime;
-        if (GameData.EnergyData.EnergyLevel == 0 && timeDifferenceSinceLastQuickChargeTimerStart < 300)
+        if (GameData.EnergyData.EnergyLevel == 0 && timeDifferenceSinceLastQuickChargeTimerStart < TimerParameters.RecoveryTimerSecond)
         {
             OnEnergyLevelChange();
         }

@@ -79,12 +79,10 @@ namespace Assets.Scripts.Settings
             if (levelData == null)
                 return 0;
 
-            var cost = 0;
             if (levelData.Skipped || levelData.Completed)
-                return cost;
-                
-            cost = SkipLevel;
-            return cost;
+                return 0;
+
+            return SkipLevel;
         }
 
         /// <summary>
