@@ -7,17 +7,17 @@ public static class GraphicDebugToolbox
     {
         // default(Color) is fully transparent black, so these overloads draw lines that cannot be
         // seen unless a colour is given.
-        GraphicDebugToolbox.DrawCross(centerPoint, armsLength, default(Color), 0f,true);
+        DrawCross(centerPoint, armsLength, default(Color), 0f,true);
     }
 
     public static void DrawCross(Vector3 centerPoint, float armsLength,Color color)
     {
-        GraphicDebugToolbox.DrawCross(centerPoint, armsLength, color, 0f, true);
+        DrawCross(centerPoint, armsLength, color, 0f, true);
     }
 
     public static void DrawCross(Vector3 centerPoint, float armsLength,Color color,float displayDuration)
     {
-        GraphicDebugToolbox.DrawCross(centerPoint, armsLength, color, displayDuration, true);
+        DrawCross(centerPoint, armsLength, color, displayDuration, true);
     }
 
     /// <summary>
@@ -32,63 +32,63 @@ public static class GraphicDebugToolbox
 
     public static void DrawCircle(Vector3 centerPoint, float radius, Vector3 planeNormal)
     {
-        GraphicDebugToolbox.DrawCircle(centerPoint, radius, planeNormal, default(Color), 0f, true);
+        DrawCircle(centerPoint, radius, planeNormal, default(Color), 0f, true);
     }
 
     public static void DrawCircle(Vector3 centerPoint, float radius, Vector3 planeNormal, Color color)
     {
-        GraphicDebugToolbox.DrawCircle(centerPoint, radius, planeNormal, color, 0f, true);
+        DrawCircle(centerPoint, radius, planeNormal, color, 0f, true);
     }
 
     public static void DrawCircle(Vector3 centerPoint, float radius, Vector3 planeNormal, Color color, float displayDuration)
     {
-        GraphicDebugToolbox.DrawCircle(centerPoint, radius, planeNormal, color, displayDuration, true);
+        DrawCircle(centerPoint, radius, planeNormal, color, displayDuration, true);
     }
 
     public static void DrawCircle(Vector3 centerPoint, float radius, Vector3 planeNormal, Color color, float displayDuration, bool depthTest)
     {
-        Vector3 vector;
+        Vector3 reference;
         // The reference vector must not be parallel to the normal, or the cross product below
         // would be zero; up and down therefore use forward.
         if (planeNormal == Vector3.up || planeNormal == Vector3.down)
         {
-            vector = Vector3.forward;
+            reference = Vector3.forward;
         }
         else
         {
-            vector = Vector3.up;
+            reference = Vector3.up;
         }
         // The two axes are perpendicular to each other and to the normal, so they span the
         // circle's plane.
-        Vector3 vector2 = Vector3.Cross(vector, planeNormal).normalized;
-        Vector3 b = Vector3.Cross(vector2, planeNormal).normalized;
-        Vector3 vector3 = centerPoint + vector2 * (float)(radius * Math.Cos(0.0)) + b * (float)(radius * Math.Sin(0.0));
+        Vector3 firstAxis = Vector3.Cross(reference, planeNormal).normalized;
+        Vector3 secondAxis = Vector3.Cross(firstAxis, planeNormal).normalized;
+        Vector3 previousPoint = centerPoint + firstAxis * (float)(radius * Math.Cos(0.0)) + secondAxis * (float)(radius * Math.Sin(0.0));
         // Stepping by 0.1 degree gives about 3600 segments per circle; float accumulation means
         // the last step may fall short of exactly 360 degrees.
-        for (float num = 0f; num <= 360f; num += 0.1f)
+        for (float angle = 0f; angle <= 360f; angle += 0.1f)
         {
-            double num2 = (double)num * 3.1415926535897931 / 180.0;
-            float d = (float)(radius * Math.Cos(num2));
-            float d2 = (float)(radius * Math.Sin(num2));
-            Vector3 vector4 = centerPoint + vector2 * d + b * d2;
-            Debug.DrawLine(vector3, vector4, color, displayDuration, depthTest);
-            vector3 = vector4;
+            double radians = angle * Math.PI / 180.0;
+            float firstOffset = (float)(radius * Math.Cos(radians));
+            float secondOffset = (float)(radius * Math.Sin(radians));
+            Vector3 point = centerPoint + firstAxis * firstOffset + secondAxis * secondOffset;
+            Debug.DrawLine(previousPoint, point, color, displayDuration, depthTest);
+            previousPoint = point;
         }
     }
 
     public static void DrawWireSphere(Vector3 centerPoint, float radius)
     {
-        GraphicDebugToolbox.DrawWireSphere(centerPoint, radius, default(Color), 0f, true);
+        DrawWireSphere(centerPoint, radius, default(Color), 0f, true);
     }
 
     public static void DrawWireSphere(Vector3 centerPoint, float radius,Color color)
     {
-        GraphicDebugToolbox.DrawWireSphere(centerPoint, radius, color, 0f, true);
+        DrawWireSphere(centerPoint, radius, color, 0f, true);
     }
 
     public static void DrawWireSphere(Vector3 centerPoint, float radius,Color color,float displayDuration)
     {
-        GraphicDebugToolbox.DrawWireSphere(centerPoint, radius, color, displayDuration, true);
+        DrawWireSphere(centerPoint, radius, color, displayDuration, true);
     }
 
     /// <summary>
@@ -96,8 +96,8 @@ public static class GraphicDebugToolbox
     /// </summary>
     public static void DrawWireSphere(Vector3 centerPoint, float radius,Color color,float displayDuration,bool depthTest)
     {
-        GraphicDebugToolbox.DrawCircle(centerPoint, radius, Vector3.forward, color, displayDuration, depthTest);
-        GraphicDebugToolbox.DrawCircle(centerPoint, radius, Vector3.up, color, displayDuration, depthTest);
-        GraphicDebugToolbox.DrawCircle(centerPoint, radius, Vector3.right, color, displayDuration, depthTest);
+        DrawCircle(centerPoint, radius, Vector3.forward, color, displayDuration, depthTest);
+        DrawCircle(centerPoint, radius, Vector3.up, color, displayDuration, depthTest);
+        DrawCircle(centerPoint, radius, Vector3.right, color, displayDuration, depthTest);
     }
 }

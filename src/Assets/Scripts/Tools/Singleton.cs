@@ -13,7 +13,7 @@ namespace Assets.Scripts.Tools
         {
             get
             {
-                return !object.ReferenceEquals(Singleton<T>._instance, null);
+                return !object.ReferenceEquals(_instance, null);
             }
         }
 
@@ -23,11 +23,11 @@ namespace Assets.Scripts.Tools
             {
                 // This never creates an instance; for a class type it stores default(T), which is
                 // null, and returns it.
-                if (object.ReferenceEquals(Singleton<T>._instance, null))
+                if (object.ReferenceEquals(_instance, null))
                 {
-                    Singleton<T>._instance = default(T);
+                    _instance = default(T);
                 }
-                return Singleton<T>._instance;
+                return _instance;
             }
         }
 
@@ -35,15 +35,15 @@ namespace Assets.Scripts.Tools
         {
             get
             {
-                if (object.ReferenceEquals(Singleton<T>._instance, null))
+                if (object.ReferenceEquals(_instance, null))
                 {
-                    Singleton<T>._instance = Activator.CreateInstance<T>();
+                    _instance = Activator.CreateInstance<T>();
                 }
-                return Singleton<T>._instance;
+                return _instance;
             }
             protected set
             {
-                Singleton<T>._instance = value;
+                _instance = value;
             }
         }
 
@@ -52,9 +52,9 @@ namespace Assets.Scripts.Tools
         /// </summary>
         public static void ClearInstance()
         {
-            if (Singleton<T>.IsInstantiated)
+            if (IsInstantiated)
             {
-                Singleton<T>._instance = default(T);
+                _instance = default(T);
             }
         }
 
