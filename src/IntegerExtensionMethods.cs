@@ -10,7 +10,7 @@ public static class IntegerExtensionMethods
     /// <returns>False, if this is 0; true in all other cases.</returns>
     public static bool ToBool(this int thisInt)
     {
-        return thisInt == 0 ? false : true;
+        return thisInt != 0;
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ public class ObjectPool : MonoBehaviour
         PooledObjects = new List<GameObject>();
         for (int i = 0; i < PoolSize; i++)
         {
-            var obj = (GameObject)Instantiate(ObjectToPool);
+            var obj = Instantiate(ObjectToPool);
             obj.SetActive(false);
             PooledObjects.Add(obj);
         }
@@ -41,7 +41,7 @@ public class ObjectPool : MonoBehaviour
         // When full and not expandable, returns null; an added object goes to the end of the list.
         if (Expandable)
         {
-            var obj = (GameObject)Instantiate(ObjectToPool);
+            var obj = Instantiate(ObjectToPool);
             obj.SetActive(false);
             PooledObjects.Add(obj);
             return obj;

@@ -307,13 +307,13 @@ public abstract class Tile : IXmlSerializable
     /// Gap between two tiles on one row or column; adjacent tiles give 0, and tiles not in line
     /// also give 0.
     /// </summary>
-    public int DistanceToTile(Tile tile2)
+    public int DistanceToTile(Tile otherTile)
     {
         var distance = 0;
-        if (X == tile2.X)
-            distance = Mathf.Abs(Y - tile2.Y) - 1;
-        else if (Y == tile2.Y)
-            distance = Mathf.Abs(X - tile2.X) - 1;
+        if (X == otherTile.X)
+            distance = Mathf.Abs(Y - otherTile.Y) - 1;
+        else if (Y == otherTile.Y)
+            distance = Mathf.Abs(X - otherTile.X) - 1;
 
         return distance;
     }

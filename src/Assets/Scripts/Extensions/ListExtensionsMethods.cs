@@ -43,15 +43,15 @@ namespace Assets.Scripts.Extensions
             {
                 // Picks from a copy, so the caller's list keeps its elements.
                 thisList = new List<T>(thisList);
-                var resul = new List<T>(thisList.Count);
+                var shuffled = new List<T>(thisList.Count);
                 while (thisList.Count > 0)
                 {
                     var random = thisList.GetRandomElement();
-                    resul.Add(random);
+                    shuffled.Add(random);
                     
                     thisList.Remove(random);
                 }
-                return resul;
+                return shuffled;
             }
 
             var result = new List<T>(numberOfElements);

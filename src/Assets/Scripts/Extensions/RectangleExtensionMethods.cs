@@ -6,8 +6,7 @@ namespace Assets.Scripts.Extensions
     {
         public static Rect DivideHorizontally(this Rect thisRect, float margin)
         {
-            thisRect = new Rect(thisRect.x, thisRect.y, thisRect.width / 2f - margin / 2f, thisRect.height);
-            return thisRect;
+            return new Rect(thisRect.x, thisRect.y, thisRect.width / 2f - margin / 2f, thisRect.height);
         }
     }
 }
