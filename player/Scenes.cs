@@ -128,9 +128,9 @@ public static class Scenes
         var mute = B.Button(drawer, "MuteButton", "MuteOff", typeof(MuteVolumeButtonBehaviour));
         B.Button(drawer, "DisableAdsOptionsButton", "DisableAds", typeof(DisableAdsOptionsButton));
         B.Ui("Restore Purchases", drawer).Add<PurchaseRestoreBehaviour>();
-        Link(B.Button(drawer, "Link1Button", "Link1").Add<link_1>().UrlLinkOrWeb);
-        Link(B.Button(drawer, "Link2Button", "Link2").Add<link_2>().UrlLinkOrWeb);
-        Link(B.Button(drawer, "Link3Button", "Link3").Add<link_3>().UrlLinkOrWeb);
+        Link(B.Button(drawer, "Link1Button", "Link1").Add<GameHomeLink>().UrlLinkOrWeb);
+        Link(B.Button(drawer, "Link2Button", "Link2").Add<StudioOneLink>().UrlLinkOrWeb);
+        Link(B.Button(drawer, "Link3Button", "Link3").Add<StudioTwoLink>().UrlLinkOrWeb);
         options.Add<OptionsPanelManager>("_animationSpeedSlider", slider, "_optionsPanelButton", optionsButton.GetComponent<Button>(),
             "_muteButton", mute.GetComponent<Button>(), "_muteButtonOnSprite", B.Sprite("MuteOn"),
             "_muteButtonOffSprite", B.Sprite("MuteOff"), "_optionsPanelDownSprite", B.Sprite("OptionsDown"),

@@ -1,6 +1,6 @@
 using UnityEngine;
 
- public class link_2 : MonoBehaviour
+ public class StudioOneLink : MonoBehaviour
 {	
 	/// <summary>
 	/// Passes a fixed address to the platform, which opens it outside the game.

@@ -1,12 +1,12 @@
 using UnityEngine;
 
- public class link_3 : MonoBehaviour
+ public class GameHomeLink : MonoBehaviour
 {	
 	/// <summary>
 	/// Passes a fixed address to the platform, which opens it outside the game.
 	/// </summary>
 	public void UrlLinkOrWeb()
 	{
-		Application.OpenURL ("http://studio-two.example");
+		Application.OpenURL ("http://game-home.example");
 	}
 }
