@@ -11,11 +11,11 @@ public class CameraSizeController : MonoBehaviour
     private void Start()
     {
         _camera = GetComponent<Camera>();
-        SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated += AdjustCamera;
+        WorldPresentationManager.Instance.WorldRecreated += AdjustCamera;
 
         // Listening for an event can cause a situation where level data is already loaded when initializing this component.
         // That's why data validation is used.
-        if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldReady)
+        if (WorldPresentationManager.Instance.WorldReady)
         {
             AdjustCamera();
         }
@@ -23,9 +23,9 @@ public class CameraSizeController : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.IsInstantiated)
+        if (WorldPresentationManager.IsInstantiated)
         {
-            SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated -= AdjustCamera;
+            WorldPresentationManager.Instance.WorldRecreated -= AdjustCamera;
         }
     }
 
@@ -43,16 +43,16 @@ public class CameraSizeController : MonoBehaviour
     private void AdjustOrthographicSize()
     {
         float deviceSizeRatio = (float)Screen.width / Screen.height;
-        float worldSizeRatio = (float)SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Width / SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Height;
+        float worldSizeRatio = (float)WorldPresentationManager.Instance.World.Width / WorldPresentationManager.Instance.World.Height;
         float cSize;
 
         if (worldSizeRatio > deviceSizeRatio)
         {
-            cSize = ((float)SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Width * Screen.height / Screen.width) * 0.5f -0.3f;
+            cSize = ((float)WorldPresentationManager.Instance.World.Width * Screen.height / Screen.width) * 0.5f -0.3f;
         }
         else
         {
-            cSize = SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Height / 2f - 0.5f;
+            cSize = WorldPresentationManager.Instance.World.Height / 2f - 0.5f;
         }
 
         _camera.orthographicSize = cSize;
@@ -65,15 +65,15 @@ public class CameraSizeController : MonoBehaviour
     /// </summary>
     private void AdjustPosition()
     {
-        float x = (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Width / 2);
-        float y = (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Height / 2);
+        float x = (WorldPresentationManager.Instance.World.Width / 2);
+        float y = (WorldPresentationManager.Instance.World.Height / 2);
 
-        if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Width % 2 == 0)
+        if (WorldPresentationManager.Instance.World.Width % 2 == 0)
         {
             x -= 0.5f;
         }
 
-        if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.Height % 2 == 0)
+        if (WorldPresentationManager.Instance.World.Height % 2 == 0)
         {
             y -= 0.5f;
         }

@@ -23,7 +23,7 @@ public class CreditsPopupBehaviour : SingletonPerSceneMonoBehaviour<CreditsPopup
             return;
         
         gameObject.SetActive(true);
-        StartCoroutine(SingletonPerSceneMonoBehaviour<ScreenFadePanelBehaviour>.Instance.FadeIn(0.3f, 0.5f));
+        StartCoroutine(ScreenFadePanelBehaviour.Instance.FadeIn(0.3f, 0.5f));
     }
 
     public void ClosePopup()
@@ -44,7 +44,7 @@ public class CreditsPopupBehaviour : SingletonPerSceneMonoBehaviour<CreditsPopup
         float delay = _popupAnimator.GetCurrentAnimatorClipInfo(0)[0].clip.length;
         // The fade lasts as long as the hide clip, starting from alpha 0.5, which matches the 0.5
         // that ShowPopup fades in to.
-        yield return StartCoroutine(SingletonPerSceneMonoBehaviour<ScreenFadePanelBehaviour>.Instance.FadeOut(delay, 0.5f));
+        yield return StartCoroutine(ScreenFadePanelBehaviour.Instance.FadeOut(delay, 0.5f));
         gameObject.SetActive(false);
     }
 }

@@ -31,13 +31,13 @@ public class GameController : SingletonPerSceneMonoBehaviour<GameController>
 
     public static Game Game
     {
-        get { return SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game; }
+        get { return GameLogicManager.Instance.Game; }
     }
 
     private void Start()
     {
-        SingletonPerSceneMonoBehaviour<AnimationsManager>.Instance.AnimationStarted += OnAnimationStarted;
-        SingletonPerSceneMonoBehaviour<AnimationsManager>.Instance.AnimationFinished += OnAnimationFinished;
+        AnimationsManager.Instance.AnimationStarted += OnAnimationStarted;
+        AnimationsManager.Instance.AnimationFinished += OnAnimationFinished;
         ControlsListener.ActionClick += OnTouchDetected;
         ControlsListener.ActionDirection += OnSwipeDetected;
     }
@@ -48,7 +48,7 @@ public class GameController : SingletonPerSceneMonoBehaviour<GameController>
         ControlsListener.ActionDirection -= OnSwipeDetected;
         // Clears the singleton before raising GameDestruction, so handlers must use the passed
         // controller rather than Instance.
-        SingletonPerSceneMonoBehaviour<GameController>.Instance = null; // Потому что иногда зашивается в плей мод
+        Instance = null; // Потому что иногда зашивается в плей мод
         GameDestruction?.Invoke(this);
     }
 

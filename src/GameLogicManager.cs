@@ -56,11 +56,11 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
 
         Game.SnapshotManager.SnapshotCountChanged += OnSnapshotCountChanged;
 
-        SingletonPerSceneMonoBehaviour<GameController>.Instance.AllowPlayerInput();
+        GameController.Instance.AllowPlayerInput();
 
-        if (!SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.InLevelEditor && World.IsTutorial)
+        if (!WorldPresentationManager.Instance.InLevelEditor && World.IsTutorial)
         {
-            SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.LoadingScreenDoorsOpened += OnLoadingDoorsOpened;
+            LoadingScreenBehaviour.Instance.LoadingScreenDoorsOpened += OnLoadingDoorsOpened;
         }
 
         // Pushes the initial undo-availability state so listeners are correct before any move is
@@ -70,8 +70,8 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
 
     private void OnLoadingDoorsOpened()
     {
-        SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.LoadingScreenDoorsOpened -= OnLoadingDoorsOpened;
-        SingletonPerSceneMonoBehaviour<HintsController>.Instance.StartTutorialMode();
+        LoadingScreenBehaviour.Instance.LoadingScreenDoorsOpened -= OnLoadingDoorsOpened;
+        HintsController.Instance.StartTutorialMode();
     }
 
     private void OnSnapshotCountChanged(bool isEmpty)
@@ -111,7 +111,7 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
 
     private void OnGameFinished()
     {
-        if(SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.InLevelEditor)
+        if(WorldPresentationManager.Instance.InLevelEditor)
         {
             Debug.Log("GAME FINISHED");
             return;
@@ -165,7 +165,7 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
         {
             SessionRestarts = 0;
             SessionLevelsComplete = 0;
-            SingletonMonoBehaviour<AdsManager>.Instance.ShowInterstitial();
+            AdsManager.Instance.ShowInterstitial();
         }
     }
 
@@ -197,7 +197,7 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
 
         // Waits for all tile animations to finish before raising the UI change events and running
         // the finish sequence.
-        while (SingletonPerSceneMonoBehaviour<AnimationsManager>.Instance.AnimationActive)
+        while (AnimationsManager.Instance.AnimationActive)
         {
             yield return null;
         }
@@ -208,14 +208,14 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
 
         GameData.ProfileData.KeyPassData.RaiseKeyPassAmountChangedEvent();
 
-        if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.InLevelEditor)
+        if (WorldPresentationManager.Instance.InLevelEditor)
         {
             yield break;
         }
 
-        SingletonPerSceneMonoBehaviour<GameController>.Instance.DisallowPlayerInput();
+        GameController.Instance.DisallowPlayerInput();
 
-        yield return SingletonPerSceneMonoBehaviour<AnimationsManager>.Instance.LevelFinishedCoroutine(currentLevelData.LevelFinishType);
+        yield return AnimationsManager.Instance.LevelFinishedCoroutine(currentLevelData.LevelFinishType);
 
         bool nextLevelUnlocked = false;
         if (nextLevelData != null)
@@ -226,9 +226,9 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
         // Any finish type other than Normal counts as ending a section. In that case the buttons
         // are enabled only if the next level is already unlocked.
         bool levelLastInSection = !(currentLevelData.LevelFinishType == Assets.Scripts.Enumerators.LevelFinishType.Normal);
-        SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.EnableButtons(!levelLastInSection || nextLevelUnlocked);
+        LoadingScreenBehaviour.Instance.EnableButtons(!levelLastInSection || nextLevelUnlocked);
 
-        yield return SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.ShowDoors();
+        yield return LoadingScreenBehaviour.Instance.ShowDoors();
 
         // Логика показа рекламы
         SessionLevelsComplete++;
@@ -237,7 +237,7 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
             SessionLevelsComplete = 0;
             SessionRestarts = 0;
             // Показываем рекламу
-            SingletonMonoBehaviour<AdsManager>.Instance.ShowInterstitial();
+            AdsManager.Instance.ShowInterstitial();
         }
     }
 

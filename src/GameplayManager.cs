@@ -7,7 +7,7 @@ public class GameplayManager : MonoBehaviour
 {
     private void Start()
     {
-        SingletonPerSceneMonoBehaviour<GameController>.Instance.GameDestruction += OnGameDestruction;
+        GameController.Instance.GameDestruction += OnGameDestruction;
     }
 
     private void OnGameDestruction(GameController gameController)

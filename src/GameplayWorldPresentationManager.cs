@@ -43,7 +43,7 @@ public class GameplayWorldPresentationManager : WorldPresentationManager
     IEnumerator RenderStatic()
     {
         yield return new WaitForEndOfFrame();
-        SingletonPerSceneMonoBehaviour<StaticCameraController>.Instance.RenderStaticLayer();
+        StaticCameraController.Instance.RenderStaticLayer();
         _floorRenderLayer.SetActive(false);
         _wallsRenderLayer.SetActive(false);
     }
@@ -153,12 +153,12 @@ public class GameplayWorldPresentationManager : WorldPresentationManager
     {
         _isRestarting = true;
 
-        yield return SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.ShowDoors();
+        yield return LoadingScreenBehaviour.Instance.ShowDoors();
 
-        SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.RestartGame();
+        GameLogicManager.Instance.RestartGame();
 
         yield return new WaitForSeconds(0.1f);
-        yield return SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.HideDoors();
+        yield return LoadingScreenBehaviour.Instance.HideDoors();
 
         RiseRestartCompletedEvent();
         _isRestarting = false;

@@ -94,7 +94,7 @@ public class LoadingScreenBehaviour : SingletonPersistantPrefabedMonoBehaviour<L
         if(LoadingScreenDoorsClosing != null)
             LoadingScreenDoorsClosing();
 
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.DoorsClosing);
+        AudioManager.Instance.PlayActionSound(ActionSoundType.DoorsClosing);
 
 
         _homeButton.interactable = false;
@@ -104,7 +104,7 @@ public class LoadingScreenBehaviour : SingletonPersistantPrefabedMonoBehaviour<L
         // The clip length is read in the same frame the container is activated and used both as
         // the music fade time and as the wait.
         float delay = _doorsAnimator.GetCurrentAnimatorClipInfo(0)[0].clip.length;
-        SingletonPersistantPrefabedMonoBehaviour<MusicManager>.Instance.MuteCurrent(delay);
+        MusicManager.Instance.MuteCurrent(delay);
         
         yield return new WaitForSeconds(delay);
 
@@ -123,17 +123,17 @@ public class LoadingScreenBehaviour : SingletonPersistantPrefabedMonoBehaviour<L
         if (LoadingScreenDoorsOpenning != null)
             LoadingScreenDoorsOpenning();
 
-        SingletonMonoBehaviour<AdsManager>.Instance.HideBanner();
+        AdsManager.Instance.HideBanner();
 
         _doorsAnimator.SetTrigger("Open");
 
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.DoorsOpening);
+        AudioManager.Instance.PlayActionSound(ActionSoundType.DoorsOpening);
 
         // Waiting one frame lets the Open trigger switch the animator to the opening clip before
         // its length is read.
         yield return new WaitForEndOfFrame();
         float delay = _doorsAnimator.GetCurrentAnimatorClipInfo(0)[0].clip.length;
-        SingletonPersistantPrefabedMonoBehaviour<MusicManager>.Instance.UnmuteCurrent(delay);
+        MusicManager.Instance.UnmuteCurrent(delay);
 
         yield return new WaitForSeconds(delay);
         // Buttons are disabled only after the doors have fully opened, so they stay visible during

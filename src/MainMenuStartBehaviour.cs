@@ -31,7 +31,7 @@ public class MainMenuStartBehaviour : MonoBehaviour
         else
         {
             MenuCameraManager.MainMenuInitialized = true;
-            SingletonPerSceneMonoBehaviour<LevelSelectionManager>.Instance.SubsequentStationFocus();
+            LevelSelectionManager.Instance.SubsequentStationFocus();
         }
     }
 
@@ -42,7 +42,7 @@ public class MainMenuStartBehaviour : MonoBehaviour
             _spriteMouseListener.MouseClick -= OnMouseClick;
         }
         FirstRun = false;
-        SingletonPerSceneMonoBehaviour<LevelSelectionManager>.Instance.InitialStationFocus();
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayButtonSound(ButtonSound.Play);
+        LevelSelectionManager.Instance.InitialStationFocus();
+        AudioManager.Instance.PlayButtonSound(ButtonSound.Play);
     }
 }

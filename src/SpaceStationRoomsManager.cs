@@ -42,7 +42,7 @@ public class SpaceStationRoomsManager : MonoBehaviour
     private void OnRoomClicked(string levelName)
     {
         // A click that ends a camera drag is ignored, so scrolling never starts a level.
-        bool wasDragged = SingletonPerSceneMonoBehaviour<MenuCameraManager>.Instance.WasDragged;
+        bool wasDragged = MenuCameraManager.Instance.WasDragged;
 
         if (wasDragged)
         {
@@ -55,7 +55,7 @@ public class SpaceStationRoomsManager : MonoBehaviour
         {
             GameData.EnergyData.RaiseEnergyLevelChangedEvent();
             LevelsLoadingManager.LoadLevel(levelName);
-            SingletonMonoBehaviour<AudioManager>.Instance.PlayButtonSound(ButtonSound.LevelSelect);
+            AudioManager.Instance.PlayButtonSound(ButtonSound.LevelSelect);
             return;
         }
 
@@ -66,13 +66,13 @@ public class SpaceStationRoomsManager : MonoBehaviour
         // When SpendEnergy fails the level is not loaded and the ad popup appears instead.
         if (!energyWasDeducted)
         {
-            SingletonPerSceneMonoBehaviour<AdsPopupBehaviour>.Instance.ShowAdPopup();
+            AdsPopupBehaviour.Instance.ShowAdPopup();
         }
         else
         {
             GameData.EnergyData.RaiseEnergyLevelChangedEvent();
             LevelsLoadingManager.LoadLevel(levelName);
-            SingletonMonoBehaviour<AudioManager>.Instance.PlayButtonSound(ButtonSound.LevelSelect);
+            AudioManager.Instance.PlayButtonSound(ButtonSound.LevelSelect);
         }
     }
 

@@ -94,7 +94,7 @@ public class SpaceStationSectionLockBehaviour : MonoBehaviour
         SpriteMouseListener spriteMouseListener = _buttonSpriteRenderer.GetComponent<SpriteMouseListener>();
         spriteMouseListener.MouseClick -= OnButtonClick;
 
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.UnlockSekcion);
+        AudioManager.Instance.PlayActionSound(ActionSoundType.UnlockSekcion);
 
         if (SectionUnlocked != null)
         {

@@ -10,11 +10,11 @@ public abstract class UiBottomButtonBehaviourBase : UiButtonBehaviourBase
     {
         // Subscribing to NewInstance before checking IsInstantiated means a manager that appears
         // later still gets its handlers wired, and one that already exists is wired at once.
-        SingletonPerSceneMonoBehaviour<WorldPresentationManager>.NewInstance += OnNewWorldPresentationManagerInstance;
-        if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.IsInstantiated)
+        WorldPresentationManager.NewInstance += OnNewWorldPresentationManagerInstance;
+        if (WorldPresentationManager.IsInstantiated)
             SetupWorldPresentationManagerEventsHandlers(true);
-        SingletonPerSceneMonoBehaviour<HintsController>.NewInstance += OnNewHintsControllerInstance;
-        if (SingletonPerSceneMonoBehaviour<HintsController>.IsInstantiated)
+        HintsController.NewInstance += OnNewHintsControllerInstance;
+        if (HintsController.IsInstantiated)
             SetupHintsControllersEventsHandlers(true);
     }
 
@@ -35,16 +35,16 @@ public abstract class UiBottomButtonBehaviourBase : UiButtonBehaviourBase
     protected virtual void SetupWorldPresentationManagerEventsHandlers(bool assign)
     {
         if(assign)
-            SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated += OnWorldRecreated;
-        else if(SingletonPerSceneMonoBehaviour<WorldPresentationManager>.IsInstantiated)
-            SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated -= OnWorldRecreated;
+            WorldPresentationManager.Instance.WorldRecreated += OnWorldRecreated;
+        else if(WorldPresentationManager.IsInstantiated)
+            WorldPresentationManager.Instance.WorldRecreated -= OnWorldRecreated;
     }
     protected virtual void SetupHintsControllersEventsHandlers(bool assign)
     {
         if(assign)
-            SingletonPerSceneMonoBehaviour<HintsController>.Instance.HintsModeFinished += OnHintsModeFinished;
-        else if(SingletonPerSceneMonoBehaviour<HintsController>.IsInstantiated)
-            SingletonPerSceneMonoBehaviour<HintsController>.Instance.HintsModeFinished -= OnHintsModeFinished;
+            HintsController.Instance.HintsModeFinished += OnHintsModeFinished;
+        else if(HintsController.IsInstantiated)
+            HintsController.Instance.HintsModeFinished -= OnHintsModeFinished;
     }
 
     /// <summary>
@@ -53,8 +53,8 @@ public abstract class UiBottomButtonBehaviourBase : UiButtonBehaviourBase
     /// </summary>
     protected virtual void OnDestroy()
     {
-        SingletonPerSceneMonoBehaviour<WorldPresentationManager>.NewInstance -= OnNewWorldPresentationManagerInstance;
-        SingletonPerSceneMonoBehaviour<HintsController>.NewInstance -= OnNewHintsControllerInstance;
+        WorldPresentationManager.NewInstance -= OnNewWorldPresentationManagerInstance;
+        HintsController.NewInstance -= OnNewHintsControllerInstance;
         SetupWorldPresentationManagerEventsHandlers(false);
         SetupHintsControllersEventsHandlers(false);
     }

@@ -64,7 +64,7 @@ public abstract class UiButtonBehaviourBase : MonoBehaviour
     /// </summary>
     protected virtual void OnWorldRecreated()
     {
-        if(SingletonPerSceneMonoBehaviour<WorldPresentationManager>.IsInstantiated && SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.IsTutorial)
+        if(WorldPresentationManager.IsInstantiated && WorldPresentationManager.Instance.World.IsTutorial)
             DisableButtonObject();
         else
             EnableButtonObject();
@@ -73,6 +73,6 @@ public abstract class UiButtonBehaviourBase : MonoBehaviour
 
     protected void PlaySound(ButtonSound buttonSound)
     {
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayButtonSound(buttonSound);
+        AudioManager.Instance.PlayButtonSound(buttonSound);
     }
 }

@@ -9,8 +9,8 @@ public class UndoMoveButtonBehaviour : UiBottomButtonBehaviourBase
     {
         base.Start();
 
-        SingletonPerSceneMonoBehaviour<GameLogicManager>.NewInstance += OnNewGameLogicManagerInstance;
-        if(SingletonPerSceneMonoBehaviour<GameLogicManager>.IsInstantiated)
+        GameLogicManager.NewInstance += OnNewGameLogicManagerInstance;
+        if(GameLogicManager.IsInstantiated)
             SetupGameLogicManagerEventsHandlers(true);
         // Starts disabled until the first SnapshotsIsEmptyChanged reports that there is something
         // to undo.
@@ -24,7 +24,7 @@ public class UndoMoveButtonBehaviour : UiBottomButtonBehaviourBase
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        SingletonPerSceneMonoBehaviour<GameLogicManager>.NewInstance -= OnNewGameLogicManagerInstance;
+        GameLogicManager.NewInstance -= OnNewGameLogicManagerInstance;
         SetupGameLogicManagerEventsHandlers(false);
     }
 
@@ -36,16 +36,16 @@ public class UndoMoveButtonBehaviour : UiBottomButtonBehaviourBase
     private void SetupGameLogicManagerEventsHandlers(bool assign)
     {
         if(assign)
-            SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.SnapshotsIsEmptyChanged += OnSnapshotIsEmptyChanged;
-        else if(SingletonPerSceneMonoBehaviour<GameLogicManager>.IsInstantiated)
-            SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.SnapshotsIsEmptyChanged -= OnSnapshotIsEmptyChanged;
+            GameLogicManager.Instance.SnapshotsIsEmptyChanged += OnSnapshotIsEmptyChanged;
+        else if(GameLogicManager.IsInstantiated)
+            GameLogicManager.Instance.SnapshotsIsEmptyChanged -= OnSnapshotIsEmptyChanged;
     }
 
     private void OnSnapshotIsEmptyChanged(bool isEmpty)
     {
         // Hint mode overrides the snapshot state, so undo stays disabled even with moves
         // available.
-        if(SingletonPerSceneMonoBehaviour<HintsController>.Instance.IsActive)
+        if(HintsController.Instance.IsActive)
             Button.interactable = false;
         else
             Button.interactable = !isEmpty;
@@ -54,6 +54,6 @@ public class UndoMoveButtonBehaviour : UiBottomButtonBehaviourBase
     protected override void OnClick()
     {
         UiActionsListener.RiseUndoMoveButtonClickedEvent();
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayButtonSound(ButtonSound.UndoMove);
+        AudioManager.Instance.PlayButtonSound(ButtonSound.UndoMove);
     }
 }

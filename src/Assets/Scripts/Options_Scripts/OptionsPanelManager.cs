@@ -43,7 +43,7 @@ namespace Assets.Scripts.Options_Scripts
                    togglePanelButtonBehaviour.ButtonClicked += TogglePanelOptions;
             }
            
-            SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.LoadingScreenDoorsClosing += OnLoadingScreenDoorsClosing;
+            LoadingScreenBehaviour.Instance.LoadingScreenDoorsClosing += OnLoadingScreenDoorsClosing;
             UiActionsListener.HintPanelClicked += OnHintPanelClicked;
         }
 
@@ -55,9 +55,9 @@ namespace Assets.Scripts.Options_Scripts
 
         private void OnDestroy()
         {
-            if (SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.IsInstantiated)
+            if (LoadingScreenBehaviour.IsInstantiated)
             {
-                SingletonPersistantPrefabedMonoBehaviour<LoadingScreenBehaviour>.Instance.LoadingScreenDoorsClosing -= OnLoadingScreenDoorsClosing;
+                LoadingScreenBehaviour.Instance.LoadingScreenDoorsClosing -= OnLoadingScreenDoorsClosing;
             }
 
             UiActionsListener.HintPanelClicked -= OnHintPanelClicked;
@@ -96,7 +96,7 @@ namespace Assets.Scripts.Options_Scripts
             _isActive = isActive;
             _optionsPanelButton.image.sprite = _isActive ? _optionsPanelUpSprite : _optionsPanelDownSprite;
 
-            SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(_isActive ? ActionSoundType.PopupShow : ActionSoundType.PopupHide);
+            AudioManager.Instance.PlayActionSound(_isActive ? ActionSoundType.PopupShow : ActionSoundType.PopupHide);
 
             _optionAnimator.SetBool("isActive", _isActive);
 
@@ -132,9 +132,9 @@ namespace Assets.Scripts.Options_Scripts
 
             // Restores music to the last volume heard, falling back to full volume when no
             // MusicManager exists; SFX always returns to 1.
-            if (SingletonPersistantPrefabedMonoBehaviour<MusicManager>.IsInstantiated)
+            if (MusicManager.IsInstantiated)
             {
-                GameSettings.MusicVolume = SingletonPersistantPrefabedMonoBehaviour<MusicManager>.Instance.LastHeardVolume;
+                GameSettings.MusicVolume = MusicManager.Instance.LastHeardVolume;
             }
             else
             {

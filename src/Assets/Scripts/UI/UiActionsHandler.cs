@@ -12,7 +12,7 @@ namespace Assets.Scripts.UI {
     public class UiActionsHandler : MonoBehaviour {
         private bool CanRestart
         {
-            get { return SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.CanRestart; }
+            get { return WorldPresentationManager.Instance.CanRestart; }
         }
 
         /// <summary>
@@ -52,21 +52,21 @@ namespace Assets.Scripts.UI {
         }
 
         private void OnCreditsButtonClicked() {
-            SingletonPerSceneMonoBehaviour<CreditsPopupBehaviour>.Instance.ShowPopup();
+            CreditsPopupBehaviour.Instance.ShowPopup();
         }
         
         private void OnCreditsCloseButtonClicked() {
-            SingletonPerSceneMonoBehaviour<CreditsPopupBehaviour>.Instance.ClosePopup();
+            CreditsPopupBehaviour.Instance.ClosePopup();
         }
         private void OnCloseAdsButtonCliCked() {
-            SingletonPerSceneMonoBehaviour<AdsPopupBehaviour>.Instance.ClosePopup();
+            AdsPopupBehaviour.Instance.ClosePopup();
         }
 
         private void OnHomeButtonClicked() {
 
             // Stops any running hint before the scene changes, but only when a HintsController
             // exists in this scene.
-            if (SingletonPerSceneMonoBehaviour<HintsController>.IsInstantiated) {
+            if (HintsController.IsInstantiated) {
                 UiActionsListener.RiseHintStoppedClicked();
             }
 
@@ -97,7 +97,7 @@ namespace Assets.Scripts.UI {
             // Asks for a full hint before HintsUsed reaches 3 by going through a rewarded ad; the
             // hint is granted only in the ad callback.
             if(hintType == UserActionType.FullHint && levelData.HintsUsed < 3) {
-                SingletonMonoBehaviour<AdsManager>.Instance.ShowRewardedAd(FullHintShowAdHandler);
+                AdsManager.Instance.ShowRewardedAd(FullHintShowAdHandler);
                 return;
             }
             
@@ -126,7 +126,7 @@ namespace Assets.Scripts.UI {
             GameAnalitic.UndoMove();
             GameAnalitic.UndoCounter = 0;
 
-            SingletonPerSceneMonoBehaviour<HintsController>.Instance.ShowTips(hintType);
+            HintsController.Instance.ShowTips(hintType);
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace Assets.Scripts.UI {
             levelData.HintsUsed = 3;
             GameData.ProfileData.SaveToFile();
             
-            SingletonPerSceneMonoBehaviour<HintsController>.Instance.ShowTips(UserActionType.FullHint);
+            HintsController.Instance.ShowTips(UserActionType.FullHint);
         }
 
         private void OnRestartButtonClicked() {
@@ -152,7 +152,7 @@ namespace Assets.Scripts.UI {
                 if (!SpendActionEnergy(UserActionType.Restart)) {
                     return;
                 }
-                if (SingletonPerSceneMonoBehaviour<HintsController>.IsInstantiated) {
+                if (HintsController.IsInstantiated) {
                     UiActionsListener.RiseHintStoppedClicked();
                 }
                 
@@ -161,10 +161,10 @@ namespace Assets.Scripts.UI {
                 }
                 GameData.ProfileData.SaveToFile();
 
-                SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.ReloadLevel();
+                WorldPresentationManager.Instance.ReloadLevel();
                 // Snapshots are cleared after the reload so an undo cannot go back into the
                 // previous attempt.
-                SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.ClearSnapshots();
+                GameLogicManager.Instance.Game.ClearSnapshots();
 
                 GameAnalitic.UndoMove();
                 GameAnalitic.UndoCounter = 0;
@@ -179,7 +179,7 @@ namespace Assets.Scripts.UI {
 
             GameAnalitic.UndoCounter++;      
 
-            SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.UndoMove();
+            GameLogicManager.Instance.Game.UndoMove();
 
             if (!GameData.ProfileData.AdsDisabled) {
                 GameData.EnergyData.RaiseEnergyLevelChangedEvent();
@@ -199,7 +199,7 @@ namespace Assets.Scripts.UI {
 
                 levelData.Skipped = true;
 
-                if (SingletonPerSceneMonoBehaviour<HintsController>.IsInstantiated) {
+                if (HintsController.IsInstantiated) {
                     UiActionsListener.RiseHintStoppedClicked();
                 }
             }
@@ -249,7 +249,7 @@ namespace Assets.Scripts.UI {
             var result = GameData.EnergyData.SpendEnergy(cost);
 
             if (!result) {
-                SingletonPerSceneMonoBehaviour<AdsPopupBehaviour>.Instance.ShowAdPopup();
+                AdsPopupBehaviour.Instance.ShowAdPopup();
             }
 
             return result;
@@ -265,7 +265,7 @@ namespace Assets.Scripts.UI {
             var result = GameData.EnergyData.SpendEnergy(cost);
 
             if (!result) {
-                SingletonPerSceneMonoBehaviour<AdsPopupBehaviour>.Instance.ShowAdPopup();
+                AdsPopupBehaviour.Instance.ShowAdPopup();
             }
 
             return result;
