@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Assets.Scripts.Enumerators;
 using Assets.Scripts.GameStateScripts;
 using Assets.Scripts.Options_Scripts;
+using Assets.Scripts.SceneManagement;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -46,7 +47,7 @@ public class AnimationsManager : SingletonPerSceneMonoBehaviour<AnimationsManage
         {
             if (Application.isEditor)
             {
-                if (SceneManager.GetActiveScene().name.Equals("LevelEditor"))
+                if (SceneManager.GetActiveScene().name.Equals(SceneNames.LevelEditorScene))
                 {
                     return _tilesMoveAnimationSpeed * _editorAnimationsMultiplier;
                 }
@@ -62,7 +63,7 @@ public class AnimationsManager : SingletonPerSceneMonoBehaviour<AnimationsManage
         {
             if (Application.isEditor)
             {
-                if (SceneManager.GetActiveScene().name.Equals("LevelEditor"))
+                if (SceneManager.GetActiveScene().name.Equals(SceneNames.LevelEditorScene))
                 {
                     return _robotHandMoveAnimationSpeed * _editorAnimationsMultiplier;
                 }

@@ -175,7 +175,7 @@ public class GameLogicManager : SingletonPerSceneMonoBehaviour<GameLogicManager>
     /// </summary>
     private bool CanShowInterstitialAd()
     {
-        return !(LevelsCompleted < 4 || SessionRestarts + SessionLevelsComplete < 8);
+        return !(LevelsCompleted < AdvertismentsParameters.LevelsCompletedToShowAd || SessionRestarts + SessionLevelsComplete < AdvertismentsParameters.LevelEventsInterstitialTrigger);
     }
 
     /// <summary>

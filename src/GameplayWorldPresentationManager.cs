@@ -129,7 +129,7 @@ public class GameplayWorldPresentationManager : WorldPresentationManager
 
             // The individual wall sprite is removed because walls are drawn through the merged
             // wall mesh instead.
-            Destroy(((MonoBehaviour)tileBehaviour).GetComponent<SpriteRenderer>());
+            Destroy(tileBehaviour.GetComponent<SpriteRenderer>());
         }
         else
         {

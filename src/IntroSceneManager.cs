@@ -1,5 +1,6 @@
 using System.Collections;
 using Assets.Scripts.Extensions;
+using Assets.Scripts.SceneManagement;
 using UnityEngine;
 
 public class IntroSceneManager : MonoBehaviour
@@ -97,6 +98,6 @@ public class IntroSceneManager : MonoBehaviour
     {
         LoadingScreenBehaviour.Instance.LoadingScreenDoorsClosed -= OnLoadingScreenDoorsClosed;
         ShowAllUi();
-        LevelsLoadingManager.LoadScene("MainMenuMobile");
+        LevelsLoadingManager.LoadScene(SceneNames.MainMenu);
     }
 }

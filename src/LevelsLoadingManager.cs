@@ -1,4 +1,5 @@
 using Assets.Scripts.GameState.Persistance;
+using Assets.Scripts.SceneManagement;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -17,7 +18,7 @@ public class LevelsLoadingManager : SingletonMonoBehaviour<LevelsLoadingManager>
 
     public static void LoadLevel(string levelName)
     {
-        Instance.StartCoroutine(Instance.LoadLevelCoroutine("GameplayScene", levelName));
+        Instance.StartCoroutine(Instance.LoadLevelCoroutine(SceneNames.GameplayScene, levelName));
     }
 
     private IEnumerator LoadLevelCoroutine(string sceneName, string levelName = "")
@@ -40,13 +41,12 @@ public class LevelsLoadingManager : SingletonMonoBehaviour<LevelsLoadingManager>
         {
             // Level data is applied only in GameplayScene; a level name passed with another scene
             // is only stored.
-            if (SceneManager.GetActiveScene().name.Equals("GameplayScene", StringComparison.OrdinalIgnoreCase))
+            if (SceneManager.GetActiveScene().name.Equals(SceneNames.GameplayScene, StringComparison.OrdinalIgnoreCase))
             {
                 var instance = FindObjectOfType<WorldPresentationManager>();
                 if (instance != null)
                 {
-                    var textAsset = LevelsProvider.GetLevelData(levelName);
-                    instance.LoadLevelFromXml(textAsset);
+                    instance.LoadLevelFromXml(LevelsProvider.GetLevelData(levelName));
                 }
             }
         }

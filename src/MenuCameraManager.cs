@@ -165,7 +165,7 @@ public class MenuCameraManager : SingletonPerSceneMonoBehaviour<MenuCameraManage
 
         // Ends within 0.005 of the target. The target is clamped to the limits beforehand, so it
         // can always be reached.
-        while (Math.Abs(transform.position.y - targetPosition.y) > 0.005f)
+        while (Math.Abs(transform.position.y - targetPosition.y) > FloatTolerance.Default)
         {
             if (initialSlowdownTime > 0f && positionMoveStep < maximumPositionMoveStep)
             {

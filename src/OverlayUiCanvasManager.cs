@@ -1,3 +1,4 @@
+using Assets.Scripts.SceneManagement;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -44,7 +45,7 @@ public class OverlayUiCanvasManager : SingletonMonoBehaviour<OverlayUiCanvasMana
     {
         // Only this exact scene name, matched ordinally, counts as the main menu; every other
         // scene gets the gameplay layout.
-        if (newScene.name.Equals("MainMenuMobile", StringComparison.Ordinal))
+        if (newScene.name.Equals(SceneNames.MainMenu, StringComparison.Ordinal))
             HideUnnecessaryMainMenuOptions();
         else
             ShowNeccessaryGameplayMenuOptions();

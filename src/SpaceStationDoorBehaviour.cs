@@ -39,21 +39,21 @@ public class SpaceStationDoorBehaviour : MonoBehaviour
         {
             case SpaceStationRoomState.Skipped:
                 _doorRenderer.sprite = _skippedDoorsSprite;
-                doorsColor = Color.Lerp(Color.black, Color.white, 0.65f);
+                doorsColor = Color.Lerp(Color.black, Color.white, SpaceStationRoomBehaviour.SkippedStateAlpha);
                 break;
             case SpaceStationRoomState.Available:
                 _doorRenderer.sprite = _regularDoorsSprite;
-                doorsColor = Color.Lerp(Color.black, Color.white, 1.00f);
+                doorsColor = Color.Lerp(Color.black, Color.white, SpaceStationRoomBehaviour.AvailableStateAlpha);
                 break;
             case SpaceStationRoomState.Completed:
                 _doorRenderer.sprite = _completedDoorsSprite;
-                doorsColor = Color.Lerp(Color.black, Color.white, 0.85f);
+                doorsColor = Color.Lerp(Color.black, Color.white, SpaceStationRoomBehaviour.CompletedStateAlpha);
                 SetDoorPartsState(false);
                 break;
             case SpaceStationRoomState.Locked:
             default:
                 _doorRenderer.sprite = _lockedDoorsSprite;
-                doorsColor = Color.Lerp(Color.black, Color.white, 0.3f);
+                doorsColor = Color.Lerp(Color.black, Color.white, SpaceStationRoomBehaviour.LockedStateAlpha);
                 break;
         }
         SetDoorsColor(doorsColor);

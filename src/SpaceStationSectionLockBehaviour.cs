@@ -1,4 +1,5 @@
 using Assets.Scripts.GameState.Persistance;
+using Assets.Scripts.Settings;
 using System;
 using UnityEngine;
 
@@ -69,7 +70,7 @@ public class SpaceStationSectionLockBehaviour : MonoBehaviour
         TextMesh textMesh = GetComponentInChildren<TextMesh>();
         textMesh.text = UnlockCost.ToString();
         MeshRenderer textRenderer = textMesh.GetComponent<MeshRenderer>();
-        textRenderer.sortingLayerName = "Foreground";
+        textRenderer.sortingLayerName = SortingLayers.Foreground;
         textRenderer.sortingOrder = 7;
     }
 

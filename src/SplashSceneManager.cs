@@ -1,3 +1,4 @@
+using Assets.Scripts.SceneManagement;
 using System.Collections;
 using UnityEngine;
 
@@ -30,12 +31,12 @@ public class SplashSceneManager : MonoBehaviour
     private void ManageFirstRun()
     {
         SaveFirstRunCompleted();
-        LevelsLoadingManager.LoadScene("IntroScene");
+        LevelsLoadingManager.LoadScene(SceneNames.IntroScene);
     }
 
     private void ManageSubsequentRuns()
     {
-        LevelsLoadingManager.LoadScene("MainMenuMobile");
+        LevelsLoadingManager.LoadScene(SceneNames.MainMenu);
     }
 
     private void SaveFirstRunCompleted()

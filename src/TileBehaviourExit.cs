@@ -1,4 +1,5 @@
 using Assets.Scripts.GameStateScripts;
+using Assets.Scripts.SceneManagement;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -17,7 +18,7 @@ public class TileBehaviourExit : TileBehaviourBase
 
         // Level completion data is consulted only in the gameplay scene, so elsewhere the key pass
         // keeps its prefab state.
-        if (SceneManager.GetActiveScene().name.Equals("GameplayScene", System.StringComparison.Ordinal))
+        if (SceneManager.GetActiveScene().name.Equals(SceneNames.GameplayScene, System.StringComparison.Ordinal))
         {
             // The key pass is shown only while the current level is still incomplete.
             _keypass.SetActive(!GameData.CurrentLevelData.Completed);

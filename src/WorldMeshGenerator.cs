@@ -10,15 +10,11 @@ using Assets.Scripts.Enumerators;
 public static class WorldMeshGenerator {
 
     public static Mesh GenerateWallsMesh(World world) {
-        Mesh wallsMesh = CreateMeshForWalls(world.Tiles, world);
-
-        return wallsMesh;
+        return CreateMeshForWalls(world.Tiles, world);
     }
 
     public static Mesh GenerateFloorMesh(World world) {
-        Mesh floorMesh = CreateMeshForStaticTiles(world.FloorTiles);
-
-        return floorMesh;
+        return CreateMeshForStaticTiles(world.FloorTiles);
     }
 
     public static Mesh GeneratePropsMesh() {
@@ -33,14 +29,13 @@ public static class WorldMeshGenerator {
     private static Mesh CreateMeshForStaticTiles(StaticTile[,] tiles) {
         List<WorldMeshData> spritesData = new List<WorldMeshData>();
 
-        StaticTile[,] localTiles = tiles;
-        int xCount = localTiles.GetLength(0);
-        int yCount = localTiles.GetLength(1);
+        int xCount = tiles.GetLength(0);
+        int yCount = tiles.GetLength(1);
 
 
         for (int i = 0; i < xCount; i++) {
             for (int j = 0; j < yCount; j++) {
-                StaticTile tile = localTiles[i, j];
+                StaticTile tile = tiles[i, j];
 
                 Sprite sprite = SpritesProvider.GetSpriteForFloor(tile);
                 if (sprite != null) {
@@ -58,9 +53,7 @@ public static class WorldMeshGenerator {
             }
         }
 
-        Mesh mesh = CreateMeshFromSprites(spritesData.ToArray());
-
-        return mesh;
+        return CreateMeshFromSprites(spritesData.ToArray());
     }
 
     /// <summary>
@@ -69,14 +62,13 @@ public static class WorldMeshGenerator {
     private static Mesh CreateMeshForWalls(Tile[,] tiles, World world) {
         List<WorldMeshData> spritesData = new List<WorldMeshData>();
 
-        Tile[,] localTiles = tiles;
-        int xCount = localTiles.GetLength(0);
-        int yCount = localTiles.GetLength(1);
+        int xCount = tiles.GetLength(0);
+        int yCount = tiles.GetLength(1);
 
 
         for (int i = 0; i < xCount; i++) {
             for (int j = 0; j < yCount; j++) {
-                Tile tile = localTiles[i, j];
+                Tile tile = tiles[i, j];
 
                 if (tile != null) {
                     if (tile.Type == TileType.Wall) {
@@ -89,9 +81,7 @@ public static class WorldMeshGenerator {
             }
         }
 
-        Mesh mesh = CreateMeshFromSprites(spritesData.ToArray());
-
-        return mesh;
+        return CreateMeshFromSprites(spritesData.ToArray());
     }
 
     /// <summary>

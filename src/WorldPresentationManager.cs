@@ -263,20 +263,20 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
     }
 
     protected virtual void DrawTile(Tile tile) {
-        var go = TileFactory.CreateTileBehaviour(tile, World);
+        var tileBehaviour = TileFactory.CreateTileBehaviour(tile, World);
         // Robot is reassigned only for Player tiles. FloatingPlayer tiles go to OtherObjects and
         // leave Robot unchanged.
         if (tile.Type == TileType.Player) {
-            go.transform.SetParent(OtherObjects);
-            Robot = go as RobotBehaviour;
+            tileBehaviour.transform.SetParent(OtherObjects);
+            Robot = tileBehaviour as RobotBehaviour;
         }
         else if (tile.Type == TileType.Wall) {
-            go.transform.SetParent(WallsContainer);
+            tileBehaviour.transform.SetParent(WallsContainer);
         }
         else {
-            go.transform.SetParent(OtherObjects);
+            tileBehaviour.transform.SetParent(OtherObjects);
         }
-        GameData.TileGoMap.Add(tile, go);
+        GameData.TileGoMap.Add(tile, tileBehaviour);
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using Assets.Scripts.Enumerators;
 using Assets.Scripts.GameState;
 using Assets.Scripts.GameState.Persistance;
+using Assets.Scripts.SceneManagement;
 using Assets.Scripts.Settings;
 using UnityEngine;
 
@@ -70,7 +71,7 @@ namespace Assets.Scripts.UI {
                 UiActionsListener.RiseHintStoppedClicked();
             }
 
-            LevelsLoadingManager.LoadScene("MainMenuMobile");
+            LevelsLoadingManager.LoadScene(SceneNames.MainMenu);
             GameAnalitic.UndoMove();
             GameAnalitic.UndoCounter = 0;
         }

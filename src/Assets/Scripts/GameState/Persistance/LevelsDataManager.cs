@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Enumerators;
 using Assets.Scripts.Extensions;
+using Assets.Scripts.Settings;
 using UnityEngine;
 
 namespace Assets.Scripts.GameState.Persistance
@@ -69,8 +70,7 @@ namespace Assets.Scripts.GameState.Persistance
 		/// </summary>
 		private void FirstProfileInitialization()
 		{
-			const int levelsToUnlock = 1;
-			for (int i = 0; i < levelsToUnlock; i++)
+			for (int i = 0; i < LevelsParameters.InitialUnlockedLevelsCount; i++)
 			{
 				LevelsData[i].Unlocked = true;
 			}

@@ -36,20 +36,20 @@ namespace Assets.Scripts.GameState.Persistance
 
 			for (int i = 0; i < stationsCount; i++)
 			{
-				List<string> tmp = new List<string>();
+				List<string> stationLevels = new List<string>();
 				int levelNum = 1;
 
-				string levelName = string.Format("{0}_{1}", LevelsParameters.TilesetTypes[i], levelNum);
+				string levelName = string.Format(LevelsParameters.LevelsNameSequence, LevelsParameters.TilesetTypes[i], levelNum);
 
 				while (Levels.ContainsKey(levelName))
 				{
-					tmp.Add(levelName);
+					stationLevels.Add(levelName);
 
 					levelNum++;
-					levelName = string.Format("{0}_{1}", LevelsParameters.TilesetTypes[i], levelNum);
+					levelName = string.Format(LevelsParameters.LevelsNameSequence, LevelsParameters.TilesetTypes[i], levelNum);
 				}
 
-				levels[i] = tmp.ToArray();
+				levels[i] = stationLevels.ToArray();
 			}
 
 			return levels;

@@ -35,8 +35,7 @@ namespace Assets.Scripts.GameState.Persistance
 		
 		public int GetLevelDataIndex(LevelData levelData)
 		{
-			int i = LevelsData.IndexOf(levelData);
-			return i;
+			return LevelsData.IndexOf(levelData);
 		}
 	}
 }
