@@ -52,8 +52,8 @@ public class AdsPopupBehaviour : SingletonPerSceneMonoBehaviour<AdsPopupBehaviou
         _adPopup.SetActive(false);
         _buyHintsPopup.SetActive(false);
         _disableAdPopup.SetActive(false);
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.PopupHide);
-        StartCoroutine(SingletonPerSceneMonoBehaviour<ScreenFadePanelBehaviour>.Instance.FadeOut(0.3f, 0.5f));
+        AudioManager.Instance.PlayActionSound(ActionSoundType.PopupHide);
+        StartCoroutine(ScreenFadePanelBehaviour.Instance.FadeOut(0.3f, 0.5f));
     }
 
     private void ShowPopup(GameObject popup)
@@ -63,7 +63,7 @@ public class AdsPopupBehaviour : SingletonPerSceneMonoBehaviour<AdsPopupBehaviou
             return;
 
         popup.SetActive(true);
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.PopupShow);
-        StartCoroutine(SingletonPerSceneMonoBehaviour<ScreenFadePanelBehaviour>.Instance.FadeIn(0.3f, 0.5f));
+        AudioManager.Instance.PlayActionSound(ActionSoundType.PopupShow);
+        StartCoroutine(ScreenFadePanelBehaviour.Instance.FadeIn(0.3f, 0.5f));
     }
 }

@@ -146,8 +146,8 @@ public class RobotBehaviour : TileBehaviourHandNode
     public IEnumerator GameFinishCoroutine()
     {
         SwitchAnimatorState(RobotAnimState.GameFinished);
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.RobotJumpIn);
-        var exit = SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.ExitTile;
+        AudioManager.Instance.PlayActionSound(ActionSoundType.RobotJumpIn);
+        var exit = WorldPresentationManager.Instance.World.ExitTile;
         ((TileBehaviourExit)GameData.GetTileBehaviour(exit)).HideKeyPass();
         float length = Animator != null ? Animator.GetCurrentAnimatorClipInfo(0)[0].clip.length : 0f;
         yield return new WaitForSeconds(length);

@@ -41,7 +41,7 @@ public class RoboticHand : MonoBehaviour
         while (transform.position != targetPosition)
         {
             transform.position = Vector3.MoveTowards(transform.position, targetPosition,
-                SingletonPerSceneMonoBehaviour<AnimationsManager>.Instance.RobotHandMoveAnimationSpeed * Time.deltaTime);
+                AnimationsManager.Instance.RobotHandMoveAnimationSpeed * Time.deltaTime);
             yield return null;
         }
 

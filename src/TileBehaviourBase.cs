@@ -108,7 +108,7 @@ public class TileBehaviourBase : MonoBehaviour
     protected virtual Coroutine OnMove()
     {
         return StartCoroutine(MovementAnimationCoroutine(CurrentPosition, TargetPosition, transform,
-            SingletonPerSceneMonoBehaviour<AnimationsManager>.Instance.TilesMoveAnimationSpeed, MovingLoopAudioClip));
+            AnimationsManager.Instance.TilesMoveAnimationSpeed, MovingLoopAudioClip));
     }
 
     protected virtual Coroutine OnLetGo()
@@ -183,7 +183,7 @@ public class TileBehaviourBase : MonoBehaviour
     protected IEnumerator MovementAnimationCoroutine(Vector3 startPosition, Vector3 targetPosition, Transform movedTransform,
         float speed, AudioClip movingLoopAudioClip)
     {
-        Action stopLoop = movingLoopAudioClip != null ? SingletonMonoBehaviour<AudioManager>.Instance.LoopSound(movingLoopAudioClip) : null;
+        Action stopLoop = movingLoopAudioClip != null ? AudioManager.Instance.LoopSound(movingLoopAudioClip) : null;
 
         movedTransform.position = startPosition;
         while (movedTransform.position != targetPosition)

@@ -22,7 +22,7 @@ public class TileBehaviourHandNode : TileBehaviourBase
 
     protected RoboticHand RoboticHand
     {
-        get { return SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.Robot.Hand; }
+        get { return WorldPresentationManager.Instance.Robot.Hand; }
     }
 
     /// <summary>

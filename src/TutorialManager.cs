@@ -8,23 +8,23 @@ public static class TutorialManager
 {
     public static void ResetSeceen()
     {
-        if (!SingletonPerSceneMonoBehaviour<WorldPresentationManager>.IsInstantiated ||
-            !SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.IsTutorial)
+        if (!WorldPresentationManager.IsInstantiated ||
+            !WorldPresentationManager.Instance.World.IsTutorial)
             return;
 
-        SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.RestartCompleted += StartTutorialAfterRestart;
+        WorldPresentationManager.Instance.RestartCompleted += StartTutorialAfterRestart;
     }
 
     public static void Skip()
     {
-        if (SingletonPerSceneMonoBehaviour<HintsController>.IsInstantiated &&
-            SingletonPerSceneMonoBehaviour<HintsController>.Instance.IsActive)
+        if (HintsController.IsInstantiated &&
+            HintsController.Instance.IsActive)
             UiActionsListener.RiseHintStoppedClicked();
     }
 
     private static void StartTutorialAfterRestart()
     {
-        SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.RestartCompleted -= StartTutorialAfterRestart;
-        SingletonPerSceneMonoBehaviour<HintsController>.Instance.StartTutorialMode();
+        WorldPresentationManager.Instance.RestartCompleted -= StartTutorialAfterRestart;
+        HintsController.Instance.StartTutorialMode();
     }
 }
