@@ -12,7 +12,7 @@ public class LevelEditorController : MonoBehaviour {
 	public Assets.Scripts.Models.World World {
 		// Every read goes through the scene singleton, so after the world is recreated this
 		// returns the new instance rather than a stale reference.
-		get { return SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World; }
+		get { return WorldPresentationManager.Instance.World; }
 	}
 
 	// Use this for initialization
@@ -22,7 +22,7 @@ public class LevelEditorController : MonoBehaviour {
 		GetComponent<MouseController>().TileClicked += OnTileClickHandler;
 		// A freshly recreated world always returns the editor to build mode, even if play or
 		// solver mode was active before.
-		SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated += () => { IsBuildMode = true; };
+		WorldPresentationManager.Instance.WorldRecreated += () => { IsBuildMode = true; };
 		// The UI listeners are static events, so these subscriptions are removed in OnDestroy.
 		EditorUiActionsListener.PlayButtonClicked += OnEnterPlayMode;
 		EditorUiActionsListener.StopPlayButtonClicked += OnLeavePlayMode;
@@ -42,11 +42,11 @@ public class LevelEditorController : MonoBehaviour {
 	}
 
 	private void ControlsListenerOnRestartPressed() {
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.ResetGame();
+		GameLogicManager.Instance.Game.ResetGame();
 	}
 
 	private void OnQuickSnapshotClicked() {
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.CreateNewStartingSnapshot();
+		GameLogicManager.Instance.Game.CreateNewStartingSnapshot();
 	}
 
 	/// <summary>
@@ -55,7 +55,7 @@ public class LevelEditorController : MonoBehaviour {
 	/// </summary>
 	private void OnEnterPlayMode() {
 		ControlsListener.EnableControls();
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.CreateNewStartingSnapshot();
+		GameLogicManager.Instance.Game.CreateNewStartingSnapshot();
 		IsBuildMode = false;
 	}
 
@@ -65,7 +65,7 @@ public class LevelEditorController : MonoBehaviour {
 	/// </summary>
 	private void OnLeavePlayMode() {
 		ControlsListener.DisableControls();
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.ResetGame();
+		GameLogicManager.Instance.Game.ResetGame();
 		IsBuildMode = true;
 	}
 
@@ -84,7 +84,7 @@ public class LevelEditorController : MonoBehaviour {
 	/// </summary>
 	private void OnSolverWindowClosed() {
 		ControlsListener.EnableControls();
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.ResetGame();
+		GameLogicManager.Instance.Game.ResetGame();
 		IsBuildMode = true;
 	}
 

@@ -33,7 +33,7 @@ public class LevelEditorUI : SingletonPerSceneMonoBehaviour<LevelEditorUI> {
 		// This needs the LevelEditorController on the same GameObject, or the button listeners
 		// fail when clicked.
 		_levelEditor = GetComponent<LevelEditorController>();
-		SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated+=WorldRecreatedHandler;
+		WorldPresentationManager.Instance.WorldRecreated+=WorldRecreatedHandler;
 
 		// Tile set 0 is loaded before the buttons are built, because the buttons read their
 		// sprites from SpritesProvider.
@@ -181,14 +181,14 @@ public class LevelEditorUI : SingletonPerSceneMonoBehaviour<LevelEditorUI> {
 				// The world's tile set id is changed only when someone listens to
 				// TileSetIdChanged.
 				TileSetIdChanged.Invoke(i);
-				SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.ChangeWorldTileSetId(i);
+				WorldPresentationManager.Instance.ChangeWorldTileSetId(i);
 			}	
 		}
 	}
 
 	private void WorldRecreatedHandler() {
 		// Keeps the dropdown showing the loaded world's tile set id.
-		TileSetIdDropdown.value = SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World.TilesetId;
+		TileSetIdDropdown.value = WorldPresentationManager.Instance.World.TilesetId;
 	}
 
 	private void GenerateButtons() {

@@ -19,7 +19,7 @@ public class MapEditor : MonoBehaviour {
 
 	void Start() {
 		if (_worldPresentationManager == null) {
-			_worldPresentationManager = SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance;
+			_worldPresentationManager = WorldPresentationManager.Instance;
 		}
 
 		RegisterCallbacks();

@@ -51,7 +51,7 @@ public class MouseController : MonoBehaviour {
 		var mouseX =  Mathf.FloorToInt(_currFramePosition.x + 0.5f);
 		var mouseY = Mathf.FloorToInt(_currFramePosition.y + 0.5f);
 
-		if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.IsOnWorldPosition(mouseX, mouseY)) {
+		if (WorldPresentationManager.Instance.IsOnWorldPosition(mouseX, mouseY)) {
 			HighlightObject.SetActive(true);
 			// The highlight is moved only when the cell changes.
 			if (mouseX != _oldHighlightX || mouseY != _oldHighlightY) {
@@ -95,7 +95,7 @@ public class MouseController : MonoBehaviour {
 
 			//Go throught tile list and send click action for given tile if necessary
 			//Get tile at mouse-clicked coord
-			Tile tile = SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance
+			Tile tile = WorldPresentationManager.Instance
 				.GetTileAtWorldCoord(_currFramePosition);
 			if (tile != null) {
 				if (TileClicked != null) {

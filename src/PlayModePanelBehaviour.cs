@@ -10,8 +10,8 @@ public class PlayModePanelBehaviour : MonoBehaviour {
 	void Start () {
 		// The panel stays hidden until a world exists.
 		gameObject.SetActive(false);
-		SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated += () => gameObject.SetActive(true);
-		SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.WorldRecreated += OnWorldRecreated;
+		WorldPresentationManager.Instance.WorldRecreated += () => gameObject.SetActive(true);
+		WorldPresentationManager.Instance.WorldRecreated += OnWorldRecreated;
 
 		// The panel is hidden while the solver window is open, so play mode cannot start during
 		// solving.

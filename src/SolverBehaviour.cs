@@ -24,7 +24,7 @@ public class SolverBehaviour : MonoBehaviour {
 
 	public void SolveClick() {
 		//Przy odpaleniu na głównej scenie nie mogę puścić solvera (nic nie robi)
-		if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World == null) return;
+		if (WorldPresentationManager.Instance.World == null) return;
 		// The editor and the tile views are cut off from game events first, so the solver's
 		// simulated moves do not update the scene.
 		PrepareWorld();
@@ -37,7 +37,7 @@ public class SolverBehaviour : MonoBehaviour {
 
 	public void CheckSolvabilityClick() {
 		//Przy odpaleniu na głównej scenie nie mogę puścić solvera (nic nie robi)
-		if (SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World == null) return;
+		if (WorldPresentationManager.Instance.World == null) return;
 
 		PrepareWorld();
 		//Do solvera wysyłana jest obecna świata "tak jak jest""
@@ -50,7 +50,7 @@ public class SolverBehaviour : MonoBehaviour {
 	/// </summary>
 	private void PrepareWorld() {
 		//czyścimy edytor z możliwości edycji podczas rozwiązywania
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.UnregisterEvents();
+		GameLogicManager.Instance.UnregisterEvents();
 		foreach (var pair in GameData.TileGoMap) {
 			pair.Value.UnregisterEvents();
 		}
@@ -59,8 +59,8 @@ public class SolverBehaviour : MonoBehaviour {
 	private void RestoreWorld() {
 		//Przy wariancie, gdzie wraca stan na świat startowy trzeba zresetować świat, aby móc znowu go edytować
 		//Należy usunąć obsługę edytora z obecnego świata, ponieważ zostanie on stworzony na nowo
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.ResetGame();
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.RegisterEvents();
+		GameLogicManager.Instance.Game.ResetGame();
+		GameLogicManager.Instance.RegisterEvents();
 		//Przywrócenie obsługi edytora dla aktualnego świata
 		foreach (var pair in GameData.TileGoMap) {
 			pair.Value.RegisterEvents();
@@ -74,11 +74,11 @@ public class SolverBehaviour : MonoBehaviour {
 	private void DoSolverActions(bool checkOnlySolvability = false) {
 		// This snapshot is what RestoreWorld resets to, so solving leaves the edited level
 		// unchanged.
-		SingletonPerSceneMonoBehaviour<GameLogicManager>.Instance.Game.CreateNewStartingSnapshot();
+		GameLogicManager.Instance.Game.CreateNewStartingSnapshot();
 
 
 		// The solver gets its own Game built on the same World object.
-		var game = new Assets.Scripts.Models.Game(SingletonPerSceneMonoBehaviour<WorldPresentationManager>.Instance.World, isSolverGame:true);
+		var game = new Assets.Scripts.Models.Game(WorldPresentationManager.Instance.World, isSolverGame:true);
 
 		//przekazanie świata do solvera
 		SolverBehaviour.Solver = new Solver.Components.Solver(game);
