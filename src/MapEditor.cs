@@ -91,9 +91,9 @@ public class MapEditor : MonoBehaviour {
 		// Only these two types are built again on rotation, because their visuals depend on the
 		// direction.
 		if (tile.Type == TileType.OneWayBox || tile.Type==TileType.TankBox) {
-			TileBehaviourBase atr = GameData.GetTileBehaviour(tile);
+			TileBehaviourBase oldTileBehaviour = GameData.GetTileBehaviour(tile);
 			GameData.TileGoMap.Remove(tile);
-			Destroy(atr.gameObject);
+			Destroy(oldTileBehaviour.gameObject);
 			TileBehaviourBase rebuilt = TileFactory.CreateTileBehaviour(tile, _worldPresentationManager.World);
 			rebuilt.transform.SetParent(transform);
 			GameData.TileGoMap.Add(tile, rebuilt);

@@ -95,9 +95,9 @@ public class SolverPanelBehaviour : SingletonPerSceneMonoBehaviour<SolverPanelBe
         {
             if (kvp.Key.Type == Assets.Scripts.Enumerators.TileType.Player)
                 continue;
-            var tileGo = GameData.GetTileBehaviour(kvp.Key);
+            var tileBehaviour = GameData.GetTileBehaviour(kvp.Key);
             var statistics = Instantiate(TileLocalDetailsPrefab);
-            statistics.transform.SetParent(tileGo.transform, worldPositionStays: false);
+            statistics.transform.SetParent(tileBehaviour.transform, worldPositionStays: false);
             statistics.GetComponent<TileStatisticBehaviour>().Initialize(kvp.Value);
         }
     }

@@ -1,4 +1,5 @@
 using Assets.Scripts.Extensions;
+using Assets.Scripts.Settings;
 using Assets.Scripts.Solver.Datatypes;
 using System.Text;
 using UnityEngine;
@@ -18,7 +19,7 @@ public class TileStatisticBehaviour : MonoBehaviour
     private void Start()
     {
         // Sorting layer and order put the text mesh above the tile sprites.
-        GetComponent<MeshRenderer>().sortingLayerName = "Foreground";
+        GetComponent<MeshRenderer>().sortingLayerName = SortingLayers.Foreground;
         GetComponent<MeshRenderer>().sortingOrder = 20;
     }
 

@@ -52,9 +52,9 @@ public static class XMLLevelManager
 			System.IO.File.Delete(path);
 		}
 
-		System.IO.StreamWriter sr = System.IO.File.CreateText(path);
-		sr.WriteLine(text);
-		sr.Close();
+		System.IO.StreamWriter writer = System.IO.File.CreateText(path);
+		writer.WriteLine(text);
+		writer.Close();
 	}
 
 	/// <summary>

@@ -30,7 +30,7 @@ namespace Solver.Components
         /// </summary>
         public Move[] FindPossibleMoves(WorldSnapshot snapshot)
         {
-            var defenceMaximum = 0;
+            var defenceCounter = 0;
             var defenceLimit = 1000;
             var directionsNumber = Direction.All.Length;
             Snapshot = snapshot;
@@ -89,8 +89,8 @@ namespace Solver.Components
                             break;
                     }
 
-                    defenceMaximum++;
-                    if (defenceMaximum > defenceLimit)
+                    defenceCounter++;
+                    if (defenceCounter > defenceLimit)
                     {
                         UnityEngine.Debug.Log("MoveFinder gots defense limit.");
                         break;

@@ -70,12 +70,12 @@ namespace Solver.Datatypes
             {
                 for (var j = 0; j < States[i].CurrentMove.MoveSnapshot.DynamicTilesSnapshots.Length; j++)
                 {
-                    var tile = States[i].CurrentMove.MoveSnapshot.DynamicTilesSnapshots[j];
-                    if (!Statistics.ContainsKey(tile.MovedTile))
+                    var tileSnapshot = States[i].CurrentMove.MoveSnapshot.DynamicTilesSnapshots[j];
+                    if (!Statistics.ContainsKey(tileSnapshot.MovedTile))
                     {
-                        Statistics[tile.MovedTile] = new TileStatistics();
+                        Statistics[tileSnapshot.MovedTile] = new TileStatistics();
                     }
-                    Statistics[tile.MovedTile].Aggregate(tile);
+                    Statistics[tileSnapshot.MovedTile].Aggregate(tileSnapshot);
                 }
             }
         }
