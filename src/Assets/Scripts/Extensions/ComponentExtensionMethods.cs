@@ -36,40 +36,12 @@ namespace Assets.Scripts.Extensions
 
         public static T GetComponentInAllChildren<T>(this Component component) where T : Component
         {
-            T result = null;
-            foreach (Transform child in component.transform)
-            {
-                result = child.GetComponent<T>();
-                if (result != null)
-                {
-                    return result;
-                }
-                result = GetComponentInAllChildrenOfTransform<T>(child);
-                if (result != null)
-                {
-                    return result;
-                }
-            }
-            return result;
+            return GetComponentInAllChildrenOfTransform<T>(component.transform);
         }
 
         public static T GetComponentInAllChildren<T>(this GameObject component) where T : Component
         {
-            T result = null;
-            foreach (Transform child in component.transform)
-            {
-                result = child.GetComponent<T>();
-                if (result != null)
-                {
-                    return result;
-                }
-                result = GetComponentInAllChildrenOfTransform<T>(child);
-                if (result != null)
-                {
-                    return result;
-                }
-            }
-            return result;
+            return GetComponentInAllChildrenOfTransform<T>(component.transform);
         }
 
         private static T GetComponentInAllChildrenOfTransform<T>(Transform parentTransform) where T : Component
