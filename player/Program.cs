@@ -107,7 +107,7 @@ public static class Program
     /// <summary>The first active object named NAME, or with NAME:N the Nth of them.</summary>
     public static GameObject Find(string name)
     {
-        var index = 1;
+        int index;
         var colon = name.LastIndexOf(':');
         if (colon > 0 && int.TryParse(name.Substring(colon + 1), out index)) name = name.Substring(0, colon);
         else index = 1;
